@@ -5,7 +5,6 @@ using Prime31;
 using CodeStage.AntiCheat.ObscuredTypes;
 using System.Collections.Generic;
 using JsonFx.Json;
-using MiniJSON;
 using DorroRix;
 
 /// <summary>

@@ -8,6 +8,7 @@ namespace UnityEngine
 {
 	public enum LightShadows { None, Hard, Soft }
 	public enum TextureFormat { ARGB32, RGB24, RGBA32 }
+	public enum AudioRolloffMode { Logarithmic, Linear, Custom }
 
 	public class Camera : Behaviour
 	{
@@ -56,7 +57,7 @@ namespace UnityEngine
 		public Texture2D() { }
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
-		public void ReadPixels(Rect source, int destX, int destY) { }
+		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
 		public void Apply() { }
 		public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
 		public byte[] EncodeToPNG() { return new byte[0]; }
@@ -74,7 +75,6 @@ namespace UnityEngine
 		public Color color { get { return values.ContainsKey("_Color") ? get<Color>("_Color") : Color.white; } set { values["_Color"] = value; } }
 		public Texture mainTexture { get { return get<Texture>("_MainTex"); } set { values["_MainTex"] = value; } }
 		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
-		public Vector2 mainTextureOffset { get { return get<Vector2>("_MainTex_ST"); } set { values["_MainTex_ST"] = value; } }
 		public void SetFloat(string name, float value) { values[name] = value; }
 		public float GetFloat(string name) { return get<float>(name); }
 		public void SetColor(string name, Color value) { values[name] = value; }
@@ -83,6 +83,7 @@ namespace UnityEngine
 		public Texture GetTexture(string name) { return get<Texture>(name); }
 		public Vector2 GetTextureScale(string name) { return values.ContainsKey(name + "_Scale") ? get<Vector2>(name + "_Scale") : Vector2.one; }
 		public void SetTextureScale(string name, Vector2 value) { values[name + "_Scale"] = value; }
+		public void SetTextureOffset(string name, Vector2 value) { values[name + "_ST"] = value; }
 	}
 
 	public class Renderer : Component
@@ -138,6 +139,7 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop, mute, playOnAwake = true;
+		public AudioRolloffMode rolloffMode;
 		public bool isPlaying { get; private set; }
 		public void Play()
 		{
