@@ -5,7 +5,6 @@ using Prime31;
 using ANMiniJSON;
 using Facebook;
 using DorroRix;
-using DorroRix.UI;
 using Lanlara;
 public class BRANELORFacebookActionManager : MonoSingletonBase<BRANELORFacebookActionManager> {
 	public enum FRIENDS_FILTER {

@@ -10,7 +10,7 @@ public class BRANELORHomeController : UIMCSBaseWin {
 	public UIPanel pnlContents;
 	public UIPanel pnlLoading;
 	public UIPanel pnlLoadingWaitPurchasing;
-	public EULAPanelController eulabox;
+	public EULAPanelControllerSCR eulabox;
 	private KakaoLBManager kakaoLBManager;
 	
 	public static BRANELORHomeController instance;
@@ -83,7 +83,7 @@ public class BRANELORHomeController : UIMCSBaseWin {
 	/// coming back from a result screen does not restart it.
 	/// </summary>
 	IEnumerator checkInternetAndStart() {		
-		if( OS_GuestUserManager.instance.isGuestLogin || BRANELORFacebookManager.instance.isAuthenticated() || BRANELORSysUtil.isEditor() ) {
+		if( OS_LoginManager.instance.IsGuestLogin || BRANELORFacebookManager.instance.isAuthenticated() || BRANELORSysUtil.isEditor() ) {
 			checkEulaAndProceed();
 		}
 		else {
@@ -119,7 +119,7 @@ public class BRANELORHomeController : UIMCSBaseWin {
 			//
 			bFb = BRANELORFacebookManager.instance.isAuthenticated();
 			
-			if( OS_GuestUserManager.instance.isGuestLogin || bFb || BRANELORSysUtil.isEditor() ) {
+			if( OS_LoginManager.instance.IsGuestLogin || bFb || BRANELORSysUtil.isEditor() ) {
 				onLogin();
 			}
 			else {
@@ -250,7 +250,7 @@ public class BRANELORHomeController : UIMCSBaseWin {
 		box.close();
 		
 		if( result == UIMCSMessageBox.UIMCS_MESSAGEBOX_RESULT.positive ) {
-			if( OS_GuestUserManager.instance.isGuestLogin ) {
+			if( OS_LoginManager.instance.IsGuestLogin ) {
 				
 			}
 		}

@@ -49,11 +49,11 @@ public class BRANELORLeaderboard : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Throws if KakaoManager.instance or its app_friends is null.
+	/// Throws if BRANELORFacebookManager.instance or its app_friends is null.
 	/// </summary>
 	public bool isAppFriend(string id)
 	{
-		return KakaoManager.instance.app_friends.ContainsKey(id);
+		return BRANELORFacebookManager.instance.app_friends.ContainsKey(id);
 	}
 
 	/// <summary>
@@ -84,7 +84,7 @@ public class BRANELORLeaderboard : MonoBehaviour
 
 		bool allow_send_ticket = int.Parse(leaderboard["allow_send_ticket"].ToString()) > 0 ? true : false;
 
-		bool msg_block = KakaoManager.instance.getMessageBlocked(id);
+		bool msg_block = BRANELORFacebookManager.instance.getMessageBlocked(id);
 
 		int score = int.Parse(leaderboard["best_score"].ToString());
 		int highscore = int.Parse(leaderboard["best_score"].ToString());

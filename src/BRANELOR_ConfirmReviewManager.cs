@@ -110,7 +110,7 @@ public class BRANELOR_ConfirmReviewManager : MonoBehaviour {
 			}
 
 			yield return StartCoroutine(confirmReview.show());
-			if( confirmReview.dialogResult == UIMCSMessageBox.DIALOG_RESULT.OK )
+			if( confirmReview.dialogResult == UIMCSMessageBox.UIMCS_MESSAGEBOX_RESULT.positive )
 			{	
 				// The reward becomes claimable 60 seconds after the player agrees to open the
 				// store.

@@ -27,6 +27,16 @@ public class FacebookFriendsResult : FacebookBaseDTO
 public class FacebookResultsPaging : FacebookBaseDTO
 {
 	public string next, previous;
+
+	public bool has(string key)
+	{
+		return !string.IsNullOrEmpty(this[key]);
+	}
+
+	public string this[string key]
+	{
+		get { return key == "next" ? next : key == "previous" ? previous : null; }
+	}
 }
 
 public class FacebookFriend : FacebookBaseDTO

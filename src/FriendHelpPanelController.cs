@@ -19,12 +19,12 @@ public class FriendHelpPanelController : UIMCSMessageBox {
 	/// callbacks.
 	/// </summary>
 	void OnEnable() {
-		KakaoManager.OnRetrieveAppFriendsInfo += HandleOnRetrieveAppFriendsInfo;
+		BRANELORFacebookManager.OnRetrieveAppFriendsInfo += HandleOnRetrieveAppFriendsInfo;
 		Cell_FriendHelp.OnHelpCommanderSelected += HandleOnHelpCommanderSelected;
 	}
 	void OnDisable() {
 		base.OnDisable ();
-		KakaoManager.OnRetrieveAppFriendsInfo -= HandleOnRetrieveAppFriendsInfo;
+		BRANELORFacebookManager.OnRetrieveAppFriendsInfo -= HandleOnRetrieveAppFriendsInfo;
 		Cell_FriendHelp.OnHelpCommanderSelected -= HandleOnHelpCommanderSelected;
 	}
 
@@ -42,7 +42,7 @@ public class FriendHelpPanelController : UIMCSMessageBox {
 	/// With no app friends the no-record panel is shown, but the grid is still filled and revealed.
 	/// </summary>
 	IEnumerator coOnLoadAppFriends() {
-		if (KakaoManager.instance.app_friends_users.Count == 0) {
+		if (BRANELORFacebookManager.instance.app_friends_users.Count == 0) {
 			toggleNoRecordInfo(true);
 		}
 		yield return StartCoroutine (scrollPanel.coFillGrids ());
@@ -72,7 +72,7 @@ public class FriendHelpPanelController : UIMCSMessageBox {
 		
 		yield return StartCoroutine (retreiveHelpLog ());
 
-		KakaoManager.instance.retrieveAppFriends();
+		BRANELORFacebookManager.instance.retrieveAppFriends();
 	}
 
 	IEnumerator retreiveHelpLog() {

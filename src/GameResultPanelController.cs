@@ -168,10 +168,10 @@ public class GameResultPanelController : BRANELOR_Shakable {
 
 	#region MonoBehaviour
 	public void OnEnable() {
-		KakaoManager.OnLogout += onLogout;
+		BRANELORFacebookManager.OnLogout += onLogout;
 	}
 	public void OnDisable() {
-		KakaoManager.OnLogout -= onLogout;
+		BRANELORFacebookManager.OnLogout -= onLogout;
 	}
 	#endregion
 

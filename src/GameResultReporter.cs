@@ -38,7 +38,7 @@ public class  GameResultReporter : MonoSingletonBase<GameResultReporter >
 			GameResultInfo	gameResultInfo = gameResultInfos[i];
 			if (OS_LoginManager.instance.HasActiveSession)
 			{
-				var uid = OS_GuestUserManager.instance.isGuestLogin ? OS_GuestUserManager.instance.uid : BRANELORFacebookManager.instance.uid();
+				var uid = OS_LoginManager.instance.IsGuestLogin ? OS_LoginManager.instance.activeSession.uid : BRANELORFacebookManager.instance.uid();
 				var score = gameResultInfo.TotalScore;
 				var coins = gameResultInfo.TotalCoin;
 				float elapsed = (float)gameResultInfo.PlayTime;
@@ -50,7 +50,7 @@ public class  GameResultReporter : MonoSingletonBase<GameResultReporter >
 				var gameId = gameResultInfo.GameID;
 				var round = GameProgressManager.GetInstance().Round;
 				var commander_id = OS_PlayerData.instance.primaryCommanderInventoryId;
-				var is_guest = OS_GuestUserManager.instance.isGuestLogin ? "1" : "0";
+				var is_guest = OS_LoginManager.instance.IsGuestLogin ? "1" : "0";
 				var now = OSTimeManager.instance.UTCNow.ToUniversalTime().ToString ("yyyy-MM-dd HH:mm:ss"); 
 
 				var url = OSURL.addInfo (new object[]{ 

@@ -112,7 +112,7 @@ public class GameSceneController : UIMCSBaseWin
 		// returned.
 		MessagePanelController messageBox = BRANELORSysUtil.createUI<MessagePanelController>("panel inbox");
 		yield return StartCoroutine(messageBox.show());
-		if(messageBox.dialogResult == BRANELORDialogEpisode.StepResult.SUCCESS){
+		if(messageBox.dialogResult == UIMCSMessageBox.UIMCS_MESSAGEBOX_RESULT.positive){
 			MCSWWW www= new MCSWWW(BRANELORServerUtil.instance.getURL_accept_all_mails());
 			KKHomeTools.setLoading(true);
 			yield return StartCoroutine(BRANELORServerUtil.instance.coRequestWWW(www));

@@ -39,9 +39,9 @@ public class IXVOVANLoggable : UIMCSBaseWin {
   public void loadKakaoLocalUser()
   {
     setLoading(true);
-    KakaoManager.instance.localUser();
+    BRANELORFacebookManager.instance.localUser();
     if(BRANELORSysUtil.isEditor())
-      KakaoManager.instance.editorTestData();
+      BRANELORFacebookManager.instance.editorTestData();
 
   }
   

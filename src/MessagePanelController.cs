@@ -15,11 +15,11 @@ public class MessagePanelController : UIMCSMessageBox {
 	public UIPanel pnlScrollviewLoading;
 
 	public void OnEnable() { 
-		KakaoManager.OnLogout += this.onLogout;
+		BRANELORFacebookManager.OnLogout += this.onLogout;
 	}
 	
 	public void OnDisable() {
-		KakaoManager.OnLogout -= this.onLogout;
+		BRANELORFacebookManager.OnLogout -= this.onLogout;
 		base.OnDisable(); 
 	}
 	

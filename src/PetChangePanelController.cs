@@ -43,7 +43,7 @@ public class PetChangePanelController : MonoBehaviour
 	/// Reselects the saved tab each time the panel is enabled so the view matches activeTab.
 	/// </summary>
 	public void OnEnable() {
-		KakaoManager.OnLogout += this.onLogout;
+		BRANELORFacebookManager.OnLogout += this.onLogout;
 		if (shopTab != null) {
 			shopTab.selectTab(activeTab);
 		}
@@ -51,7 +51,7 @@ public class PetChangePanelController : MonoBehaviour
 	}
 	
 	public void OnDisable() {
-		KakaoManager.OnLogout -= this.onLogout;
+		BRANELORFacebookManager.OnLogout -= this.onLogout;
 	}
 
 	public void onLogout() {

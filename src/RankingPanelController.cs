@@ -14,11 +14,11 @@ public class RankingPanelController : MonoBehaviour {
     public UILabel lbl_level;
 	public UIPanel pnlYourInfo;
 	public void OnEnable() { 
-		KakaoManager.OnLogout += this.onLogout;
+		BRANELORFacebookManager.OnLogout += this.onLogout;
 	}
 	
 	public void OnDisable() {
-		KakaoManager.OnLogout -= this.onLogout;
+		BRANELORFacebookManager.OnLogout -= this.onLogout;
 	}
 
 	/// <summary>

@@ -13,8 +13,8 @@ public class RestoreAndRemove : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	
-        // In GetReady, activated raises the panel toward y 7, else lowers it toward -10.
-        if(Ball.instance.Phase == Ball.Phases.GetReady && activated)
+        // While waiting (phase 1), activated raises the panel toward y 7, else lowers it toward -10.
+        if(Ball.instance.Phase == 1 && activated)
         {
             if(transform.position.y < 7.0f)
             {
@@ -22,7 +22,7 @@ public class RestoreAndRemove : MonoBehaviour {
             }
         }
 
-        if (Ball.instance.Phase == Ball.Phases.GetReady && !activated)
+        if (Ball.instance.Phase == 1 && !activated)
         {
             if (transform.position.y > -10.0f)
             {
@@ -30,8 +30,8 @@ public class RestoreAndRemove : MonoBehaviour {
             }
         }
 
-        // Phases declared after Ready also match; the descent has no lower limit.
-        if(Ball.instance.Phase >= Ball.Phases.Ready)
+        // Phase 2 (playing) and 3 (over) both match; the descent has no lower limit.
+        if(Ball.instance.Phase >= 2)
         {
             transform.position -= new Vector3(0, 40.0f * Time.deltaTime, 0);
         }

@@ -31,7 +31,7 @@ public class StartSceneController : MonoBehaviour {
         {
             Destroy(GameProgressManager.GetInstance().gameObject);
             Destroy(RemoteLevelLoadManager.instance.gameObject);
-            Destroy(KakaoManager.instance.gameObject);
+            Destroy(BRANELORFacebookManager.instance.gameObject);
             Destroy(FindObjectOfType<OS_GameData>().gameObject);
 
             BRANELORServerUtil.instance.clear();

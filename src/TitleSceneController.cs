@@ -236,11 +236,11 @@ public class TitleSceneController : IXVOVANLoggable
             StartAudio();
 
 
-            print("OS_LoginManager.instance.isReady:" + BRANELORSingleton<OS_LoginManager>.instance.isReady);
+            print("OS_LoginManager.instance.isReady:" + MonoSingletonBase<OS_LoginManager>.instance.isReady);
 
             // Automatic login reads the login manager's native user and saved session, so it must
             // wait until that manager reports ready.
-            while (!BRANELORSingleton<OS_LoginManager>.instance.isReady)
+            while (!MonoSingletonBase<OS_LoginManager>.instance.isReady)
             {
                 yield return null;
             }
@@ -250,14 +250,14 @@ public class TitleSceneController : IXVOVANLoggable
 
     IEnumerator handleKakaoLogin()
     {
-        if (KakaoManager.instance.isAuthenticated())
+        if (BRANELORFacebookManager.instance.isAuthenticated())
         {
-            if (OS_GuestUserManager.instance.isGuestLogin)
+            if (OS_LoginManager.instance.IsGuestLogin)
             {
                 print("Kakao is Logged In, ignore guest login");
-                OS_GuestUserManager.instance.isGuestLogin = false;
+                OS_LoginManager.instance.activeSession.loginType = OS_LoginManager.LOGIN_TYPE.undefined;
             }
-            if (KakaoManager.instance.localuser == null)
+            if (BRANELORFacebookManager.instance.localuser == null)
             {
                 lblLadingInfo.text = TextManager.GetText("LOADING_INFO_CONNECTING");
                 yield return null;
@@ -271,10 +271,10 @@ public class TitleSceneController : IXVOVANLoggable
                 onLoadLocalUser();
             }
         }
-        else if (OS_GuestUserManager.instance.isGuestLogin && !OS_GuestUserManager.instance.isInMigration && !BRANELORSysUtil.isEditor())
+        else if (OS_LoginManager.instance.IsGuestLogin && !OS_LoginManager.instance.IsMigrationInProgress && !BRANELORSysUtil.isEditor())
         {
             setLoading(true);
-            yield return StartCoroutine(RemoteLevelLoadManager.instance.coIXVOVAN_login(OS_GuestUserManager.instance.uid, true, RemoteLevelLoadManager.MIGRATION_MODE.none));
+            yield return StartCoroutine(RemoteLevelLoadManager.instance.coIXVOVAN_login(OS_LoginManager.instance.activeSession.uid, true, RemoteLevelLoadManager.MIGRATION_MODE.none));
         }
         else
         {
@@ -294,42 +294,42 @@ public class TitleSceneController : IXVOVANLoggable
         print("handleFBLogin");
         print("facebook session:" + FB.IsLoggedIn);
 
-        if (BRANELORSingleton<OS_LoginManager>.instance.nativeGameServiceUser.isSignedIn
-            && BRANELORSingleton<OS_LoginManager>.instance.ShouldAutoLogin(OS_LoginManager.LOGIN_TYPE.gamecenter) 
-            && BRANELORSingleton<OS_LoginManager>.instance.nativeGameServiceUser.UID.Equals(BRANELORSingleton<OS_LoginManager>.instance.savedLoginSession.uid))
+        if (MonoSingletonBase<OS_LoginManager>.instance.nativeGameServiceUser.isSignedIn
+            && MonoSingletonBase<OS_LoginManager>.instance.ShouldAutoLogin(OS_LoginManager.LOGIN_TYPE.gamecenter) 
+            && MonoSingletonBase<OS_LoginManager>.instance.nativeGameServiceUser.UID.Equals(MonoSingletonBase<OS_LoginManager>.instance.savedLoginSession.uid))
         {
         }
 
-        else if (BRANELORSingleton<OS_LoginManager>.instance.nativeGameServiceUser.isSignedIn && BRANELORSingleton<OS_LoginManager>.instance.ShouldAutoLogin(OS_LoginManager.LOGIN_TYPE.googleplus) && BRANELORSingleton<OS_LoginManager>.instance.nativeGameServiceUser.UID.Equals(BRANELORSingleton<OS_LoginManager>.instance.savedLoginSession.uid))
+        else if (MonoSingletonBase<OS_LoginManager>.instance.nativeGameServiceUser.isSignedIn && MonoSingletonBase<OS_LoginManager>.instance.ShouldAutoLogin(OS_LoginManager.LOGIN_TYPE.googleplus) && MonoSingletonBase<OS_LoginManager>.instance.nativeGameServiceUser.UID.Equals(MonoSingletonBase<OS_LoginManager>.instance.savedLoginSession.uid))
         {
             // Auto-login with the native service happens only when its signed-in UID equals the
             // saved session uid. Otherwise a different account on the device would take over the
             // saved player.
             print("handleFBLogin condition2");
             setLoading(true);
-            BRANELORSingleton<OS_LoginManager>.instance.setActiveSession(OS_LoginManager.LOGIN_TYPE.googleplus, BRANELORSingleton<OS_LoginManager>.instance.nativeGameServiceUser.UID, BRANELORSingleton<OS_LoginManager>.instance.nativeGameServiceUser.name, BRANELORSingleton<OS_LoginManager>.instance.nativeGameServiceUser.profile_url);
-            BRANELORSingleton<BRANELORFacebookManager>.instance.setLocalUser();
+            MonoSingletonBase<OS_LoginManager>.instance.setActiveSession(OS_LoginManager.LOGIN_TYPE.googleplus, MonoSingletonBase<OS_LoginManager>.instance.nativeGameServiceUser.UID, MonoSingletonBase<OS_LoginManager>.instance.nativeGameServiceUser.name, MonoSingletonBase<OS_LoginManager>.instance.nativeGameServiceUser.profile_url);
+            MonoSingletonBase<BRANELORFacebookManager>.instance.setLocalUser();
              // The server login starts only after the friends list has loaded, inside the
              // callback. That way the friends data is in place before the level loads.
              LoadGooglePlusFriends(() =>
                 {
-                    StartCoroutine(RemoteLevelLoadManager.instance.coIXVOVAN_login(BRANELORSingleton<OS_LoginManager>.instance.activeSession.uid, false, RemoteLevelLoadManager.MIGRATION_MODE.none));
+                    StartCoroutine(RemoteLevelLoadManager.instance.coIXVOVAN_login(MonoSingletonBase<OS_LoginManager>.instance.activeSession.uid, false, RemoteLevelLoadManager.MIGRATION_MODE.none));
                 });
 
         }
-        else if (!BRANELORSingleton<OS_LoginManager>.instance.IsMigrationInProgress && BRANELORSingleton<OS_LoginManager>.instance.ShouldAutoLogin(OS_LoginManager.LOGIN_TYPE.guest))
+        else if (!MonoSingletonBase<OS_LoginManager>.instance.IsMigrationInProgress && MonoSingletonBase<OS_LoginManager>.instance.ShouldAutoLogin(OS_LoginManager.LOGIN_TYPE.guest))
         {
             print("handleFBLogin condition3");
 
             setLoading(true);
             // The active session is rebuilt from the last saved one, so the guest keeps the same
             // uid as before. The true argument marks the login as a guest login.
-            BRANELORSingleton<OS_LoginManager>.instance.restoreActiveSessionFromLastSavedSession();
-            BRANELORSingleton<BRANELORFacebookManager>.instance.setLocalUser();
+            MonoSingletonBase<OS_LoginManager>.instance.restoreActiveSessionFromLastSavedSession();
+            MonoSingletonBase<BRANELORFacebookManager>.instance.setLocalUser();
 
-            yield return StartCoroutine(RemoteLevelLoadManager.instance.coIXVOVAN_login(BRANELORSingleton<OS_LoginManager>.instance.activeSession.uid, true, RemoteLevelLoadManager.MIGRATION_MODE.none));
+            yield return StartCoroutine(RemoteLevelLoadManager.instance.coIXVOVAN_login(MonoSingletonBase<OS_LoginManager>.instance.activeSession.uid, true, RemoteLevelLoadManager.MIGRATION_MODE.none));
         }
-        else if (BRANELORSingleton<OS_LoginManager>.instance.IsMigrationInProgress)
+        else if (MonoSingletonBase<OS_LoginManager>.instance.IsMigrationInProgress)
         {
             loading.gameObject.SetActive(false);
             prepareMigrationLogin();
@@ -392,7 +392,7 @@ public class TitleSceneController : IXVOVANLoggable
     {
         UserPrefsManager.setPrefBGM(UserPrefsManager.getOptionBGM());
         UserPrefsManager.setPrefSFX(UserPrefsManager.getOptionSFX());
-        BRANELORSingleton<BRANELORAudioManager>.instance.playHome(true);
+        MonoSingletonBase<BRANELORAudioManager>.instance.playHome(true);
 
     }
 
@@ -408,7 +408,7 @@ public class TitleSceneController : IXVOVANLoggable
     {
         setLoading(false);
         lblLadingInfo.text = "Loading...";
-        if (hasNewEula() && !OS_GuestUserManager.instance.isGuestLogin)
+        if (hasNewEula() && !OS_LoginManager.instance.IsGuestLogin)
         {
             print("hasNewEula():" + hasNewEula());
             print("hasNotice():" + hasNotice());
@@ -433,33 +433,33 @@ public class TitleSceneController : IXVOVANLoggable
         print("------------------------------coCheckTitlePlacmentAndLoadNextScene");
         loading.gameObject.SetActive(true);
         
-        if (BRANELORSingleton<OS_LoginManager>.instance.HasLastLoginSession)
+        if (MonoSingletonBase<OS_LoginManager>.instance.HasLastLoginSession)
         {
             print("------------------------------:1" + preStartupAdPlacementId);
             if (GameProgressManager.GetInstance().isLivedVersion())
             {
                 if (!string.IsNullOrEmpty(preStartupAdPlacementId))
                 {
-                    yield return StartCoroutine(BRANELORSingleton<Lanlara.Util.BRANELORAdsPlacementManager>.instance.WaitAndShow(preStartupAdPlacementId, delegate
+                    yield return StartCoroutine(MonoSingletonBase<Lanlara.Util.BRANELORAdsPlacementManager>.instance.WaitAndShow(preStartupAdPlacementId, delegate
                     {
                         print("------------------------------:2" + preStartupAdPlacementId);
-                        BRANELORSingleton<Lanlara.Util.BRANELORAdsPlacementManager>.instance.run();
+                        MonoSingletonBase<Lanlara.Util.BRANELORAdsPlacementManager>.instance.run();
                         LoadSceneManager.LoadLevel(nextLevel);
                     }));
                 }
                 else {
 
-                    yield return StartCoroutine(BRANELORSingleton<Lanlara.Util.BRANELORAdsPlacementManager>.instance.WaitAndShow(startupAdPlacementId, delegate
+                    yield return StartCoroutine(MonoSingletonBase<Lanlara.Util.BRANELORAdsPlacementManager>.instance.WaitAndShow(startupAdPlacementId, delegate
                     {
                         print ("-----loading next scene");
-                        BRANELORSingleton<Lanlara.Util.BRANELORAdsPlacementManager>.instance.run();
+                        MonoSingletonBase<Lanlara.Util.BRANELORAdsPlacementManager>.instance.run();
                         LoadSceneManager.LoadLevel(nextLevel);
                     }));
                 }
             }
             else {
                 print("-----loading next scene");
-                BRANELORSingleton<Lanlara.Util.BRANELORAdsPlacementManager>.instance.run();
+                MonoSingletonBase<Lanlara.Util.BRANELORAdsPlacementManager>.instance.run();
                 LoadSceneManager.LoadLevel(nextLevel);
             }
         }
@@ -602,15 +602,15 @@ public class TitleSceneController : IXVOVANLoggable
         // if yes --> discard guest, else preserve guest
 
 
-        if (r == UIMCSMessageBox.UIMCS_MESSAGEBOX_RESULT.YES)
+        if (r == UIMCSMessageBox.UIMCS_MESSAGEBOX_RESULT.positive)
         {
             RemoteLevelLoadManager.instance.clearLogin();
-            StartCoroutine(RemoteLevelLoadManager.instance.coIXVOVAN_login(BRANELORSingleton<OS_LoginManager>.instance.activeSession.uid, false, RemoteLevelLoadManager.MIGRATION_MODE.discard_guest));
+            StartCoroutine(RemoteLevelLoadManager.instance.coIXVOVAN_login(MonoSingletonBase<OS_LoginManager>.instance.activeSession.uid, false, RemoteLevelLoadManager.MIGRATION_MODE.discard_guest));
         }
         else
         {
             RemoteLevelLoadManager.instance.clearLogin();
-            StartCoroutine(RemoteLevelLoadManager.instance.coIXVOVAN_login(BRANELORSingleton<OS_LoginManager>.instance.activeSession.uid, false, RemoteLevelLoadManager.MIGRATION_MODE.preserve_guest));
+            StartCoroutine(RemoteLevelLoadManager.instance.coIXVOVAN_login(MonoSingletonBase<OS_LoginManager>.instance.activeSession.uid, false, RemoteLevelLoadManager.MIGRATION_MODE.preserve_guest));
         }
     }
 
@@ -656,7 +656,7 @@ public class TitleSceneController : IXVOVANLoggable
     IEnumerator onClickNativeLoginPlay()
     {
 
-        if (BRANELORSingleton<OS_LoginManager>.instance.nativeGameServiceUser.isSignedIn)
+        if (MonoSingletonBase<OS_LoginManager>.instance.nativeGameServiceUser.isSignedIn)
         {
             StartCoroutine(startNativeLoginPlayMode());
         }
@@ -664,7 +664,7 @@ public class TitleSceneController : IXVOVANLoggable
         {
             hideLoginBtns();
             setLoading(true);
-            BRANELORSingleton<OS_LoginManager>.instance.loginGoogle((success) =>
+            MonoSingletonBase<OS_LoginManager>.instance.loginGoogle((success) =>
                 {
                     if (success)
                     {
@@ -685,20 +685,20 @@ public class TitleSceneController : IXVOVANLoggable
     }
     IEnumerator startNativeLoginPlayMode()
     {
-        if (BRANELORSingleton<OS_LoginManager>.instance.nativeGameServiceUser.isSignedIn)
+        if (MonoSingletonBase<OS_LoginManager>.instance.nativeGameServiceUser.isSignedIn)
         {
             hideLoginBtns();
             // The session takes its login type from the native user, so the same path serves every
             // platform service. Signing in here uses migration mode normal, unlike auto-login,
             // which uses none.
-            BRANELORSingleton<OS_LoginManager>.instance.setActiveSession(BRANELORSingleton<OS_LoginManager>.instance.nativeGameServiceUser.loginType, BRANELORSingleton<OS_LoginManager>.instance.nativeGameServiceUser.UID, BRANELORSingleton<OS_LoginManager>.instance.nativeGameServiceUser.name, BRANELORSingleton<OS_LoginManager>.instance.nativeGameServiceUser.profile_url);
-            if (BRANELORSingleton<OS_LoginManager>.instance.HasActiveSession)
+            MonoSingletonBase<OS_LoginManager>.instance.setActiveSession(MonoSingletonBase<OS_LoginManager>.instance.nativeGameServiceUser.loginType, MonoSingletonBase<OS_LoginManager>.instance.nativeGameServiceUser.UID, MonoSingletonBase<OS_LoginManager>.instance.nativeGameServiceUser.name, MonoSingletonBase<OS_LoginManager>.instance.nativeGameServiceUser.profile_url);
+            if (MonoSingletonBase<OS_LoginManager>.instance.HasActiveSession)
             {
                 setLoading(true);
-                BRANELORSingleton<BRANELORFacebookManager>.instance.setLocalUser();
+                MonoSingletonBase<BRANELORFacebookManager>.instance.setLocalUser();
                 LoadGooglePlusFriends(() =>
                     {
-                        StartCoroutine(RemoteLevelLoadManager.instance.coIXVOVAN_login(BRANELORSingleton<OS_LoginManager>.instance.activeSession.uid, false, RemoteLevelLoadManager.MIGRATION_MODE.normal));
+                        StartCoroutine(RemoteLevelLoadManager.instance.coIXVOVAN_login(MonoSingletonBase<OS_LoginManager>.instance.activeSession.uid, false, RemoteLevelLoadManager.MIGRATION_MODE.normal));
                     });
             }
         }
@@ -717,14 +717,14 @@ public class TitleSceneController : IXVOVANLoggable
     {
 
         string btnTitle = TextManager.GetText("ABOUT_GUEST_PLAY_TITLE");
-        string btnBody = !BRANELORSingleton<OS_LoginManager>.instance.IsMigrationInProgress ? TextManager.GetText("ABOUT_GUEST_PLAY_BODY").Replace("##NATIVE_GAME_SERVICE_NAME##", GameUtil.getNativeGameServiceName()) : TextManager.GetText("ABOUT_CONTINUE_GUEST_PLAY_BODY").Replace("##NATIVE_GAME_SERVICE_NAME##", GameUtil.getNativeGameServiceName());
+        string btnBody = !MonoSingletonBase<OS_LoginManager>.instance.IsMigrationInProgress ? TextManager.GetText("ABOUT_GUEST_PLAY_BODY").Replace("##NATIVE_GAME_SERVICE_NAME##", GameUtil.getNativeGameServiceName()) : TextManager.GetText("ABOUT_CONTINUE_GUEST_PLAY_BODY").Replace("##NATIVE_GAME_SERVICE_NAME##", GameUtil.getNativeGameServiceName());
         string guestBody_migration_info = (TextManager.GetText("ABOUT_GUEST_PLAY_BODY_2").Replace("##NATIVE_GAME_SERVICE_NAME##", GameUtil.getNativeGameServiceName()));
         UIMCSMessageBox box = (KKHomeTools.createMsgBox(btnTitle, btnBody, TextManager.GetText("YES"), TextManager.GetText("NO")));
         yield return StartCoroutine(box.show());
 
         var r = box.dialogResult;
         box.close();
-        if (r == UIMCSMessageBox.UIMCS_MESSAGEBOX_RESULT.YES)
+        if (r == UIMCSMessageBox.UIMCS_MESSAGEBOX_RESULT.positive)
         {
             //guest mode
             UIMCSMessageBox box2 = (KKHomeTools.createMsgBox(btnTitle, guestBody_migration_info, TextManager.GetText("YES"), string.Empty));
@@ -733,9 +733,9 @@ public class TitleSceneController : IXVOVANLoggable
             yield return null;
 
 
-            if (BRANELORSingleton<OS_LoginManager>.instance.IsMigrationInProgress)
+            if (MonoSingletonBase<OS_LoginManager>.instance.IsMigrationInProgress)
             {
-                BRANELORSingleton<OS_LoginManager>.instance.cancelSetMigration();
+                MonoSingletonBase<OS_LoginManager>.instance.cancelSetMigration();
             }
 
 
@@ -756,12 +756,12 @@ public class TitleSceneController : IXVOVANLoggable
     IEnumerator startGuestMode()
     {
         setLoading(true);
-        if (BRANELORSingleton<OS_LoginManager>.instance.HasActiveSession)
+        if (MonoSingletonBase<OS_LoginManager>.instance.HasActiveSession)
         {
             print("using old guest account");
 
-            BRANELORSingleton<BRANELORFacebookManager>.instance.setLocalUser();
-            yield return StartCoroutine(RemoteLevelLoadManager.instance.coIXVOVAN_login(BRANELORSingleton<OS_LoginManager>.instance.activeSession.uid, true, RemoteLevelLoadManager.MIGRATION_MODE.none));
+            MonoSingletonBase<BRANELORFacebookManager>.instance.setLocalUser();
+            yield return StartCoroutine(RemoteLevelLoadManager.instance.coIXVOVAN_login(MonoSingletonBase<OS_LoginManager>.instance.activeSession.uid, true, RemoteLevelLoadManager.MIGRATION_MODE.none));
         }
         else
         {
@@ -777,17 +777,17 @@ public class TitleSceneController : IXVOVANLoggable
 
                     if (guest_id != null)
                     {
-                        BRANELORSingleton<OS_LoginManager>.instance.setActiveGuestLogin(guest_id);
+                        MonoSingletonBase<OS_LoginManager>.instance.setActiveGuestLogin(guest_id);
                     }
                 }
 
             }
 
 
-            if (BRANELORSingleton<OS_LoginManager>.instance.HasActiveSession)
+            if (MonoSingletonBase<OS_LoginManager>.instance.HasActiveSession)
             {
-                BRANELORSingleton<BRANELORFacebookManager>.instance.setLocalUser();
-                yield return StartCoroutine(RemoteLevelLoadManager.instance.coIXVOVAN_login(BRANELORSingleton<OS_LoginManager>.instance.activeSession.uid, true, RemoteLevelLoadManager.MIGRATION_MODE.none));
+                MonoSingletonBase<BRANELORFacebookManager>.instance.setLocalUser();
+                yield return StartCoroutine(RemoteLevelLoadManager.instance.coIXVOVAN_login(MonoSingletonBase<OS_LoginManager>.instance.activeSession.uid, true, RemoteLevelLoadManager.MIGRATION_MODE.none));
             }
             else
             {
@@ -933,7 +933,7 @@ public class TitleSceneController : IXVOVANLoggable
     /// <summary>
     /// loading may be unassigned, so this is the null-checked way to toggle it.
     /// </summary>
-    public void setLoading(bool isLoading)
+    public override void setLoading(bool isLoading)
     {
         if (loading != null)
         {
@@ -947,7 +947,7 @@ public class TitleSceneController : IXVOVANLoggable
         LoadSceneManager.LoadLevel("game_scene");
     }
 
-    KakaoManager kakaoMgr;
+    BRANELORFacebookManager kakaoMgr;
     public string preStartupAdPlacementId;
     public string startupAdPlacementId;
     public bool testGuestLogin;

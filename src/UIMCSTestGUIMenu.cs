@@ -1,5 +1,4 @@
 using UnityEngine;
-using BrimeLia;
 using Lanlara.Util;
 
 public class UIMCSTestGUIMenu : MonoBehaviour

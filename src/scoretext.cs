@@ -13,7 +13,7 @@ public class scoretext : MonoBehaviour
     {
 
         // Only refreshed while playing, so the last score stays shown afterwards.
-        if (Ball.instance.Phase == Ball.Phases.Playing)
+        if (Ball.instance.Phase == 2)
         {
             GetComponent<TextMesh>().text = "" + Ball.Score;
         }

@@ -10,8 +10,8 @@ public class zigzagandtap : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	    
-        // Slides down to y 15 during GetReady, then rises without limit once Ready or later.
-        if(Ball.instance.Phase == Ball.Phases.GetReady)
+        // Slides down to y 15 while waiting (phase 1), then rises without limit once playing or over.
+        if(Ball.instance.Phase == 1)
         {
             if( transform.position.y > 15.0f)
             {
@@ -19,7 +19,7 @@ public class zigzagandtap : MonoBehaviour {
             }
         }
 
-        if (Ball.instance.Phase >= Ball.Phases.Ready)
+        if (Ball.instance.Phase >= 2)
         {
             transform.position += new Vector3(0, 40.0f * Time.deltaTime, 0);
         }

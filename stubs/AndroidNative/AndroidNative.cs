@@ -93,7 +93,7 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 	public static Action<List<GPGameRequest>> ActionPendingGameRequestsDetected = delegate { };
 	public static Action<List<GPGameRequest>> ActionGameRequestsAccepted = delegate { };
 	public static Action<string> ActionOAuthTokenLoaded = delegate { };
-	public static Action<GooglePlayResult> ActionAvailableDeviceAccountsLoaded = delegate { };
+	public static Action<List<string>> ActionAvailableDeviceAccountsLoaded = delegate { };
 	public static Action<GooglePlayResult> ActionAchievementsLoaded = delegate { };
 	public static Action<GooglePlayResult> ActionFriendsListLoaded = delegate { };
 

@@ -22,7 +22,7 @@ public class FBResult
 public static class FB
 {
 	public static bool IsLoggedIn { get { return SPFacebook.loggedIn; } }
-	public static void API(string query, Facebook.HttpMethod method, Action<FBResult> callback)
+	public static void API(string query, Facebook.HttpMethod method, Action<FBResult> callback, Dictionary<string, string> formData = null)
 	{
 		FB_Result r = SPFacebook.graph(query);
 		callback(new FBResult { Error = r.Error, Text = r.RawData });
@@ -66,7 +66,7 @@ public class SPFacebook : SA_Singleton<SPFacebook>
 	public class Api
 	{
 		public bool IsLoggedIn { get { return loggedIn; } }
-		public void API(string query, FB_HttpMethod method, Action<FB_Result> callback) { callback(graph(query)); }
+		public void API(string query, FB_HttpMethod method, Action<FB_Result> callback, Dictionary<string, string> formData = null) { callback(graph(query)); }
 		public void Logout() { loggedIn = false; }
 	}
 

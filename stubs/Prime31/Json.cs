@@ -9,12 +9,12 @@ namespace Prime31
 {
 	public static class Json
 	{
-		static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true, PropertyNameCaseInsensitive = true };
+		static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true, PropertyNameCaseInsensitive = true, NumberHandling = System.Text.Json.Serialization.JsonNumberHandling.AllowReadingFromString };
 
 		/// <summary>Objects as Hashtable, arrays as ArrayList, numbers as double.</summary>
-		/// <summary>Objects as Hashtable, arrays as ArrayList, numbers as double.</summary>
+		/// <summary>Objects as Dictionary&lt;string, object&gt;, arrays as List&lt;object&gt;, numbers as double.</summary>
 		public static object jsonDecode(string json) { return decode(json); }
-		public static object decode(string json) { return parse(json, () => new Hashtable(), () => new ArrayList(), false); }
+		public static object decode(string json) { return parse(json, () => new Dictionary<string, object>(), () => new List<object>(), false); }
 
 		/// <summary>Parses JSON into the given object and array types; null when it is not JSON.</summary>
 		internal static object parse(string json, Func<IDictionary> newObject, Func<IList> newArray, bool integers)
@@ -60,10 +60,11 @@ namespace Prime31
 		}
 	}
 
-	public static class ResultLogger
-	{
-		public static void logObject(object result) { UnityEngine.Debug.Log(Json.encode(result)); }
-	}
+}
+
+public static class ResultLogger
+{
+	public static void logObject(object result) { UnityEngine.Debug.Log(Prime31.Json.encode(result)); }
 }
 
 namespace ANMiniJSON

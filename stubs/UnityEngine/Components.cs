@@ -101,6 +101,7 @@ namespace UnityEngine
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
+		public int sortingLayerID;
 	}
 
 	public class TextMesh : Component

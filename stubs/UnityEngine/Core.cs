@@ -52,9 +52,15 @@ namespace UnityEngine
 		public static void DrawLine(Vector3 start, Vector3 end) { }
 	}
 
+	public enum KeyCode { None, Escape }
+
 	public static class Input
 	{
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
+		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
+		/// <summary>Host API: a key pressed during the next frame.</summary>
+		public static void PressKey(KeyCode key) { keysDown.Add(key); }
 		public static float GetAxis(string name) { return axes.TryGetValue(name, out float v) ? v : 0f; }
 		public static float GetAxisRaw(string name) { return GetAxis(name); }
 		/// <summary>Host API: holds an axis (a swipe is an axis held for one frame).</summary>
@@ -66,8 +72,9 @@ namespace UnityEngine
 		{
 			foreach (string name in releaseAtEndOfFrame) axes[name] = 0f;
 			releaseAtEndOfFrame.Clear();
+			keysDown.Clear();
 		}
-		internal static void reset() { axes.Clear(); releaseAtEndOfFrame.Clear(); }
+		internal static void reset() { axes.Clear(); releaseAtEndOfFrame.Clear(); keysDown.Clear(); }
 	}
 
 	public struct Resolution { public int width, height, refreshRate; }

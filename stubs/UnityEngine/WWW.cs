@@ -72,5 +72,11 @@ namespace UnityEngine
 		public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? "").Replace("%20", "+"); }
 	}
 
-	public class AssetBundle : Object { }
+	/// <summary>No bundles are downloaded here: an empty bundle.</summary>
+	public class AssetBundle : Object
+	{
+		public Object mainAsset { get { return null; } }
+		public Object LoadAsset(string name) { return null; }
+		public void Unload(bool unloadAllLoadedObjects) { }
+	}
 }

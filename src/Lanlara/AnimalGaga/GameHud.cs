@@ -1,4 +1,5 @@
 using UnityEngine;
+using DorroRix;
 
 namespace Lanlara.AnimalGaga{
 	/// <summary>

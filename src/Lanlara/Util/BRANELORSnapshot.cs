@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.IO;
 using Lanlara.Util;
-using BrimeLia;
 
 namespace Lanlara.Util
 {
@@ -33,7 +32,7 @@ namespace Lanlara.Util
         void ToyEngine_OnGameWillOver(ToyEngine obj)
         {
             // Only the MAIN engine's game over triggers a capture; other owners are ignored.
-            if (obj.owner == ToyEngine.Owner.MAIN)
+            if (obj.owner == ToyEngine.OWNER.player)
                 StartCoroutine(takeSnapshot());
         }
 

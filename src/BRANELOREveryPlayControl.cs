@@ -1,0 +1,48 @@
+using System;
+using DorroRix;
+using UnityEngine;
+
+/// <summary>
+/// Records rounds with Everyplay when the player's auto-record option is on, and shares the last
+/// recording; the control panel is its window.
+/// </summary>
+public class BRANELOREveryPlayControl : MonoSingletonBase<BRANELOREveryPlayControl>
+{
+	public static event Action OnRecordingStopped;
+	public GameObject controlPanel;
+	public const string K_AUTO_RECORD = "DF_AUTO_RECORD";
+
+	public bool isRecording { get; private set; }
+	public bool hasRecord { get; private set; }
+
+	public void handleAutoRecord()
+	{
+		if (PlayerPrefs.GetInt(K_AUTO_RECORD, 0) == 1) isRecording = true;
+	}
+
+	public void StopRecording()
+	{
+		if (!isRecording) return;
+		isRecording = false;
+		hasRecord = true;
+		if (OnRecordingStopped != null) OnRecordingStopped();
+	}
+
+	/// <summary>
+	/// At the end of a round the recording controls close.
+	/// </summary>
+	public void shutdownRecordingAccess()
+	{
+		if (controlPanel != null) controlPanel.SetActive(false);
+	}
+
+	public void shareVideo()
+	{
+		if (hasRecord) Everyplay.ShowSharingModal();
+	}
+
+	public void toggleControlPanel(bool backbutton)
+	{
+		if (controlPanel != null) controlPanel.SetActive(!controlPanel.activeSelf);
+	}
+}

@@ -1,0 +1,97 @@
+using System;
+using System.Collections;
+using DorroRix;
+using UnityEngine;
+
+/// <summary>
+/// The game's persistent home manager: alerts, the player's invitation counts and wallet, and the
+/// steps that lead into a round.
+/// </summary>
+public class KKHomeManager : MonoSingletonBase<KKHomeManager>
+{
+	public enum KK_MESSAGE_TYPE { message, invitation, ticket }
+
+	public InvitationInfo invitationInfo = new InvitationInfo();
+
+	public override void Awake()
+	{
+		base.Awake();
+		DontDestroyOnLoad(gameObject);
+	}
+
+	public void alert(string title, string body)
+	{
+		StartCoroutine(alert(title, body, null, "DIALOG_OK"));
+	}
+
+	/// <summary>
+	/// Shows a one-button box (texts are keys of TextManager or plain text); the callback runs once
+	/// it is closed.
+	/// </summary>
+	public IEnumerator alert(string title, string body, Action onClose, string btnTitle)
+	{
+		UIMCSMessageBox box = KKHomeTools.createMsgBox(TextManager.GetText(title), TextManager.GetText(body), TextManager.GetText(btnTitle), string.Empty);
+		yield return StartCoroutine(box.show());
+		box.close();
+		if (onClose != null) onClose();
+	}
+
+	/// <summary>
+	/// Reads the invitation counts that the login reply carries in the user's "invitation" table.
+	/// </summary>
+	public void retrieveInvitationsInfo()
+	{
+		Hashtable inv = GameProgressManager.GetInstance().User["invitation"] as Hashtable;
+		if (inv != null) invitationInfo = Prime31.Json.decodeObject<InvitationInfo>(inv);
+	}
+
+	/// <summary>
+	/// The player's coins as the server last reported them.
+	/// </summary>
+	public int _coins_in_possesion
+	{
+		get { return GameProgressManager.GetInstance().User.ContainsKey("coins") ? GameProgressManager.GetInstance().User.getInt("coins") : 0; }
+	}
+
+	/// <summary>
+	/// A two-button question; onYes or onNo runs after the answer.
+	/// </summary>
+	public IEnumerator confirm(string title, string body, Action onYes, Action onNo, string yesTitle, string noTitle)
+	{
+		UIMCSMessageBox box = KKHomeTools.createMsgBox(TextManager.GetText(title), TextManager.GetText(body), TextManager.GetText(yesTitle), TextManager.GetText(noTitle));
+		yield return StartCoroutine(box.show());
+		bool yes = box.dialogResult == UIMCSMessageBox.UIMCS_MESSAGEBOX_RESULT.positive;
+		box.close();
+		if (yes && onYes != null) onYes();
+		if (!yes && onNo != null) onNo();
+	}
+
+	/// <summary>
+	/// Back to a new round.
+	/// </summary>
+	public void doGameReady()
+	{
+		LoadSceneManager.LoadLevel("game_scene");
+	}
+
+	public void doPostKakaoStory()
+	{
+		BRANELORFacebookManager.instance.postStory();
+	}
+
+	/// <summary>
+	/// A guest moves to the native game service: the migration starts and the title scene offers
+	/// the sign-in.
+	/// </summary>
+	public void migrateToFacebook()
+	{
+		OS_LoginManager.instance.setMigrationBegin(OS_LoginManager.LOGIN_TYPE.googleplus);
+		GameProgressManager.GetInstance().NeedResetGame = true;
+		LoadSceneManager.LoadLevel("splash");
+	}
+
+	public string getKakaoErrorMessage(string code)
+	{
+		return TextManager.GetText("KAKAO_ERROR_" + code);
+	}
+}

@@ -1,0 +1,94 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The home scene's menu manager: its content panels and the back navigation between them,
+/// alerts and toasts, and the profile image cache.
+/// </summary>
+public class KakaoLBManager : MonoBehaviour
+{
+	public static KakaoLBManager instance;
+	public PanelAnimationController[] contentsPanels;
+	public PanelAnimationController invitePanel;
+	public PanelAnimationController pvpRankingPanel;
+	readonly Stack<PanelAnimationController> opened = new Stack<PanelAnimationController>();
+
+	void Awake()
+	{
+		instance = this;
+	}
+
+	public static string getFBCacheDir()
+	{
+		return Application.persistentDataPath + "/fbcache/";
+	}
+
+	public static string fbImgFileNm(string uid)
+	{
+		return uid + ".png";
+	}
+
+	public void initContentsPanels()
+	{
+		foreach (PanelAnimationController p in contentsPanels)
+			p.gameObject.BroadcastMessage("updateContents", SendMessageOptions.DontRequireReceiver);
+	}
+
+	void closeAll()
+	{
+		while (opened.Count > 0) opened.Pop().shown(false);
+	}
+
+	public void onLogout()
+	{
+		closeAll();
+	}
+
+	public void onUnregister()
+	{
+		closeAll();
+	}
+
+	void open(PanelAnimationController panel)
+	{
+		opened.Push(panel);
+		panel.shown(true);
+	}
+
+	public void onMenuStripInvite()
+	{
+		open(invitePanel);
+	}
+
+	public IEnumerator onClickPvpRanking()
+	{
+		open(pvpRankingPanel);
+		yield return null;
+	}
+
+	/// <summary>
+	/// A panel closed itself; the one opened before it shows again.
+	/// </summary>
+	public void onNavBackPanel()
+	{
+		if (opened.Count > 0) opened.Pop();
+		if (opened.Count > 0) opened.Peek().shown(true);
+	}
+
+	public void alert(string title, string body)
+	{
+		StartCoroutine(coShow(KKHomeTools.createMsgBox(title, body, TextManager.GetText("DIALOG_OK"), string.Empty), 0f));
+	}
+
+	public void toast(string title, string body)
+	{
+		StartCoroutine(coShow(KKHomeTools.createMsgBox(title, body, string.Empty, string.Empty, "panel small message box"), 1.8f));
+	}
+
+	IEnumerator coShow(UIMCSMessageBox box, float duration)
+	{
+		yield return StartCoroutine(duration > 0 ? box.show(duration) : box.show());
+		box.close();
+	}
+}

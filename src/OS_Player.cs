@@ -1,0 +1,13 @@
+/// <summary>
+/// The signed-in player as the social layer knows them.
+/// </summary>
+public class OS_Player
+{
+	static OS_Player _instance;
+	public static OS_Player instance { get { return _instance ?? (_instance = new OS_Player()); } }
+
+	public string uid = string.Empty;
+	public string name = string.Empty;
+	public string profile_url = string.Empty;
+	public int level;
+}
