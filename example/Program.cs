@@ -1,6 +1,7 @@
-// Host program: does what Unity does for this game. Loads build index 0 and runs frames, printing
-// what the player would see.
-//   dotnet run --project example -- [--seconds N] [--data DIR] [--verbose]
+// Host program: does what Unity does for this game. Starts the game server stand-in (unless
+// --no-server), loads build index 0 and runs frames, printing what the player would see.
+//   dotnet run --project example -- [--seconds N] [--data DIR] [--verbose] [--no-server]
+//       [--google NAME] [--press HANDLER_OR_NAME[@SECONDS]] [--swipe left|right[@SECONDS]] [--wait SECONDS]
 using System;
 using System.IO;
 using UnityEngine;
@@ -10,7 +11,9 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		float seconds = 10f;
+		bool server = true;
 		string data = Path.Combine(Directory.GetCurrentDirectory(), "save");
+		var actions = new System.Collections.Generic.List<(string, string)>();
 		for (int i = 0; i < args.Length; i++)
 		{
 			switch (args[i])
@@ -18,14 +21,22 @@ public static class Program
 				case "--seconds": seconds = float.Parse(args[++i], System.Globalization.CultureInfo.InvariantCulture); break;
 				case "--data": data = args[++i]; break;
 				case "--verbose": EngineHost.verbose = true; break;
-				default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
+				case "--no-server": server = false; break;
+				case "--google": GooglePlayConnection.localPlayer = new GooglePlayerTemplate("g-" + args[i + 1].ToLowerInvariant(), args[++i]); break;
+				default: actions.Add((args[i], args[++i])); break;
 			}
 		}
-		EngineHost.Reset(data);
-		EngineHost.output = line => Console.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0,7:F2}s {1}", Time.time, line));
-		Scenes.Register();
-		EngineHost.LoadScene(0);
-		EngineHost.RunUntil(() => Application.quitRequested, seconds);
+		using (GameServer.Server gameServer = server ? new GameServer.Server("127.0.0.1:18080") : null)
+		{
+			gameServer?.Start();
+			EngineHost.Reset(data);
+			EngineHost.output = line => Console.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0,7:F2}s {1}", Time.time, line));
+			foreach (var (option, value) in actions) Host.Parse(option, value);
+			Scenes.Register();
+			EngineHost.LoadScene(0);
+			bool built = false;
+			EngineHost.RunUntil(() => { if (built) Host.Frame(); built = true; return Application.quitRequested; }, seconds);
+		}
 		foreach (string error in EngineHost.errors) Console.Error.WriteLine("[error] " + error);
 		return 0;
 	}

@@ -1,5 +1,9 @@
 // The host's scenes: each builder puts the game's own components on GameObjects and wires their
 // public fields as the scene file in the editor would. Registered by name in build order.
+using System;
+using System.Collections.Generic;
+using DorroRix;
+using Lanlara.Util;
 using UnityEngine;
 
 public static class Scenes
@@ -8,6 +12,40 @@ public static class Scenes
 	{
 		EngineHost.RegisterScene("intro", Intro);
 		EngineHost.RegisterScene("splash", Splash);
+		EngineHost.RegisterScene("title", Title);
+	}
+
+	/// <summary>A node with the given components, under a parent.</summary>
+	public static GameObject Node(string name, Transform parent, params Type[] components)
+	{
+		var go = new GameObject(name, components);
+		if (parent != null) go.transform.SetParent(parent, false);
+		return go;
+	}
+
+	public static UILabel Label(string name, Transform parent, string text = "")
+	{
+		UILabel label = Node(name, parent, typeof(UILabel)).GetComponent<UILabel>();
+		label.text = text;
+		return label;
+	}
+
+	/// <summary>A button that sends its handler's name to the target, as NGUI's UIButtonMessage does.</summary>
+	public static GameObject Button(string name, Transform parent, GameObject target, string handler, string title = "")
+	{
+		GameObject go = Node(name, parent, typeof(UIImageButton), typeof(UIButtonMessage));
+		UIButtonMessage msg = go.GetComponent<UIButtonMessage>();
+		msg.target = target;
+		msg.functionName = handler;
+		Label("label", go.transform, title);
+		return go;
+	}
+
+	public static UIPanel Panel(string name, Transform parent, bool active = true)
+	{
+		UIPanel panel = Node(name, parent, typeof(UIPanel)).GetComponent<UIPanel>();
+		panel.gameObject.SetActive(active);
+		return panel;
 	}
 
 	static void Intro()
@@ -17,6 +55,82 @@ public static class Scenes
 
 	static void Splash()
 	{
-		new GameObject("splash");
+		GameObject root = Node("splash", null);
+		var splash = root.AddComponent<StartSceneController>();
+		splash.panelKakao = Panel("panel platform logo", root.transform);
+		splash.panelPublisher_1 = Panel("panel publisher logo", root.transform);
+		splash.panelLoading = Panel("panel loading", root.transform);
+		Label("label", splash.panelLoading.transform, "Loading...");
+		splash.splash_audio = root.AddComponent<AudioSource>();
+		splash.splash_audio.clip = new AudioClip { name = "splash jingle" };
+		splash.tutorialScene = "";
+		splash.titleScene = "title";
+		GameObject logo = Node("logo", splash.panelKakao.transform, typeof(SplashIPadControl));
+		logo.GetComponent<SplashIPadControl>().targetScale = Vector3.one;
+		root.AddComponent<UIMCS_Preloader>().uiPath = new[] { "panel message box", "panel loading" };
+	}
+
+	/// <summary>The managers that the title scene's loader makes and keeps for the whole game.</summary>
+	static GameObject SingletonLoader()
+	{
+		return EngineHost.Prefab(() =>
+		{
+			GameObject root = Node("singletons", null);
+			root.AddComponent<TextManager>();
+			AudioController audio = root.AddComponent<AudioController>();
+			audio.AudioCategories = new[]
+			{
+				new AudioCategory { Name = "Music", AudioItems = new[] { "bgm_home", "bgm_game", "bgm_game_result" } },
+				new AudioCategory { Name = "SFX", AudioItems = new[] { "jump", "Subtle Jump with Voice", "Arcade Game Jump 21", "Game Over Arcade 6",
+					"sfx_ui_loading_panel_moving", "sfx_money_count_lp", "sfx_money_count_done", "fx_home_button_click", "fx_game_wind",
+					"slot_btn", "slot_stop", "slot_wheel", "second_player_engine_start", "sfx_countdown", "sfx_shut", "sfx_coin" } },
+				new AudioCategory { Name = "Voice", AudioItems = new[] { "Character Death Voice 11", "vo_boss_enter_03_2" } },
+			};
+			root.AddComponent<BRANELOR_AudioConfig>();
+			root.AddComponent<OS_LoginManager>();
+			root.AddComponent<BRANELORFacebookManager>();
+			root.AddComponent<RemoteLevelLoadManager>();
+			root.AddComponent<KKHomeManager>();
+			root.AddComponent<BRANELORAudioManager>();
+			root.AddComponent<BRANELORAdsPlacementManager>();
+			var review = root.AddComponent<BRANELOR_ConfirmReviewManager>();
+			review.startConfirmReviewAfterPlayTimeInSec = 60;
+			review.confirmReviewEveryRound = 3;
+			root.AddComponent<BRANELOR_LoadingNotice>();
+			root.AddComponent<BRANELORServerGameSettingConfigManager>().key = "server_game_setting";
+			root.AddComponent<BRANELORLeaderboard>();
+			root.AddComponent<OS_GameData>();
+			root.AddComponent<OSTimeManager>();
+			root.AddComponent<GameResultReporter>();
+			root.AddComponent<BRANELORAuthManager>();
+			root.AddComponent<OS_InboxData>();
+			LoadSceneManager loader = root.AddComponent<LoadSceneManager>();
+			loader.sfx_shutsound = "sfx_shut";
+			loader.loadingSceneEffectorPrefab = Node("loading effect", null, typeof(Animator), typeof(SceneLoadingEffector));
+			GameObject vs = Node("vs loading effect", null, typeof(Animator), typeof(SceneLoadingEffector));
+			Node("vs", vs.transform, typeof(Animator), typeof(OS_VSLoadingScene));
+			loader.vsLoadingSceneEffectorPrefab = vs;
+			return root;
+		});
+	}
+
+	static void Title()
+	{
+		GameObject root = Node("title", null);
+		var title = root.AddComponent<TitleSceneController>();
+		title.singletonLoaderPerfab = SingletonLoader();
+		title.nextLevel = "game_scene";
+		title.loading = Panel("loading", root.transform, false);
+		title.lblLadingInfo = Label("loading info", title.loading.transform);
+		title.pnlProgressbar = Panel("progress", root.transform, false);
+		title.uiProgressbar = Node("bar", title.pnlProgressbar.transform, typeof(UISlider)).GetComponent<UISlider>();
+		title.lblProgress = Label("progress label", title.pnlProgressbar.transform);
+		title.pnlBtnsLogin = Panel("login buttons", root.transform, false);
+		Button("btn google play", title.pnlBtnsLogin.transform, root, "onClickNativeLoginPlay", "Google Play");
+		Button("btn guest", title.pnlBtnsLogin.transform, root, "onClickGuestPlay", "Guest play");
+		title.pnlBtnsGuestLogin = Panel("guest login buttons", root.transform, false);
+		Button("btn guest", title.pnlBtnsGuestLogin.transform, root, "onClickGuestPlay", "Guest play");
+		GameObject notice = Node("notice button", root.transform, typeof(BRANELOR_UI_NoticeBtn));
+		Button("btn notice", notice.transform, notice, "openNoticeListPopup", "Notice");
 	}
 }

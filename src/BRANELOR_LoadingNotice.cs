@@ -16,9 +16,8 @@ public class BRANELOR_LoadingNotice : MonoBehaviour {
 
 	public void syncData( object level ) 
 	{
-		// The list must be an ArrayList; if the value is missing or of another type, the loop
-		// below throws.
-		ArrayList notices = objectExtension.getObject(level,"loading_notice") as ArrayList;
+		// The list must be present; if the value is missing or not a list, the loop below throws.
+		IList notices = objectExtension.getObject(level,"loading_notice") as IList;
 
 		loading_notices.Clear();
 

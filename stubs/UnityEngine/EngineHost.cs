@@ -129,6 +129,7 @@ namespace UnityEngine
 			processDestroys();
 			Input.endFrame();
 			processLoad();
+			processDestroys();
 		}
 
 		static void runStarts()

@@ -134,6 +134,31 @@ namespace UnityEngine
 
 		static readonly Assembly engineAssembly = typeof(Object).Assembly;
 
+		static bool serialized(FieldInfo f) { return (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsInitOnly; }
+
+		/// <summary>
+		/// As Unity's serializer leaves a new script: serialized strings are "", lists and arrays
+		/// empty, and [Serializable] classes made.
+		/// </summary>
+		public static void initializeSerialized(object target)
+		{
+			for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (!serialized(f) || f.GetValue(target) != null) continue;
+					Type ft = f.FieldType;
+					if (ft == typeof(string)) f.SetValue(target, "");
+					else if (ft.IsArray) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(ft));
+					else if (ft.IsClass && ft.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
+					{
+						object value = Activator.CreateInstance(ft);
+						f.SetValue(target, value);
+						if (ft != t) initializeSerialized(value);
+					}
+				}
+		}
+
 		/// <summary>Copies what Unity serializes: public and [SerializeField] fields (all fields of the stand-ins).</summary>
 		public static void copyFields(object from, object to, Dictionary<object, object> map)
 		{
@@ -141,8 +166,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					bool serialized = (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized;
-					if (!serialized && t.Assembly != engineAssembly) continue;
+					if (!serialized(f) && t.Assembly != engineAssembly || f.IsInitOnly) continue;
 					f.SetValue(to, remap(f.GetValue(from), map));
 				}
 			}
@@ -214,6 +238,7 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			var c = (Component)Activator.CreateInstance(type);
+			Cloner.initializeSerialized(c);
 			attach(c);
 			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
 				foreach (Type need in new[] { r.m_Type0, r.m_Type1 })

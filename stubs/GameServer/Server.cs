@@ -1,0 +1,224 @@
+// Stand-in for the game's server: an HTTP server on loopback that answers the APIs the game's
+// BRANELORServerUtil builds urls for (/api/NAME?uid=..&k=v..&hash=..), with JSON computed from the
+// request and players kept in memory by uid. Scalar values travel as text, as the game reads them.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using System.Threading;
+
+namespace GameServer
+{
+	public class Player
+	{
+		public string uid, nickname;
+		public bool isGuest;
+		public int tickets = 5, coins = 100, bestScore, reputation, rounds;
+		public string reviewedVersion = "";
+		public List<JsonObject> mailbox = new List<JsonObject>();
+		public HashSet<string> claimedClicks = new HashSet<string>();
+	}
+
+	public class Server : IDisposable
+	{
+		readonly HttpListener listener = new HttpListener();
+		readonly string sigKey, levelText, host;
+		public readonly Dictionary<string, Player> players = new Dictionary<string, Player>();
+		public readonly List<string> stats = new List<string>();
+		int guests, mails;
+		public string serverStatus = "ok";
+
+		/// <summary>host is "127.0.0.1:18080"; the sig key and level come from the files beside the server.</summary>
+		public Server(string host)
+		{
+			this.host = host;
+			string dir = AppContext.BaseDirectory;
+			sigKey = JsonNode.Parse(File.ReadAllText(Path.Combine(dir, "DorroRixConfig_steps.asset")))["fields"]["sig_key"].GetValue<string>();
+			levelText = signedLevel(File.ReadAllText(Path.Combine(dir, "level.json")));
+			listener.Prefixes.Add("http://" + host + "/");
+		}
+
+		public void Start()
+		{
+			listener.Start();
+			new Thread(() =>
+			{
+				while (listener.IsListening)
+				{
+					HttpListenerContext ctx;
+					try { ctx = listener.GetContext(); } catch (Exception) { return; }
+					try { answer(ctx); } catch (Exception e) { reply(ctx, new JsonObject { ["error_code"] = "SERVER_ERROR", ["error_msg"] = e.Message }); }
+				}
+			}) { IsBackground = true }.Start();
+		}
+
+		public void Dispose() { listener.Close(); }
+
+		public static string md5(string s) { return Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(s))).ToLowerInvariant(); }
+
+		/// <summary>The level with its validation key: the keyed hash of the level table in canonical form.</summary>
+		string signedLevel(string json)
+		{
+			JsonObject doc = JsonNode.Parse(json).AsObject();
+			var sb = new StringBuilder();
+			canonical(sb, doc["level"]);
+			doc["validation_key"] = md5(sigKey + "|" + sb);
+			return doc.ToJsonString();
+		}
+
+		static void canonical(StringBuilder sb, JsonNode n)
+		{
+			if (n is JsonObject o)
+			{
+				sb.Append('{');
+				foreach (var kv in o.OrderBy(kv => kv.Key, StringComparer.Ordinal)) { sb.Append(kv.Key).Append(':'); canonical(sb, kv.Value); sb.Append(','); }
+				sb.Append('}');
+			}
+			else if (n is JsonArray a)
+			{
+				sb.Append('[');
+				foreach (JsonNode i in a) { canonical(sb, i); sb.Append(','); }
+				sb.Append(']');
+			}
+			else if (n == null) sb.Append("null");
+			else if (n.GetValueKind() == JsonValueKind.Number) sb.Append(n.GetValue<double>().ToString("R", CultureInfo.InvariantCulture));
+			else if (n.GetValueKind() == JsonValueKind.True || n.GetValueKind() == JsonValueKind.False) sb.Append(n.GetValue<bool>() ? "true" : "false");
+			else sb.Append(n.GetValue<string>());
+		}
+
+		static void reply(HttpListenerContext ctx, JsonNode body)
+		{
+			byte[] bytes = Encoding.UTF8.GetBytes(body is JsonValue v && v.GetValueKind() == JsonValueKind.String ? v.GetValue<string>() : body.ToJsonString());
+			ctx.Response.ContentType = "application/json";
+			ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+			ctx.Response.Close();
+		}
+
+		void answer(HttpListenerContext ctx)
+		{
+			string path = ctx.Request.Url.AbsolutePath;
+			string query = ctx.Request.Url.Query.TrimStart('?');
+			var q = query.Split('&', StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split('=', 2))
+				.ToDictionary(p => Uri.UnescapeDataString(p[0].Replace('+', ' ')), p => p.Length > 1 ? Uri.UnescapeDataString(p[1].Replace('+', ' ')) : "");
+			if (path == "/gslog")
+			{
+				lock (stats) stats.Add(query);
+				reply(ctx, new JsonObject { ["result"] = "ok" });
+				return;
+			}
+			if (!path.StartsWith("/api/")) { ctx.Response.StatusCode = 404; ctx.Response.Close(); return; }
+			int at = query.LastIndexOf("&hash=", StringComparison.Ordinal);
+			if (at < 0 || md5(sigKey + "|" + query.Substring(0, at)) != q["hash"])
+			{
+				reply(ctx, new JsonObject { ["error_code"] = "BAD_HASH", ["error_msg"] = "request signature does not match" });
+				return;
+			}
+			lock (players) reply(ctx, api(path.Substring(5), q));
+		}
+
+		string get(Dictionary<string, string> q, string key) { return q.TryGetValue(key, out string v) ? v : ""; }
+
+		Player player(Dictionary<string, string> q)
+		{
+			if (!players.TryGetValue(get(q, "uid"), out Player p)) throw new InvalidOperationException("unknown user " + get(q, "uid"));
+			return p;
+		}
+
+		JsonNode api(string name, Dictionary<string, string> q)
+		{
+			switch (name)
+			{
+				case "health_check": return new JsonObject { ["server_status"] = serverStatus, ["info_url"] = "http://" + host + "/offline" };
+				case "check_notice":
+					return new JsonObject
+					{
+						["eula"] = new JsonObject { ["ver"] = "1", ["title"] = "Terms of service" },
+						["notice"] = new JsonArray(new JsonObject { ["id"] = "1", ["title"] = "Welcome to the ball run", ["contents"] = "http://" + host + "/notice/1" }),
+					};
+				case "get_guest_id": return new JsonObject { ["guest_id"] = "guest-" + (++guests).ToString("0000") };
+				case "login": return login(q);
+				case "remote_level": return JsonValue.Create(levelText);
+				default: throw new InvalidOperationException("unknown api " + name);
+			}
+		}
+
+		/// <summary>
+		/// Signs a user in, making the account on first sight. A guest moving to a signed-in account
+		/// merges when the account is new; an existing account reports migrated 0 with its name until
+		/// the player picks discard_guest or preserve_guest.
+		/// </summary>
+		JsonNode login(Dictionary<string, string> q)
+		{
+			string uid = get(q, "uid"), guestId = get(q, "guest_id"), mode = get(q, "migration_mode");
+			var migration = new JsonObject { ["migrated"] = "0" };
+			bool exists = players.ContainsKey(uid);
+			if (guestId != "" && players.TryGetValue(guestId, out Player guest))
+			{
+				if (!exists || mode == "preserve_guest")
+				{
+					players.Remove(guestId);
+					guest.uid = uid;
+					guest.isGuest = false;
+					guest.nickname = get(q, "nickname");
+					players[uid] = guest;
+					migration["migrated"] = "1";
+				}
+				else if (mode == "discard_guest")
+				{
+					players.Remove(guestId);
+					migration["migrated"] = "1";
+				}
+				else migration["old_name"] = players[uid].nickname;
+			}
+			if (!players.TryGetValue(uid, out Player p))
+				players[uid] = p = new Player { uid = uid, nickname = get(q, "nickname"), isGuest = get(q, "is_guest") == "1" };
+			var reply = result(p);
+			reply["server"] = host;
+			reply["migration_info"] = migration;
+			reply["alarms"] = new JsonArray();
+			reply["reviewed_version"] = p.reviewedVersion;
+			reply["world"] = new JsonObject { ["data_ver"] = JsonNode.Parse(levelText)["level"]["ver"].GetValue<string>() };
+			reply["auth_key"] = md5(uid + sigKey).Substring(0, 16);
+			return reply;
+		}
+
+		/// <summary>What every reply about a player carries: the user, the player's data, mailbox and stage logs.</summary>
+		JsonObject result(Player p)
+		{
+			return new JsonObject
+			{
+				["user"] = new JsonObject
+				{
+					["uid"] = p.uid, ["nickname"] = p.nickname, ["tickets"] = p.tickets.ToString(), ["coins"] = p.coins.ToString(),
+					["best_score"] = p.bestScore.ToString(), ["reputation_score"] = p.reputation.ToString(), ["reviewed_version"] = p.reviewedVersion,
+					["login_continued"] = "1", ["login_contined_last"] = "1", ["next_login_continued_time"] = "86400",
+					["lived_versions"] = new JsonArray("1.0.0"),
+				},
+				["player"] = new JsonObject
+				{
+					["primary_commander_inventory_id"] = "1",
+					["commanders"] = new JsonArray(new JsonObject { ["inventory_id"] = "1", ["commander_id"] = "c01", ["level"] = "1", ["exp"] = "0", ["special_level"] = "0" }),
+				},
+				["mailbox"] = new JsonArray(p.mailbox.Select(m => (JsonNode)m.DeepClone()).ToArray()),
+				["stage_clear_logs"] = new JsonArray(new JsonObject { ["area_id"] = "1", ["level_id"] = "1", ["best_score"] = p.bestScore.ToString(), ["clear_rank"] = "0" }),
+			};
+		}
+
+		public static void Main(string[] args)
+		{
+			string host = args.Length > 0 ? args[0] : "127.0.0.1:18080";
+			using (var server = new Server(host))
+			{
+				server.Start();
+				Console.WriteLine("game server stand-in on http://" + host + "/ (Ctrl+C to stop)");
+				Thread.Sleep(Timeout.Infinite);
+			}
+		}
+	}
+}
