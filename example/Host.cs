@@ -48,6 +48,7 @@ public static class Host
 				float dir = parts[0] == "left" ? -1f : 1f;
 				Add("swipe " + parts[0], () => { if (!due()) return false; Input.PulseAxis("Horizontal", dir); return true; });
 				break;
+			case "--back": Add("back", () => { if (!due()) return false; Input.PressKey(KeyCode.Escape); return true; }); break;
 			case "--wait":
 				float until = -1;
 				Add("wait " + value, () => { if (until < 0) until = Time.time + float.Parse(value, CultureInfo.InvariantCulture); return Time.time >= until; });

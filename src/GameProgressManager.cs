@@ -133,7 +133,7 @@ public class GameProgressManager : MonoBehaviour
 	{
 		ArrayList notices = remoteNotice == null ? null : remoteNotice["notice"] as ArrayList;
 		if (notices == null) return null;
-		foreach (object n in notices)
+		foreach (Hashtable n in notices)
 		{
 			string id = n.getString("id");
 			if (PlayerPrefs.GetInt("DF_NOTICE_SHOWN_" + id, 0) == 0) return id;

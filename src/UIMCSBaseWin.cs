@@ -1,18 +1,23 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Base of the game's windows: the device back button (Escape) calls HandleOnBackButtonPressed,
-/// which by default asks whether to leave the game.
+/// Base of the game's windows: the device back button (Escape) goes to the window shown last, whose
+/// HandleOnBackButtonPressed by default asks whether to leave the game.
 /// </summary>
 public class UIMCSBaseWin : MonoBehaviour
 {
+	static readonly List<UIMCSBaseWin> shown = new List<UIMCSBaseWin>();
+
 	public void OnEnable() { }
 	public void OnDisable() { }
 
 	void Update()
 	{
-		if (Input.GetKeyDown(KeyCode.Escape)) HandleOnBackButtonPressed();
+		if (!shown.Contains(this)) shown.Add(this);
+		shown.RemoveAll(w => w == null || !w.isActiveAndEnabled);
+		if (Input.GetKeyDown(KeyCode.Escape) && shown[shown.Count - 1] == this) HandleOnBackButtonPressed();
 	}
 
 	protected virtual void HandleOnBackButtonPressed()

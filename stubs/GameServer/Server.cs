@@ -28,7 +28,9 @@ namespace GameServer
 	public class Server : IDisposable
 	{
 		readonly HttpListener listener = new HttpListener();
-		readonly string sigKey, levelText, host;
+		readonly string sigKey, host;
+		/// <summary>The remote level's text as served (signed level.json).</summary>
+		public string levelText;
 		public readonly Dictionary<string, Player> players = new Dictionary<string, Player>();
 		public readonly List<string> stats = new List<string>();
 		int guests, mails;
@@ -63,7 +65,7 @@ namespace GameServer
 		public static string md5(string s) { return Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(s))).ToLowerInvariant(); }
 
 		/// <summary>The level with its validation key: the keyed hash of the level table in canonical form.</summary>
-		string signedLevel(string json)
+		public string signedLevel(string json)
 		{
 			JsonObject doc = JsonNode.Parse(json).AsObject();
 			var sb = new StringBuilder();
