@@ -48,6 +48,10 @@ public static class Host
 				float dir = parts[0] == "left" ? -1f : 1f;
 				Add("swipe " + parts[0], () => { if (!due()) return false; Input.PulseAxis("Horizontal", dir); return true; });
 				break;
+			case "--steer":
+				int turns = int.Parse(parts[0]);
+				Add("steer through " + turns + " corners", () => steer(ref turns));
+				break;
 			case "--back": Add("back", () => { if (!due()) return false; Input.PressKey(KeyCode.Escape); return true; }); break;
 			case "--wait":
 				float until = -1;
@@ -57,26 +61,70 @@ public static class Host
 		}
 	}
 
+	/// <summary>
+	/// Watches the ball as a player does: at the middle of a corner block (no block ahead) it swipes
+	/// left; done after the given number of corners.
+	/// </summary>
+	static float steeredAt = -1f;
+
+	static bool steer(ref int turns)
+	{
+		Ball ball = DorroRix.MonoSingletonBase<Ball>.instance;
+		if (ball == null || ball.Phase != 2 || Time.time < steeredAt + 0.2f) return false;
+		Vector3 p = ball.transform.position;
+		Vector3 ahead = ball.dir == Ball.DIR.left ? Vector3.forward : Vector3.right;
+		float along = ball.dir == Ball.DIR.left ? p.z : p.x;
+		bool centred = Mathf.Abs(along - Mathf.Round(along)) < 0.08f;
+		if (centred && !Physics.Raycast(new Vector3(Mathf.Round(p.x), 2f, Mathf.Round(p.z)) + ahead, Vector3.down, out RaycastHit hit, 3f))
+		{
+			Input.PulseAxis("Horizontal", -1f);
+			steeredAt = Time.time;
+			EngineHost.output("[player] swipe left at " + p);
+			turns--;
+		}
+		return turns <= 0;
+	}
+
+	static readonly Dictionary<Component, (string text, int frames, bool printed)> texts = new Dictionary<Component, (string, int, bool)>();
+
+	/// <summary>Prints a label or text mesh once its text has settled for a few frames.</summary>
+	static void watch(Component c, string text)
+	{
+		texts.TryGetValue(c, out var seen);
+		if (seen.text != text) { texts[c] = (text, 0, false); return; }
+		if (seen.printed || ++seen.frames < 10) { texts[c] = seen; return; }
+		texts[c] = (text, seen.frames, true);
+		if (!string.IsNullOrEmpty(text)) EngineHost.output("[text] " + c.name + ": " + text);
+	}
+
 	/// <summary>A player takes a moment between two actions.</summary>
 	public const float reaction = 0.3f;
 	static float nextActionAt;
 
 	/// <summary>Runs the next action if it can, and prints what newly came on screen.</summary>
+	static int level = -1;
+
 	public static void Frame()
 	{
-		if (actions.Count > 0 && Time.realtimeSinceStartup >= nextActionAt && actions.Peek().tryRun())
-		{
-			EngineHost.output("[player] " + actions.Dequeue().text);
-			nextActionAt = Time.realtimeSinceStartup + reaction;
-		}
+		// A scene just loaded has not drawn its first frame yet: nothing of it can be pressed, and
+		// its panels are the scene itself rather than something that came up.
+		bool loaded = level != Application.loadedLevel;
+		level = Application.loadedLevel;
 		foreach (UIPanel panel in UnityEngine.Object.FindObjectsOfType<UIPanel>())
 		{
-			if (!shown.Add(panel)) continue;
+			if (!shown.Add(panel) || loaded && panel.GetComponent<UIMCSMessageBox>() == null) continue;
 			UIMCSMessageBox box = panel.GetComponent<UIMCSMessageBox>();
 			if (box == null) { EngineHost.output("[shown] " + panel.name); continue; }
 			string buttons = string.Join(" ", box.GetComponentsInChildren<UIImageButton>().Select(b => "[" + b.GetComponentInChildren<UILabel>().text + "]"));
 			EngineHost.output("[box] " + (box.lblTitle != null ? box.lblTitle.text : "") + " | " + (box.lblBody != null ? box.lblBody.text : "") + " " + buttons);
 		}
 		shown.RemoveWhere(o => !o || !((UIPanel)o).gameObject.activeInHierarchy);
+		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>()) if (label.GetComponentInParent<UIImageButton>() == null) watch(label, label.text);
+		foreach (TextMesh mesh in UnityEngine.Object.FindObjectsOfType<TextMesh>()) if (mesh.GetComponent<Renderer>() == null || mesh.GetComponent<Renderer>().enabled) watch(mesh, mesh.text);
+		if (!loaded && actions.Count > 0 && Time.realtimeSinceStartup >= nextActionAt && actions.Peek().tryRun())
+		{
+			EngineHost.output("[player] " + actions.Dequeue().text);
+			nextActionAt = Time.realtimeSinceStartup + reaction;
+		}
 	}
 }

@@ -1,7 +1,7 @@
 // Host program: does what Unity does for this game. Starts the game server stand-in (unless
 // --no-server), loads build index 0 and runs frames, printing what the player would see.
 //   dotnet run --project example -- [--seconds N] [--data DIR] [--verbose] [--no-server]
-//       [--google NAME] [--press HANDLER_OR_NAME[@SECONDS]] [--back] [--swipe left|right[@SECONDS]] [--wait SECONDS]
+//       [--google NAME] [--press HANDLER_OR_NAME[@SECONDS]] [--back] [--swipe left|right[@SECONDS]] [--steer CORNERS] [--wait SECONDS]
 using System;
 using System.IO;
 using UnityEngine;

@@ -6,13 +6,14 @@ using DorroRix;
 using Lanlara.Util;
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
 	public static void Register()
 	{
 		EngineHost.RegisterScene("intro", Intro);
 		EngineHost.RegisterScene("splash", Splash);
 		EngineHost.RegisterScene("title", Title);
+		EngineHost.RegisterScene("game_scene", Game);
 	}
 
 	/// <summary>A node with the given components, under a parent.</summary>
@@ -104,6 +105,7 @@ public static class Scenes
 			root.AddComponent<GameResultReporter>();
 			root.AddComponent<BRANELORAuthManager>();
 			root.AddComponent<OS_InboxData>();
+			root.AddComponent<BRANELOREveryPlayControl>();
 			LoadSceneManager loader = root.AddComponent<LoadSceneManager>();
 			loader.sfx_shutsound = "sfx_shut";
 			loader.loadingSceneEffectorPrefab = Node("loading effect", null, typeof(Animator), typeof(SceneLoadingEffector));

@@ -41,7 +41,7 @@ public class BRANELORDialogActor : MonoBehaviour
 		public IEnumerator show (string txt)
 		{
 				running = true;
-
+				gameObject.SetActive (true);
 				lblText.text = string.Empty;
 				yield return null;
 				

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// The player's best result per stage, from the server's replies ("stage_clear_logs"); the ball run
@@ -31,6 +32,9 @@ public class OS_PlayerStageClearLogManager
 		logs.Clear();
 		foreach (Hashtable row in rows)
 			logs.Add(new StageClearLog { area_id = row.getString("area_id"), level_id = row.getString("level_id"), best_score = row.getInt("best_score"), clear_rank = row.getInt("clear_rank") });
+		// The round's best score is also what the run's best labels read.
+		PlayerPrefs.SetInt("best", getDefaultStageClearLog().best_score);
+		PlayerPrefs.Save();
 		if (OnStageClearLogUpdated != null) OnStageClearLogUpdated();
 	}
 

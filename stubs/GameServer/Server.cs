@@ -146,6 +146,11 @@ namespace GameServer
 				case "get_guest_id": return new JsonObject { ["guest_id"] = "guest-" + (++guests).ToString("0000") };
 				case "login": return login(q);
 				case "remote_level": return JsonValue.Create(levelText);
+				case "end_game": return endGame(player(q), q);
+				case "get_mailbox": return result(player(q));
+				case "accept_all_mails": return acceptAllMails(player(q));
+				case "receive_reward":
+				case "click": return claim(player(q), q);
 				default: throw new InvalidOperationException("unknown api " + name);
 			}
 		}
@@ -188,6 +193,54 @@ namespace GameServer
 			reply["world"] = new JsonObject { ["data_ver"] = JsonNode.Parse(levelText)["level"]["ver"].GetValue<string>() };
 			reply["auth_key"] = md5(uid + sigKey).Substring(0, 16);
 			return reply;
+		}
+
+		/// <summary>A finished round: its coins and reputation are added and the best score kept.</summary>
+		JsonNode endGame(Player p, Dictionary<string, string> q)
+		{
+			int score = int.Parse(get(q, "score"));
+			p.coins += int.Parse(get(q, "coins"));
+			p.reputation += int.Parse(get(q, "reputation_score"));
+			p.bestScore = Math.Max(p.bestScore, score);
+			p.rounds++;
+			return result(p);
+		}
+
+		/// <summary>Every mail's reward goes to the player; mail that is not kept always leaves the mailbox.</summary>
+		JsonNode acceptAllMails(Player p)
+		{
+			foreach (JsonObject mail in p.mailbox)
+			{
+				if (mail["accepted"].GetValue<string>() == "1") continue;
+				pay(p, mail["reward_type"].GetValue<string>(), int.Parse(mail["reward_value"].GetValue<string>()));
+				mail["accepted"] = "1";
+			}
+			p.mailbox.RemoveAll(m => m["show_always"].GetValue<string>() != "1");
+			return result(p);
+		}
+
+		static void pay(Player p, string type, int value)
+		{
+			if (type == "coins") p.coins += value;
+			else if (type == "tickets") p.tickets += value;
+		}
+
+		/// <summary>A reward claim (review, video, like, recording share) reaches the player as mail, once per click id.</summary>
+		JsonNode claim(Player p, Dictionary<string, string> q)
+		{
+			string id = get(q, "click_id") != "" ? get(q, "click_id") : get(q, "type");
+			if (!p.claimedClicks.Add(id)) return new JsonObject { ["error_code"] = "ALREADY_CLAIMED", ["error_msg"] = "reward already claimed" };
+			AddMail(p, get(q, "click_code") != "" ? get(q, "click_code") : get(q, "type"), get(q, "reward_type"), (int)double.Parse(get(q, "reward_value"), CultureInfo.InvariantCulture));
+			return result(p);
+		}
+
+		public void AddMail(Player p, string title, string rewardType, int rewardValue, bool showAlways = false)
+		{
+			p.mailbox.Add(new JsonObject
+			{
+				["id"] = (++mails).ToString(), ["from_uid"] = "0", ["title"] = title, ["msg"] = title, ["reward_type"] = rewardType,
+				["reward_value"] = rewardValue.ToString(), ["accepted"] = "0", ["show_always"] = showAlways ? "1" : "0",
+			});
 		}
 
 		/// <summary>What every reply about a player carries: the user, the player's data, mailbox and stage logs.</summary>

@@ -212,10 +212,20 @@ public class HUDText : MonoBehaviour
 	void Update() { entries.RemoveAll(e => Time.time > e.until); }
 }
 
+/// <summary>Types its label's text at charsPerSecond, then runs onFinished.</summary>
 public class TypewriterEffect : MonoBehaviour
 {
-	float started;
+	public int charsPerSecond = 40;
+	public List<EventDelegate> onFinished = new List<EventDelegate>();
+	float started = -1;
 	public void ResetToBeginning() { started = Time.time; }
+	void Update()
+	{
+		UILabel label = GetComponent<UILabel>();
+		if (started < 0 || label == null || (Time.time - started) * charsPerSecond < label.text.Length) return;
+		started = -1;
+		EventDelegate.Execute(onFinished);
+	}
 }
 
 public static class NGUITools

@@ -111,7 +111,7 @@ namespace UnityEngine
 		public int fontSize;
 	}
 
-	public class GUIStyle { public int fontSize; }
+	[Serializable] public class GUIStyle { public int fontSize; }
 
 	/// <summary>Records the triggers and values the game sets; there are no animation clips to play.</summary>
 	public class Animator : Behaviour
