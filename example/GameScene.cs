@@ -74,6 +74,8 @@ public static partial class Scenes
 
 		GameObject ballGo = Node("Ball", null, typeof(BoxCollider), typeof(Rigidbody), typeof(Animator), typeof(Ball));
 		ballGo.transform.position = new Vector3(0, 0.75f, 0);
+		// The ball's own ground ray must not hit the ball.
+		ballGo.layer = LayerMask.NameToLayer("Ignore Raycast");
 		ballGo.GetComponent<BoxCollider>().size = new Vector3(0.5f, 0.5f, 0.5f);
 		Ball ball = ballGo.GetComponent<Ball>();
 		ball.colors = new[] { Color.white, Color.yellow };

@@ -50,3 +50,34 @@ public static class GameRun
 		new OSLoginSession().setSession(uid, "Guest000001", "", OS_LoginManager.LOGIN_TYPE.guest, true);
 	}
 }
+
+public static class Round
+{
+	/// <summary>A saved guest signs in and lands in game_scene; seen marks the intro and tutorial as already shown.</summary>
+	public static void Enter(bool seen = true, Action saved = null)
+	{
+		GameRun.Start(GameRun.Title, () =>
+		{
+			GameRun.SavedGuest("guest-0042");
+			if (seen)
+			{
+				SecuredPlayerPrefs.SetInt("DF_INTRO_DIALOG_PLAYED", 1);
+				SecuredPlayerPrefs.SetInt("DF_TUTORIAL_DISPLAYED", 1);
+			}
+			saved?.Invoke();
+		});
+		GameRun.Until(() => Application.loadedLevelName == "game_scene");
+		EngineHost.Step();
+	}
+
+	public static Ball Ball { get { return DorroRix.MonoSingletonBase<Ball>.instance; } }
+	public static Lanlara.ToyEngine Toy { get { return DorroRix.GameController.instance.toy; } }
+
+	public static void UntilPlaying() { GameRun.Until(() => Ball != null && Ball.Phase == 2); }
+
+	/// <summary>Takes the gems off the path, so only turns and jumps score.</summary>
+	public static void NoGems()
+	{
+		foreach (Diamond gem in UnityEngine.Object.FindObjectsOfType<Diamond>()) gem.gameObject.SetActive(false);
+	}
+}

@@ -34,7 +34,7 @@ public class SignInTests
 			Host.Parse("--press", "onClickGuestPlay");
 			Host.Parse("--press", "onClickBtnPositive");
 			Host.Parse("--press", "onClickBtnPositive");
-			GameRun.Until(() => Application.loadedLevelName == "game_scene" || EngineHost.errors.Count > 0);
+			GameRun.Until(() => Application.loadedLevelName == "game_scene");
 			Assert.True(OS_LoginManager.instance.IsGuestLogin);
 			Assert.Equal("guest-0001", OS_LoginManager.instance.savedLoginSession.uid);
 			Assert.True(server.players.ContainsKey("guest-0001"));
@@ -97,7 +97,8 @@ public class SignInChoiceTests
 			GameRun.Restart(GameRun.Title);
 			Host.Parse("--press", "agree terms");
 			Host.Parse("--press", "agree privacy");
-			GameRun.Until(() => EULAstatManager.isEulaAgreed());
+			GameRun.Until(() => Application.loadedLevelName == "game_scene");
+			Assert.True(EULAstatManager.isEulaAgreed());
 		}
 	}
 
@@ -112,7 +113,8 @@ public class SignInChoiceTests
 			GameRun.Start(GameRun.Title, () =>
 			{
 				GameRun.SavedGuest("guest-0042");
-				new OSMigrationInfo().setMigrationTo(OS_LoginManager.LOGIN_TYPE.googleplus, "guest-0042");
+				SecuredPlayerPrefs.SetInt("OS_GUEST_PROFILE_IN_MIGRATION", (int)OS_LoginManager.LOGIN_TYPE.googleplus);
+				SecuredPlayerPrefs.SetString("OS_GUEST_UID_PROFILE_IN_MIGRATION", "guest-0042");
 			});
 			googleSignIn("Alice");
 			GameRun.Until(() => Object.FindObjectOfType<UIMCSMessageBox>() != null && Object.FindObjectOfType<UIMCSMessageBox>().lblTitle.text.Contains("Alice"));
