@@ -18,10 +18,10 @@ public static class Host
 	public static readonly Queue<Action> actions = new Queue<Action>();
 	static readonly HashSet<UnityEngine.Object> shown = new HashSet<UnityEngine.Object>();
 
-	/// <summary>Clicks the active button (or toggle) whose handler or name is given.</summary>
+	/// <summary>Clicks the active button (or toggle) whose handler or name is given; the newest is on top.</summary>
 	public static bool Press(string name)
 	{
-		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>().Reverse())
 		{
 			if (!go.activeInHierarchy) continue;
 			UIButtonMessage msg = go.GetComponent<UIButtonMessage>();
@@ -108,8 +108,8 @@ public static class Host
 	{
 		// A scene just loaded has not drawn its first frame yet: nothing of it can be pressed, and
 		// its panels are the scene itself rather than something that came up.
-		bool loaded = level != Application.loadedLevel;
-		level = Application.loadedLevel;
+		bool loaded = level != EngineHost.loadCount;
+		level = EngineHost.loadCount;
 		foreach (UIPanel panel in UnityEngine.Object.FindObjectsOfType<UIPanel>())
 		{
 			if (!shown.Add(panel) || loaded && panel.GetComponent<UIMCSMessageBox>() == null) continue;

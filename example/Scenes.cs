@@ -106,6 +106,9 @@ public static partial class Scenes
 			root.AddComponent<BRANELORAuthManager>();
 			root.AddComponent<OS_InboxData>();
 			root.AddComponent<BRANELOREveryPlayControl>();
+			var setup = root.AddComponent<OS_PlayerSetup>();
+			setup.autoRecord = new BRANELORPersistentInt { DF_KEY = "DF_AUTO_RECORD" };
+			setup.shadow = new BRANELORPersistentInt { DF_KEY = "DF_SHADOW", defaultVal = 1 };
 			LoadSceneManager loader = root.AddComponent<LoadSceneManager>();
 			loader.sfx_shutsound = "sfx_shut";
 			loader.loadingSceneEffectorPrefab = Node("loading effect", null, typeof(Animator), typeof(SceneLoadingEffector));

@@ -3,21 +3,20 @@ using DorroRix;
 using UnityEngine;
 
 /// <summary>
-/// Records rounds with Everyplay when the player's auto-record option is on, and shares the last
+/// Records rounds with Everyplay when the player's auto-record setup is on, and shares the last
 /// recording; the control panel is its window.
 /// </summary>
 public class BRANELOREveryPlayControl : MonoSingletonBase<BRANELOREveryPlayControl>
 {
 	public static event Action OnRecordingStopped;
 	public GameObject controlPanel;
-	public const string K_AUTO_RECORD = "DF_AUTO_RECORD";
 
 	public bool isRecording { get; private set; }
 	public bool hasRecord { get; private set; }
 
 	public void handleAutoRecord()
 	{
-		if (PlayerPrefs.GetInt(K_AUTO_RECORD, 0) == 1) isRecording = true;
+		if (OS_PlayerSetup.instance != null && OS_PlayerSetup.instance.AutoRecord) isRecording = true;
 	}
 
 	public void StopRecording()

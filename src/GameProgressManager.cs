@@ -60,6 +60,7 @@ public class GameProgressManager : MonoBehaviour
 		}
 		if (r["cyronex_app"] is Hashtable) CyronexApp = (Hashtable)r["cyronex_app"];
 		if (r["enable_ticket_present"] is Hashtable) enable_ticket_present = (Hashtable)r["enable_ticket_present"];
+		if (r["world"] is Hashtable && OSTimeManager.instance != null) OSTimeManager.instance.syncTime((Hashtable)r["world"]);
 		OS_PlayerData.instance.syncData(r);
 		OS_PlayerStageClearLogManager.instance.syncData(r);
 	}
@@ -73,11 +74,11 @@ public class GameProgressManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Seconds of play on this device, kept across starts.
+	/// Seconds of play in all rounds, as the server counts them.
 	/// </summary>
 	public float getTotalPlayTime()
 	{
-		return PlayerPrefs.GetFloat("DF_TOTAL_PLAY_TIME", 0f);
+		return User.ContainsKey("total_play_time") ? User.getFloat("total_play_time") : 0f;
 	}
 
 	/// <summary>

@@ -25,4 +25,9 @@ public class InboxInfo
 		accepted = mail.getInt("accepted");
 		show_always = mail.getInt("show_always");
 	}
+
+	public override string ToString()
+	{
+		return title + " (" + reward_value + " " + reward_type + ")";
+	}
 }

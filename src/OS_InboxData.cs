@@ -15,5 +15,7 @@ public class OS_InboxData : MonoSingletonBase<OS_InboxData>
 		if (mailbox == null) return;
 		lists.Clear();
 		foreach (object mail in mailbox) lists.Add(new InboxInfo((Hashtable)mail));
+		// The mailbox badge counts what the login manager holds: the same list.
+		RemoteLevelLoadManager.instance.Mailbox = mailbox;
 	}
 }

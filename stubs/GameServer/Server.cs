@@ -19,7 +19,7 @@ namespace GameServer
 	{
 		public string uid, nickname;
 		public bool isGuest;
-		public int tickets = 5, coins = 100, bestScore, reputation, rounds;
+		public int tickets = 5, coins = 100, bestScore, reputation, rounds, playTime;
 		public string reviewedVersion = "";
 		public List<JsonObject> mailbox = new List<JsonObject>();
 		public HashSet<string> claimedClicks = new HashSet<string>();
@@ -184,24 +184,29 @@ namespace GameServer
 				else migration["old_name"] = players[uid].nickname;
 			}
 			if (!players.TryGetValue(uid, out Player p))
+			{
 				players[uid] = p = new Player { uid = uid, nickname = get(q, "nickname"), isGuest = get(q, "is_guest") == "1" };
+				AddMail(p, "Welcome gift", "coins", 100);
+			}
 			var reply = result(p);
 			reply["server"] = host;
 			reply["migration_info"] = migration;
 			reply["alarms"] = new JsonArray();
 			reply["reviewed_version"] = p.reviewedVersion;
-			reply["world"] = new JsonObject { ["data_ver"] = JsonNode.Parse(levelText)["level"]["ver"].GetValue<string>() };
+			reply["world"] = new JsonObject { ["data_ver"] = JsonNode.Parse(levelText)["level"]["ver"].GetValue<string>(), ["base_time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString() };
 			reply["auth_key"] = md5(uid + sigKey).Substring(0, 16);
 			return reply;
 		}
 
-		/// <summary>A finished round: its coins and reputation are added and the best score kept.</summary>
+		/// <summary>A finished round: its ticket is spent, its coins and reputation added and the best score kept.</summary>
 		JsonNode endGame(Player p, Dictionary<string, string> q)
 		{
+			p.tickets = Math.Max(0, p.tickets - 1);
 			int score = int.Parse(get(q, "score"));
 			p.coins += int.Parse(get(q, "coins"));
 			p.reputation += int.Parse(get(q, "reputation_score"));
 			p.bestScore = Math.Max(p.bestScore, score);
+			p.playTime += (int)double.Parse(get(q, "elapsed_time"), CultureInfo.InvariantCulture);
 			p.rounds++;
 			return result(p);
 		}
@@ -252,6 +257,7 @@ namespace GameServer
 				{
 					["uid"] = p.uid, ["nickname"] = p.nickname, ["tickets"] = p.tickets.ToString(), ["coins"] = p.coins.ToString(),
 					["best_score"] = p.bestScore.ToString(), ["reputation_score"] = p.reputation.ToString(), ["reviewed_version"] = p.reviewedVersion,
+					["total_play_time"] = p.playTime.ToString(),
 					["login_continued"] = "1", ["login_contined_last"] = "1", ["next_login_continued_time"] = "86400",
 					["lived_versions"] = new JsonArray("1.0.0"),
 				},

@@ -12,7 +12,7 @@ public static class KGFUtility
 	}
 }
 
-/// <summary>Fills its table with one cell per item; each cell gets the item through "setData".</summary>
+/// <summary>Fills its table with one cell per item: the cell's label shows the item.</summary>
 public class InfiniteListPopulator : MonoBehaviour
 {
 	public GameObject itemPrefab;
@@ -28,7 +28,8 @@ public class InfiniteListPopulator : MonoBehaviour
 		{
 			GameObject cell = NGUITools.AddChild(parent.gameObject, itemPrefab);
 			cell.name = "item " + i;
-			cell.SendMessage("setData", dataList[i], SendMessageOptions.DontRequireReceiver);
+			UILabel label = cell.GetComponentInChildren<UILabel>();
+			if (label != null) label.text = dataList[i].ToString();
 		}
 		if (table != null) table.Reposition();
 	}

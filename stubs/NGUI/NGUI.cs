@@ -4,16 +4,32 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-/// <summary>A method on a behaviour, wired in the inspector (onClick, onChange).</summary>
+/// <summary>
+/// A method on a behaviour, wired in the inspector (onClick, onChange); a parameter may be bound to
+/// a field or property of another component, read when the delegate runs.
+/// </summary>
 public class EventDelegate
 {
+	public class Parameter
+	{
+		public Component obj;
+		public string member;
+		public object value { get { var t = obj.GetType(); return (object)t.GetProperty(member)?.GetValue(obj) ?? t.GetField(member)?.GetValue(obj); } }
+	}
+
 	public MonoBehaviour target;
 	public string methodName;
+	public Parameter[] parameters = new Parameter[0];
+	public EventDelegate() { }
 	public EventDelegate(MonoBehaviour target, string methodName) { this.target = target; this.methodName = methodName; }
 	public static void Execute(List<EventDelegate> list)
 	{
 		foreach (EventDelegate d in list.ToList())
-			if (d.target != null) d.target.SendMessage(d.methodName, SendMessageOptions.DontRequireReceiver);
+		{
+			if (d.target == null) continue;
+			var m = d.target.GetType().GetMethod(d.methodName, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.FlattenHierarchy);
+			if (m != null) m.Invoke(m.IsStatic ? null : d.target, d.parameters.Select(p => p.value).ToArray());
+		}
 	}
 }
 

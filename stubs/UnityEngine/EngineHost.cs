@@ -37,10 +37,11 @@ namespace UnityEngine
 		/// <summary>Clears every object, scene and setting, as a new start of the program.</summary>
 		public static void Reset(string persistentDataPath)
 		{
-			foreach (GameObject go in objects.ToList()) go.destroyed = true;
+			// As at the end of a program: every object is disabled and destroyed.
+			foreach (GameObject go in objects.Where(g => g.transform.parent == null).ToList()) destroyNow(go);
 			objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
 			scenes.Clear(); deferred.Clear(); errors.Clear();
-			deferDepth = 0; pendingLoad = -1; pendingOperation = null;
+			deferDepth = 0; pendingLoad = -1; pendingOperation = null; loadCount = 0;
 			Time.reset();
 			Input.reset();
 			Physics.gravity = new Vector3(0, -9.81f, 0);
@@ -54,6 +55,8 @@ namespace UnityEngine
 			return scenes.Count - 1;
 		}
 		public static int sceneCount { get { return scenes.Count; } }
+		/// <summary>How many scene loads there have been (a reload of the same scene counts).</summary>
+		public static int loadCount { get; private set; }
 		internal static int sceneIndex(string name) { return scenes.FindIndex(s => s.name == name); }
 		internal static string sceneName(int index) { return index >= 0 && index < scenes.Count ? scenes[index].name : null; }
 
@@ -87,6 +90,7 @@ namespace UnityEngine
 			pendingLoad = -1;
 			foreach (GameObject go in objects.Where(g => g.transform.parent == null && !g.keepOnLoad).ToList()) destroyNow(go);
 			Application.loadedLevel = index;
+			loadCount++;
 			Application.loadedLevelName = scenes[index].name;
 			Time.levelLoadTime = Time.time;
 			output("[scene] " + scenes[index].name + " loaded (build index " + index + ")");
