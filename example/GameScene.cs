@@ -127,7 +127,12 @@ public static partial class Scenes
 		menu.panelCenterMenu = Panel("center menu", menu.panelContents.transform);
 		menu.panelBlock = Panel("block", menu.panelContents.transform);
 		menu.pnlTicketInfo = Panel("ticket info", menu.panelContents.transform);
+		Button("btn share", menu.panelBottomMenu.transform, scene, "onClickShareSnapshot", "Share");
 		Button("btn pause", ui, scene, "onClickGamePauseMenu", "Pause");
+		var snapshot = Node("snapshot", ui, typeof(Animator), typeof(UIMCSMessageBox), typeof(Lanlara.Util.BRANELORSnapshot)).GetComponent<Lanlara.Util.BRANELORSnapshot>();
+		snapshot.animator = snapshot.GetComponent<Animator>();
+		snapshot.animatedPanel = Panel("snapshot view", snapshot.transform);
+		snapshot.textureSnapshot = Node("picture", snapshot.animatedPanel.transform, typeof(UITexture)).GetComponent<UITexture>();
 
 		Text("current score", ui).gameObject.AddComponent<scoretext>();
 		TextMesh tap = Text("tap to start", ui, "Swipe left to turn, right to jump");
