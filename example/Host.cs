@@ -34,6 +34,17 @@ public static class Host
 		return false;
 	}
 
+	/// <summary>A new start of the program: no actions queued, nothing seen yet.</summary>
+	public static void Clear()
+	{
+		actions.Clear();
+		shown.Clear();
+		texts.Clear();
+		nextActionAt = 0;
+		level = -1;
+		steeredAt = -1;
+	}
+
 	public static void Add(string text, Func<bool> tryRun) { actions.Enqueue(new Action { text = text, tryRun = tryRun }); }
 
 	public static void Parse(string option, string value)
@@ -43,7 +54,8 @@ public static class Host
 		Func<bool> due = () => Time.time >= at;
 		switch (option)
 		{
-			case "--press": Add("press " + parts[0], () => due() && Press(parts[0])); break;
+			// Nothing can be pressed while the scene change's cover is over the screen.
+			case "--press": Add("press " + parts[0], () => due() && UnityEngine.Object.FindObjectOfType<SceneLoadingEffector>() == null && Press(parts[0])); break;
 			case "--swipe":
 				float dir = parts[0] == "left" ? -1f : 1f;
 				Add("swipe " + parts[0], () => { if (!due()) return false; Input.PulseAxis("Horizontal", dir); return true; });

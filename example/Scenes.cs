@@ -14,6 +14,7 @@ public static partial class Scenes
 		EngineHost.RegisterScene("splash", Splash);
 		EngineHost.RegisterScene("title", Title);
 		EngineHost.RegisterScene("game_scene", Game);
+		EngineHost.RegisterScene("home", Home);
 	}
 
 	/// <summary>A node with the given components, under a parent.</summary>
@@ -106,6 +107,7 @@ public static partial class Scenes
 			root.AddComponent<BRANELORAuthManager>();
 			root.AddComponent<OS_InboxData>();
 			root.AddComponent<BRANELOREveryPlayControl>();
+			root.AddComponent<BRANELORFacebookActionManager>().isLikeRewarded = new BRANELORPersistentInt { DF_KEY = "DF_FB_LIKE_REWARDED" };
 			var setup = root.AddComponent<OS_PlayerSetup>();
 			setup.autoRecord = new BRANELORPersistentInt { DF_KEY = "DF_AUTO_RECORD" };
 			setup.shadow = new BRANELORPersistentInt { DF_KEY = "DF_SHADOW", defaultVal = 1 };
@@ -124,7 +126,7 @@ public static partial class Scenes
 		GameObject root = Node("title", null);
 		var title = root.AddComponent<TitleSceneController>();
 		title.singletonLoaderPerfab = SingletonLoader();
-		title.nextLevel = "game_scene";
+		title.nextLevel = "home";
 		title.loading = Panel("loading", root.transform, false);
 		title.lblLadingInfo = Label("loading info", title.loading.transform);
 		title.pnlProgressbar = Panel("progress", root.transform, false);

@@ -763,6 +763,7 @@ public class BRANELORFacebookManager : MonoSingletonBase<BRANELORFacebookManager
 			ArrayList users = rt["app_friends"] as ArrayList;
 			for(int i=0;i<users.Count; i++){
 				BRANELORSocialUser ku = BRANELORLeaderboard.instance.getSocialUser(users[i] as Hashtable, i+1);
+				BRANELORLeaderboard.instance.AddEntry(ku);
 				// Add throws on a duplicate uid in the server list.
 				app_friends_users.Add((users[i] as Hashtable)["uid"] as string, ku);
 				app_friends_uids.Add((users[i] as Hashtable)["uid"] as string);

@@ -102,6 +102,8 @@ public class BRANELORServerUtil : MonoBehaviour
 		else if (fail != null) fail();
 	}
 
+	public string getURL_help_log() { return OSURL.addInfo().getURL("help_log", false); }
+
 	public string getURL_app_friends() { return OSURL.addInfo().getURL("app_friends", false); }
 
 	public string getURL_send_push(string to, string title, string msg, bool show_only_offline)

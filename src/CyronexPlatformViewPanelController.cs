@@ -12,6 +12,7 @@ public class CyronexPlatformViewPanelController : UIMCSMessageBox
 	{
 		url = openUrl;
 		if (lblTitle != null) lblTitle.text = title;
+		if (lblBody != null) lblBody.text = openUrl;
 		BRANELORSysUtil.showInlineWebView(openUrl, 0, 0, Screen.width, Screen.height, new Vector2(0, Screen.width));
 		yield return StartCoroutine(show());
 		BRANELORSysUtil.closeInlineWebView();

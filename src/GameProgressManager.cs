@@ -60,6 +60,7 @@ public class GameProgressManager : MonoBehaviour
 		}
 		if (r["cyronex_app"] is Hashtable) CyronexApp = (Hashtable)r["cyronex_app"];
 		if (r["enable_ticket_present"] is Hashtable) enable_ticket_present = (Hashtable)r["enable_ticket_present"];
+		if (r["kakao_msg_templates"] is Hashtable) KakaoMsgTemplates = (Hashtable)r["kakao_msg_templates"];
 		if (r["world"] is Hashtable && OSTimeManager.instance != null) OSTimeManager.instance.syncTime((Hashtable)r["world"]);
 		OS_PlayerData.instance.syncData(r);
 		OS_PlayerStageClearLogManager.instance.syncData(r);

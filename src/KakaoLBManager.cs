@@ -29,10 +29,41 @@ public class KakaoLBManager : MonoBehaviour
 		return uid + ".png";
 	}
 
+	void OnEnable()
+	{
+		BRANELORFacebookManager.OnLoadLocalUser += loadLeaderboard;
+		BRANELORFacebookManager.OnRetrieveAppFriendsInfo += showRankings;
+	}
+
+	void OnDisable()
+	{
+		BRANELORFacebookManager.OnLoadLocalUser -= loadLeaderboard;
+		BRANELORFacebookManager.OnRetrieveAppFriendsInfo -= showRankings;
+	}
+
+	/// <summary>
+	/// Fills the contents for the signed-in player: a social sign-in first loads its local user;
+	/// the leaderboard (the app friends from the server) follows.
+	/// </summary>
 	public void initContentsPanels()
 	{
 		foreach (PanelAnimationController p in contentsPanels)
 			p.gameObject.BroadcastMessage("updateContents", SendMessageOptions.DontRequireReceiver);
+		if (BRANELORFacebookManager.instance.isAuthenticated() && OS_LoginManager.instance.activeSession.loginType != OS_LoginManager.LOGIN_TYPE.facebook)
+			BRANELORFacebookManager.instance.localUser();
+		else
+			loadLeaderboard();
+	}
+
+	void loadLeaderboard()
+	{
+		BRANELORFacebookManager.instance.retrieveAppFriends();
+	}
+
+	void showRankings()
+	{
+		foreach (RankingPanelController ranking in GetComponentsInChildren<RankingPanelController>())
+			StartCoroutine(ranking.showRanking());
 	}
 
 	void closeAll()

@@ -33,6 +33,7 @@ namespace GameServer
 		public string levelText;
 		public readonly Dictionary<string, Player> players = new Dictionary<string, Player>();
 		public readonly List<string> stats = new List<string>();
+		public readonly List<string> pushes = new List<string>();
 		int guests, mails;
 		public string serverStatus = "ok";
 
@@ -149,6 +150,11 @@ namespace GameServer
 				case "end_game": return endGame(player(q), q);
 				case "get_mailbox": return result(player(q));
 				case "accept_all_mails": return acceptAllMails(player(q));
+				case "app_friends": return appFriends(player(q));
+				case "help_log": return helpLog(player(q));
+				case "send_push":
+					lock (pushes) pushes.Add(get(q, "to") + ": " + get(q, "msg"));
+					return new JsonObject { ["result"] = "ok" };
 				case "receive_reward":
 				case "click": return claim(player(q), q);
 				default: throw new InvalidOperationException("unknown api " + name);
@@ -195,7 +201,37 @@ namespace GameServer
 			reply["reviewed_version"] = p.reviewedVersion;
 			reply["world"] = new JsonObject { ["data_ver"] = JsonNode.Parse(levelText)["level"]["ver"].GetValue<string>(), ["base_time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString() };
 			reply["auth_key"] = md5(uid + sigKey).Substring(0, 16);
+			reply["enable_ticket_present"] = new JsonObject { ["android"] = "1", ["ios"] = "1" };
+			reply["kakao_msg_templates"] = new JsonObject { ["invite"] = "invite_01", ["kInviteMsgImgUrl"] = "http://" + host + "/img/invite.png" };
 			return reply;
+		}
+
+		/// <summary>The players the player sees: every signed-in player and the player, best first.</summary>
+		IEnumerable<Player> community(Player p)
+		{
+			return players.Values.Where(o => !o.isGuest || o == p).OrderByDescending(o => o.bestScore);
+		}
+
+		JsonNode appFriends(Player p)
+		{
+			var rows = new JsonArray();
+			foreach (Player o in community(p))
+				rows.Add(new JsonObject
+				{
+					["uid"] = o.uid, ["nick_name"] = o.nickname, ["thumb_url"] = "", ["best_score"] = o.bestScore.ToString(),
+					["reputation_score"] = o.reputation.ToString(), ["allow_send_ticket"] = o == p ? "0" : "1", ["commander_id"] = "c01",
+					["exp"] = "0", ["special_level"] = "0", ["total_battle_cnt"] = o.rounds.ToString(),
+				});
+			return new JsonObject { ["app_friends"] = rows };
+		}
+
+		/// <summary>Every other signed-in player who has played lends a hand.</summary>
+		JsonNode helpLog(Player p)
+		{
+			var logs = new JsonArray();
+			foreach (Player o in community(p).Where(o => o != p && o.rounds > 0))
+				logs.Add(new JsonObject { ["help_id"] = "h-" + o.uid, ["helper_uid"] = o.uid, ["help_msg"] = o.nickname + " sent you a helping hand" });
+			return new JsonObject { ["help_log_info"] = logs };
 		}
 
 		/// <summary>A finished round: its ticket is spent, its coins and reputation added and the best score kept.</summary>

@@ -43,8 +43,8 @@ public class AfterRoundTests
 			Round.Enter();
 			int loads = EngineHost.loadCount;
 			Object.FindObjectOfType<GameSceneController>().onClickRetry();
-			GameRun.Until(() => Object.FindObjectOfType<UIMCSMessageBox>() != null);
-			Assert.Equal(TextManager.GetText("Insufficient Heart"), Object.FindObjectOfType<UIMCSMessageBox>().lblTitle.text);
+			GameRun.Until(() => GameRun.Box() != null);
+			Assert.Equal(TextManager.GetText("Insufficient Heart"), GameRun.Box().lblTitle.text);
 			EngineHost.Run(2f);
 			Assert.Equal(loads, EngineHost.loadCount);
 		}
@@ -111,8 +111,8 @@ public class AfterRoundTests
 	public void AResultStaysQueuedWhileTheServerIsDownAndGoesWithTheNextOne()
 	{
 		GameServer.Server server = GameRun.Server();
-		Round.Enter();
-		server.Dispose();
+		try { Round.Enter(); }
+		finally { server.Dispose(); }
 		var result = new GameResultInfo("", 10, 1, 1, 30, 0, 0, 0, "1", "1", 0, true, true);
 		GameResultReporter.instance.addGameResult(result);
 		EngineHost.Run(1f);

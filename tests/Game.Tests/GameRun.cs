@@ -3,6 +3,7 @@
 // process, so tests run one at a time.
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -16,6 +17,7 @@ public static class GameRun
 	public static void Start(int scene = 0, Action saved = null)
 	{
 		data = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+		GooglePlayConnection.localPlayer = null;
 		Restart(scene, saved);
 	}
 
@@ -25,7 +27,8 @@ public static class GameRun
 	public static void Restart(int scene, Action saved = null)
 	{
 		EngineHost.Reset(data);
-		Host.actions.Clear();
+		SPFacebook.instance.FB.Logout();
+		Host.Clear();
 		saved?.Invoke();
 		Scenes.Register();
 		EngineHost.LoadScene(scene);
@@ -44,6 +47,12 @@ public static class GameRun
 		Assert.True(EngineHost.RunUntil(() => { Host.Frame(); return condition(); }, seconds), "timed out");
 	}
 
+	/// <summary>The message box on top, if one is up.</summary>
+	public static UIMCSMessageBox Box()
+	{
+		return UnityEngine.Object.FindObjectsOfType<UIMCSMessageBox>().LastOrDefault(b => b.lblTitle != null);
+	}
+
 	/// <summary>A guest signed in on an earlier start, as OSLoginSession saves it.</summary>
 	public static void SavedGuest(string uid)
 	{
@@ -53,12 +62,19 @@ public static class GameRun
 
 public static class Round
 {
+	/// <summary>A saved guest signs in and reaches the home screen.</summary>
+	public static void Home(Action saved = null)
+	{
+		GameRun.Start(GameRun.Title, () => { GameRun.SavedGuest("guest-0042"); saved?.Invoke(); });
+		GameRun.Until(() => Application.loadedLevelName == "home");
+		EngineHost.Step();
+	}
+
 	/// <summary>A saved guest signs in and lands in game_scene; seen marks the intro and tutorial as already shown.</summary>
 	public static void Enter(bool seen = true, Action saved = null)
 	{
-		GameRun.Start(GameRun.Title, () =>
+		Home(() =>
 		{
-			GameRun.SavedGuest("guest-0042");
 			if (seen)
 			{
 				SecuredPlayerPrefs.SetInt("DF_INTRO_DIALOG_PLAYED", 1);
@@ -66,6 +82,7 @@ public static class Round
 			}
 			saved?.Invoke();
 		});
+		Host.Parse("--press", "onClickGameReady");
 		GameRun.Until(() => Application.loadedLevelName == "game_scene");
 		EngineHost.Step();
 	}

@@ -34,7 +34,7 @@ public class SignInTests
 			Host.Parse("--press", "onClickGuestPlay");
 			Host.Parse("--press", "onClickBtnPositive");
 			Host.Parse("--press", "onClickBtnPositive");
-			GameRun.Until(() => Application.loadedLevelName == "game_scene");
+			GameRun.Until(() => Application.loadedLevelName == "home");
 			Assert.True(OS_LoginManager.instance.IsGuestLogin);
 			Assert.Equal("guest-0001", OS_LoginManager.instance.savedLoginSession.uid);
 			Assert.True(server.players.ContainsKey("guest-0001"));
@@ -45,8 +45,8 @@ public class SignInTests
 	public void WithoutServerTheTitleShowsTheServerErrorBox()
 	{
 		GameRun.Start(GameRun.Title);
-		GameRun.Until(() => Object.FindObjectOfType<UIMCSMessageBox>() != null);
-		Assert.Equal(TextManager.GetText("CANT_CONNECT_TO_SERVER_TITLE"), Object.FindObjectOfType<UIMCSMessageBox>().lblTitle.text);
+		GameRun.Until(() => GameRun.Box() != null);
+		Assert.Equal(TextManager.GetText("CANT_CONNECT_TO_SERVER_TITLE"), GameRun.Box().lblTitle.text);
 	}
 
 	/// <summary>The level comes from the cache, then the server, then the last good one, then the built-in one.</summary>
@@ -97,7 +97,7 @@ public class SignInChoiceTests
 			GameRun.Restart(GameRun.Title);
 			Host.Parse("--press", "agree terms");
 			Host.Parse("--press", "agree privacy");
-			GameRun.Until(() => Application.loadedLevelName == "game_scene");
+			GameRun.Until(() => Application.loadedLevelName == "home");
 			Assert.True(EULAstatManager.isEulaAgreed());
 		}
 	}
@@ -117,7 +117,7 @@ public class SignInChoiceTests
 				SecuredPlayerPrefs.SetString("OS_GUEST_UID_PROFILE_IN_MIGRATION", "guest-0042");
 			});
 			googleSignIn("Alice");
-			GameRun.Until(() => Object.FindObjectOfType<UIMCSMessageBox>() != null && Object.FindObjectOfType<UIMCSMessageBox>().lblTitle.text.Contains("Alice"));
+			GameRun.Until(() => GameRun.Box() != null && GameRun.Box().lblTitle.text.Contains("Alice"));
 			Host.Parse("--press", "onClickBtnNegative");
 			GameRun.Until(() => !OS_LoginManager.instance.IsMigrationInProgress);
 			Assert.Equal(777, server.players["g-alice"].coins);
