@@ -79,6 +79,32 @@ public class HomeTests
 	}
 
 	[Fact]
+	public void FriendHelpListsTheFriendsWithTheHelpTheyGave()
+	{
+		using (GameServer.Server server = GameRun.Server())
+		{
+			server.players["g-bob"] = new GameServer.Player { uid = "g-bob", nickname = "Bob", rounds = 3 };
+			Round.Home();
+			GameRun.Until(() => Object.FindObjectsOfType<Cell_FriendHelp>().Any(c => c.lblName.text == "Bob" && c.lblHelp.text == "Bob sent you a helping hand"));
+		}
+	}
+
+	[Fact]
+	public void TheTicketGiftToggleHidesWhenTheServerTurnsGiftsOff()
+	{
+		using (GameRun.Server())
+		{
+			Round.Home();
+			Assert.True(Object.FindObjectOfType<TicketSendBtnEnableControl>().cb.gameObject.activeSelf);
+			GameProgressManager.GetInstance().enable_ticket_present["android"] = "0";
+			var gift = Object.FindObjectOfType<TicketSendBtnEnableControl>();
+			Object.Instantiate(gift.gameObject);
+			EngineHost.Step();
+			Assert.Single(Object.FindObjectsOfType<UICheckbox>());
+		}
+	}
+
+	[Fact]
 	public void TheRankEstimateCountsTiesAsTheHigherPlace()
 	{
 		GameRun.Start();
