@@ -85,6 +85,8 @@ public static partial class Scenes
 		Button("btn back", invite.transform, invite.gameObject, "onNavBackPanel", "Back");
 		board.pvpRankingPanel = invite;
 
+		Shop(home.pnlContents.transform);
+
 		GameObject tickets = Node("ticket gift", home.pnlContents.transform, typeof(TicketSendBtnEnableControl));
 		tickets.GetComponent<TicketSendBtnEnableControl>().cb = Node("gift toggle", tickets.transform, typeof(UICheckbox)).GetComponent<UICheckbox>();
 		tickets.GetComponent<TicketSendBtnEnableControl>().planeChar = Node("character", tickets.transform);

@@ -106,6 +106,7 @@ public static partial class Scenes
 			root.AddComponent<GameResultReporter>();
 			root.AddComponent<BRANELORAuthManager>();
 			root.AddComponent<OS_InboxData>();
+			root.AddComponent<OSPlayerFreeGift>().dataKey = "free_gift";
 			root.AddComponent<BRANELOREveryPlayControl>();
 			root.AddComponent<BRANELORFacebookActionManager>().isLikeRewarded = new BRANELORPersistentInt { DF_KEY = "DF_FB_LIKE_REWARDED" };
 			var setup = root.AddComponent<OS_PlayerSetup>();

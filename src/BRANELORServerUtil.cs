@@ -102,6 +102,8 @@ public class BRANELORServerUtil : MonoBehaviour
 		else if (fail != null) fail();
 	}
 
+	public string getURL_buy_goldbar(int product, string orderId) { return OSURL.addInfo("product", product, "order_id", orderId).getURL("buy_goldbar", false); }
+
 	public string getURL_help_log() { return OSURL.addInfo().getURL("help_log", false); }
 
 	public string getURL_app_friends() { return OSURL.addInfo().getURL("app_friends", false); }

@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public class GameProgressManager : MonoBehaviour
 {
-	public enum PRICE_TYPE { coins, tickets, goldbar }
+	public enum PRICE_TYPE { none, coins, tickets, goldbar }
 	public enum PLAYER_PROP { commander, team }
 
 	static GameProgressManager instance;
@@ -64,6 +64,7 @@ public class GameProgressManager : MonoBehaviour
 		if (r["world"] is Hashtable && OSTimeManager.instance != null) OSTimeManager.instance.syncTime((Hashtable)r["world"]);
 		OS_PlayerData.instance.syncData(r);
 		OS_PlayerStageClearLogManager.instance.syncData(r);
+		if (OSPlayerFreeGift.instance != null) OSPlayerFreeGift.instance.syncData(r);
 	}
 
 	/// <summary>
@@ -127,6 +128,42 @@ public class GameProgressManager : MonoBehaviour
 		ArrayList lived = User["lived_versions"] as ArrayList;
 		return lived != null && lived.Contains(OS_ClientVersion.instance.ClientVersion);
 	}
+
+	/// <summary>
+	/// The gold bar products of the item table ("goldbar": sku, price, qty, event_qty), by zero-based slot.
+	/// </summary>
+	public Hashtable getGoldBar(int n)
+	{
+		return (Items["goldbar"] as ArrayList)[n] as Hashtable;
+	}
+
+	public string getGoldBar_Price(int n) { return getGoldBar(n).getString("price"); }
+	public int getGoldBar_Qty(int n) { return getGoldBar(n).getInt("qty"); }
+	public int getGoldBar_EventQty(int n) { return getGoldBar(n).getInt("event_qty"); }
+
+	/// <summary>
+	/// The shop items of the item table ("shop": price and price_type), by index.
+	/// </summary>
+	public int getItemPrice(int index)
+	{
+		return ((Items["shop"] as ArrayList)[index] as Hashtable).getInt("price");
+	}
+
+	public PRICE_TYPE getItemPriceType(UIMCS_CellShopItem.SHOP_ITEM_TYPE itemType, int index)
+	{
+		return BRANELORSysUtil.ToPriceType(((Items["shop"] as ArrayList)[index] as Hashtable).getString("price_type"));
+	}
+
+	/// <summary>
+	/// An item is equipped while the user's "equip_" entry for it is "1".
+	/// </summary>
+	public bool isItemEquipped(EquipTag.ITEM_TAG itemTag)
+	{
+		return "1".Equals(User["equip_" + itemTag]);
+	}
+
+	public void setItemEquip(EquipTag.ITEM_TAG itemTag) { User["equip_" + itemTag] = "1"; }
+	public void setItemUnequip(EquipTag.ITEM_TAG itemTag) { User["equip_" + itemTag] = "0"; }
 
 	/// <summary>
 	/// The id of the first remote notice not yet shown, or null when every notice was shown.

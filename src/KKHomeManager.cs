@@ -54,6 +54,65 @@ public class KKHomeManager : MonoSingletonBase<KKHomeManager>
 	}
 
 	/// <summary>
+	/// How many of an item one purchase buys.
+	/// </summary>
+	public int purchaseQty = 1;
+
+	public int getPurchaseQty()
+	{
+		return purchaseQty;
+	}
+
+	/// <summary>
+	/// True when the player holds at least price of the money type (the user's "coins", "tickets" or "goldbar").
+	/// </summary>
+	public bool hasEnoughBudget(int price, GameProgressManager.PRICE_TYPE priceType)
+	{
+		Hashtable user = GameProgressManager.GetInstance().User;
+		string key = priceType.ToString();
+		return priceType == GameProgressManager.PRICE_TYPE.none || (user.ContainsKey(key) ? user.getInt(key) : 0) >= price;
+	}
+
+	/// <summary>
+	/// Buys gold bar product n from the store; a paid purchase is credited by the server, else the
+	/// player is told it failed.
+	/// </summary>
+	public IEnumerator buyGoldbar(int n)
+	{
+		BillingResult result = null;
+		Action<BillingResult> onPurchased = r => result = r;
+		AndroidInAppPurchaseManager.ActionProductPurchased += onPurchased;
+		BRANELORHomeController.instance.pnlLoadingWaitPurchasing.gameObject.SetActive(true);
+		AndroidInAppPurchaseManager.instance.purchase(GameProgressManager.GetInstance().getGoldBar(n).getString("sku"));
+		while (result == null) yield return null;
+		AndroidInAppPurchaseManager.ActionProductPurchased -= onPurchased;
+		if (result.isSuccess)
+		{
+			MCSWWW www = new MCSWWW(BRANELORServerUtil.instance.getURL_buy_goldbar(n, result.purchase.orderId));
+			yield return StartCoroutine(BRANELORServerUtil.instance.coRequestWWW(www));
+			if (www.wwwStatus == MCSWWW.WWW_STATUS.ok) GameProgressManager.GetInstance().syncResult((Hashtable)MiniJSON.jsonDecode(www.www.text));
+		}
+		BRANELORHomeController.instance.pnlLoadingWaitPurchasing.gameObject.SetActive(false);
+		if (!result.isSuccess) yield return StartCoroutine(alert("PURCHASE_FAILED_TITLE", "PURCHASE_FAILED_BODY", null, "DIALOG_OK"));
+	}
+
+	/// <summary>
+	/// The daily stamp: one stamp a day of the level's daily rewards, opened once a day.
+	/// </summary>
+	public IEnumerator coOpenDailyStamp()
+	{
+		GameUtil.setDailyStampOpend();
+		UIMCSMessageBox box = BRANELORSysUtil.createUI<UIMCSMessageBox>("panel daily stamp");
+		UIGrid grid = box.GetComponentInChildren<UIGrid>();
+		GameObject stamp = grid.transform.GetChild(0).gameObject;
+		for (int day = 2; day <= GameProgressManager.GetInstance().dailyRewardsPopup.Count; day++)
+			NGUITools.AddChild(grid.gameObject, stamp).GetComponent<UI_DS_stamp>().day = day;
+		grid.Reposition();
+		yield return StartCoroutine(box.show());
+		box.close();
+	}
+
+	/// <summary>
 	/// A two-button question; onYes or onNo runs after the answer.
 	/// </summary>
 	public IEnumerator confirm(string title, string body, Action onYes, Action onNo, string yesTitle, string noTitle)

@@ -53,6 +53,8 @@ public class KakaoLBManager : MonoBehaviour
 			BRANELORFacebookManager.instance.localUser();
 		else
 			loadLeaderboard();
+		if (GameUtil.needOpenDailyStamp() && GameUtil.isDailyStampUpdate())
+			StartCoroutine(KKHomeManager.instance.coOpenDailyStamp());
 	}
 
 	void loadLeaderboard()

@@ -175,6 +175,7 @@ public static RemoteLevelLoadManager instance;
             //-----------------------------------------------------------------------
 
             GameProgressManager.GetInstance().syncResult(ixvovanLoginResult);
+            syncItems(ixvovanLoginResult["items"] as Hashtable);
             GameProgressManager.GetInstance().Alarm = ixvovanLoginResult["alarms"] as System.Collections.ArrayList;
             mailbox = ixvovanLoginResult["mailbox"] as System.Collections.ArrayList;
             review_version = ixvovanLoginResult["reviewed_version"] as string;
@@ -204,6 +205,7 @@ public static RemoteLevelLoadManager instance;
     public void syncItems(System.Collections.Hashtable gitems){
         if (gitems == null) return;
         GameProgressManager.GetInstance().Items = gitems;
+        OS_Products.instance.syncData(gitems);
     }
 
     static string  kRemoteLevelCache = "K_DF_REMOTE_LEVEL_CACHE_";

@@ -19,7 +19,11 @@ namespace GameServer
 	{
 		public string uid, nickname;
 		public bool isGuest;
-		public int tickets = 5, coins = 100, bestScore, reputation, rounds, playTime;
+		public int tickets = 5, coins = 100, bestScore, reputation, rounds, playTime, goldbar;
+		/// <summary>Days logged in in a row, before and after the last login, and that login's UTC day.</summary>
+		public int loginContinued, loginContinuedLast;
+		public DateTime lastLoginDay;
+		public DateTime nextFreeGift = DateTime.UtcNow.AddHours(4);
 		public string reviewedVersion = "";
 		public List<JsonObject> mailbox = new List<JsonObject>();
 		public HashSet<string> claimedClicks = new HashSet<string>();
@@ -155,6 +159,7 @@ namespace GameServer
 				case "send_push":
 					lock (pushes) pushes.Add(get(q, "to") + ": " + get(q, "msg"));
 					return new JsonObject { ["result"] = "ok" };
+				case "buy_goldbar": return buyGoldbar(player(q), q);
 				case "receive_reward":
 				case "click": return claim(player(q), q);
 				default: throw new InvalidOperationException("unknown api " + name);
@@ -194,7 +199,15 @@ namespace GameServer
 				players[uid] = p = new Player { uid = uid, nickname = get(q, "nickname"), isGuest = get(q, "is_guest") == "1" };
 				AddMail(p, "Welcome gift", "coins", 100);
 			}
+			DateTime today = DateTime.UtcNow.Date;
+			if (p.lastLoginDay != today)
+			{
+				p.loginContinuedLast = p.loginContinued;
+				p.loginContinued = p.lastLoginDay == today.AddDays(-1) ? p.loginContinued + 1 : 1;
+				p.lastLoginDay = today;
+			}
 			var reply = result(p);
+			reply["items"] = JsonNode.Parse(levelText)["level"]["items"].DeepClone();
 			reply["server"] = host;
 			reply["migration_info"] = migration;
 			reply["alarms"] = new JsonArray();
@@ -247,6 +260,13 @@ namespace GameServer
 			return result(p);
 		}
 
+		/// <summary>A paid gold bar purchase: the product's quantity is added to the player's gold bars.</summary>
+		JsonNode buyGoldbar(Player p, Dictionary<string, string> q)
+		{
+			p.goldbar += int.Parse(JsonNode.Parse(levelText)["level"]["items"]["goldbar"][int.Parse(get(q, "product"))]["qty"].GetValue<string>());
+			return result(p);
+		}
+
 		/// <summary>Every mail's reward goes to the player; mail that is not kept always leaves the mailbox.</summary>
 		JsonNode acceptAllMails(Player p)
 		{
@@ -294,7 +314,8 @@ namespace GameServer
 					["uid"] = p.uid, ["nickname"] = p.nickname, ["tickets"] = p.tickets.ToString(), ["coins"] = p.coins.ToString(),
 					["best_score"] = p.bestScore.ToString(), ["reputation_score"] = p.reputation.ToString(), ["reviewed_version"] = p.reviewedVersion,
 					["total_play_time"] = p.playTime.ToString(),
-					["login_continued"] = "1", ["login_contined_last"] = "1", ["next_login_continued_time"] = "86400",
+					["goldbar"] = p.goldbar.ToString(), ["login_continued"] = p.loginContinued.ToString(), ["login_contined_last"] = p.loginContinuedLast.ToString(),
+					["next_login_continued_time"] = ((int)(DateTime.UtcNow.Date.AddDays(1) - DateTime.UtcNow).TotalSeconds).ToString(),
 					["lived_versions"] = new JsonArray("1.0.0"),
 				},
 				["player"] = new JsonObject
@@ -302,6 +323,7 @@ namespace GameServer
 					["primary_commander_inventory_id"] = "1",
 					["commanders"] = new JsonArray(new JsonObject { ["inventory_id"] = "1", ["commander_id"] = "c01", ["level"] = "1", ["exp"] = "0", ["special_level"] = "0" }),
 				},
+				["free_gift"] = new JsonObject { ["time_remaing"] = Math.Max(0, (int)(p.nextFreeGift - DateTime.UtcNow).TotalSeconds).ToString(), ["count"] = "1" },
 				["mailbox"] = new JsonArray(p.mailbox.Select(m => (JsonNode)m.DeepClone()).ToArray()),
 				["stage_clear_logs"] = new JsonArray(new JsonObject { ["area_id"] = "1", ["level_id"] = "1", ["best_score"] = p.bestScore.ToString(), ["clear_rank"] = "0" }),
 			};

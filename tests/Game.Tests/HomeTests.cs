@@ -97,10 +97,9 @@ public class HomeTests
 			Round.Home();
 			Assert.True(Object.FindObjectOfType<TicketSendBtnEnableControl>().cb.gameObject.activeSelf);
 			GameProgressManager.GetInstance().enable_ticket_present["android"] = "0";
-			var gift = Object.FindObjectOfType<TicketSendBtnEnableControl>();
-			Object.Instantiate(gift.gameObject);
+			var copy = Object.Instantiate(Object.FindObjectOfType<TicketSendBtnEnableControl>().gameObject);
 			EngineHost.Step();
-			Assert.Single(Object.FindObjectsOfType<UICheckbox>());
+			Assert.False(copy.GetComponent<TicketSendBtnEnableControl>().cb.gameObject.activeSelf);
 		}
 	}
 

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace KKWidget
+{
+	/// <summary>
+	/// Pages a grid by drag.
+	/// </summary>
+	public class UIDraggablePageAddtion : MonoBehaviour
+	{
+	}
+}
