@@ -69,6 +69,7 @@ public static partial class Scenes
 		cam.transform.position = new Vector3(-6, 10, -6);
 		cam.GetComponent<ToyCamera>().shackable = cam.GetComponent<BRANELOR_Shakable>();
 
+		Recording();
 		GameObject scene = Node("game scene", null, typeof(GameSceneController));
 		Transform ui = Node("ui", null).transform;
 
@@ -107,6 +108,7 @@ public static partial class Scenes
 		var game = Node("game controller", null, typeof(GameController)).GetComponent<GameController>();
 		game.toy = toy;
 		game.stopMusicOnGameOver = true;
+		game.bottom_ads_plancement_id = "banner";
 		game.introDialogPlayed = new BRANELORPersistentInt { DF_KEY = "DF_INTRO_DIALOG_PLAYED" };
 		game.isTutorialDisplayed = new BRANELORPersistentInt { DF_KEY = "DF_TUTORIAL_DISPLAYED" };
 		game.pnlCountdown = Node("countdown", ui, typeof(UIPanel), typeof(Animator), typeof(PanelCountDown)).GetComponent<PanelCountDown>();
@@ -128,6 +130,7 @@ public static partial class Scenes
 		menu.panelBlock = Panel("block", menu.panelContents.transform);
 		menu.pnlTicketInfo = Panel("ticket info", menu.panelContents.transform);
 		Button("btn share", menu.panelBottomMenu.transform, scene, "onClickShareSnapshot", "Share");
+		RoundRewards(menu);
 		Button("btn pause", ui, scene, "onClickGamePauseMenu", "Pause");
 		var snapshot = Node("snapshot", ui, typeof(Animator), typeof(UIMCSMessageBox), typeof(Lanlara.Util.BRANELORSnapshot)).GetComponent<Lanlara.Util.BRANELORSnapshot>();
 		snapshot.animator = snapshot.GetComponent<Animator>();

@@ -107,7 +107,7 @@ public static partial class Scenes
 			root.AddComponent<BRANELORAuthManager>();
 			root.AddComponent<OS_InboxData>();
 			root.AddComponent<OSPlayerFreeGift>().dataKey = "free_gift";
-			root.AddComponent<BRANELOREveryPlayControl>();
+			Placements(root);
 			root.AddComponent<BRANELORFacebookActionManager>().isLikeRewarded = new BRANELORPersistentInt { DF_KEY = "DF_FB_LIKE_REWARDED" };
 			var setup = root.AddComponent<OS_PlayerSetup>();
 			setup.autoRecord = new BRANELORPersistentInt { DF_KEY = "DF_AUTO_RECORD" };
@@ -128,6 +128,7 @@ public static partial class Scenes
 		var title = root.AddComponent<TitleSceneController>();
 		title.singletonLoaderPerfab = SingletonLoader();
 		title.nextLevel = "home";
+		title.startupAdPlacementId = "startup";
 		title.loading = Panel("loading", root.transform, false);
 		title.lblLadingInfo = Label("loading info", title.loading.transform);
 		title.pnlProgressbar = Panel("progress", root.transform, false);

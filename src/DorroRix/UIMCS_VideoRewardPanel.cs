@@ -105,16 +105,16 @@ namespace DorroRix
 
 
 						if (isActive == true) {
-								// Only the first reward button found among the children is
-								// updated.
-								UIMCSVideoRewardButton btn = this.GetComponentInChildren<UIMCSVideoRewardButton> ();
+								// Only the first reward button found among the children,
+								// hidden ones included, is updated.
+								UIMCSVideoRewardButton btn = this.GetComponentInChildren<UIMCSVideoRewardButton> (true);
 
 								if (btn != null) {
 										btn.gameObject.SetActive (true);
 										btn.setRewardInfo (activeRewardInfo);
 								}
 						} else {
-								this.GetComponentInChildren<UIMCSVideoRewardButton> ().gameObject.SetActive (false);
+								this.GetComponentInChildren<UIMCSVideoRewardButton> (true).gameObject.SetActive (false);
 						}
 
 

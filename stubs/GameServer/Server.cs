@@ -24,6 +24,8 @@ namespace GameServer
 		public int loginContinued, loginContinuedLast;
 		public DateTime lastLoginDay;
 		public DateTime nextFreeGift = DateTime.UtcNow.AddHours(4);
+		/// <summary>When the next recording share reward may be claimed (once a UTC day).</summary>
+		public DateTime nextShareReward;
 		public string reviewedVersion = "";
 		public List<JsonObject> mailbox = new List<JsonObject>();
 		public HashSet<string> claimedClicks = new HashSet<string>();
@@ -286,11 +288,14 @@ namespace GameServer
 			else if (type == "tickets") p.tickets += value;
 		}
 
-		/// <summary>A reward claim (review, video, like, recording share) reaches the player as mail, once per click id.</summary>
+		/// <summary>A reward claim (review, video, like, recording share) reaches the player as mail, once per click id; a recording share once a day.</summary>
 		JsonNode claim(Player p, Dictionary<string, string> q)
 		{
 			string id = get(q, "click_id") != "" ? get(q, "click_id") : get(q, "type");
-			if (!p.claimedClicks.Add(id)) return new JsonObject { ["error_code"] = "ALREADY_CLAIMED", ["error_msg"] = "reward already claimed" };
+			bool share = get(q, "click_code") == "recordingshare";
+			if ((share && DateTime.UtcNow < p.nextShareReward) || !p.claimedClicks.Add(id))
+				return new JsonObject { ["error_code"] = "ALREADY_CLAIMED", ["error_msg"] = "reward already claimed" };
+			if (share) p.nextShareReward = DateTime.UtcNow.Date.AddDays(1);
 			AddMail(p, get(q, "click_code") != "" ? get(q, "click_code") : get(q, "type"), get(q, "reward_type"), (int)double.Parse(get(q, "reward_value"), CultureInfo.InvariantCulture));
 			return result(p);
 		}
@@ -323,6 +328,7 @@ namespace GameServer
 					["primary_commander_inventory_id"] = "1",
 					["commanders"] = new JsonArray(new JsonObject { ["inventory_id"] = "1", ["commander_id"] = "c01", ["level"] = "1", ["exp"] = "0", ["special_level"] = "0" }),
 				},
+				["recordingshare"] = (p.nextShareReward == default ? 0 : new DateTimeOffset(p.nextShareReward, TimeSpan.Zero).ToUnixTimeSeconds()).ToString(),
 				["free_gift"] = new JsonObject { ["time_remaing"] = Math.Max(0, (int)(p.nextFreeGift - DateTime.UtcNow).TotalSeconds).ToString(), ["count"] = "1" },
 				["mailbox"] = new JsonArray(p.mailbox.Select(m => (JsonNode)m.DeepClone()).ToArray()),
 				["stage_clear_logs"] = new JsonArray(new JsonObject { ["area_id"] = "1", ["level_id"] = "1", ["best_score"] = p.bestScore.ToString(), ["clear_rank"] = "0" }),

@@ -1,5 +1,5 @@
 // Stand-in for the Tapjoy SDK: a placement's content loads when requested; shown, a rewarded video
-// closes at once and reports itself watched.
+// closes at the next frame and reports itself watched.
 using System;
 using UnityEngine;
 
@@ -34,8 +34,11 @@ namespace TapjoyUnity
 			ready = false;
 			EngineHost.output("[video ad] tapjoy " + name);
 			OnContentShow?.Invoke(this);
-			Tapjoy.videoComplete();
-			OnContentDismiss?.Invoke(this);
+			EngineHost.later(() =>
+			{
+				Tapjoy.videoComplete();
+				OnContentDismiss?.Invoke(this);
+			});
 		}
 	}
 }

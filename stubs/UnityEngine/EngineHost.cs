@@ -29,6 +29,7 @@ namespace UnityEngine
 		internal static readonly List<Invocation> invokes = new List<Invocation>();
 		static readonly List<(Object obj, float at)> destroyQueue = new List<(Object, float)>();
 		static readonly List<MonoBehaviour> deferred = new List<MonoBehaviour>();
+		static readonly List<Action> reported = new List<Action>();
 		static int deferDepth;
 		internal static bool buildingAsset;
 		static int pendingLoad = -1;
@@ -40,7 +41,7 @@ namespace UnityEngine
 			// As at the end of a program: every object is disabled and destroyed.
 			foreach (GameObject go in objects.Where(g => g.transform.parent == null).ToList()) destroyNow(go);
 			objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
-			scenes.Clear(); deferred.Clear(); errors.Clear();
+			scenes.Clear(); deferred.Clear(); errors.Clear(); reported.Clear();
 			deferDepth = 0; pendingLoad = -1; pendingOperation = null; loadCount = 0;
 			Time.reset();
 			Input.reset();
@@ -114,9 +115,13 @@ namespace UnityEngine
 			return condition();
 		}
 
+		/// <summary>For the SDK stand-ins: what an SDK reports later (an ad closing) runs at the next frame.</summary>
+		internal static void later(Action action) { reported.Add(action); }
+
 		static void frame()
 		{
 			Time.advance();
+			foreach (Action action in reported.ToList()) { reported.Remove(action); action(); }
 			runStarts();
 			if (Time.timeScale > 0)
 			{
