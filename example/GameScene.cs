@@ -131,6 +131,7 @@ public static partial class Scenes
 		menu.pnlTicketInfo = Panel("ticket info", menu.panelContents.transform);
 		Button("btn share", menu.panelBottomMenu.transform, scene, "onClickShareSnapshot", "Share");
 		RoundRewards(menu);
+		BattleHud(ui);
 		Button("btn pause", ui, scene, "onClickGamePauseMenu", "Pause");
 		var snapshot = Node("snapshot", ui, typeof(Animator), typeof(UIMCSMessageBox), typeof(Lanlara.Util.BRANELORSnapshot)).GetComponent<Lanlara.Util.BRANELORSnapshot>();
 		snapshot.animator = snapshot.GetComponent<Animator>();

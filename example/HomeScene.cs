@@ -86,6 +86,7 @@ public static partial class Scenes
 		board.pvpRankingPanel = invite;
 
 		Shop(home.pnlContents.transform);
+		Team(home.pnlContents.transform);
 
 		GameObject tickets = Node("ticket gift", home.pnlContents.transform, typeof(TicketSendBtnEnableControl));
 		tickets.GetComponent<TicketSendBtnEnableControl>().cb = Node("gift toggle", tickets.transform, typeof(UICheckbox)).GetComponent<UICheckbox>();

@@ -102,6 +102,15 @@ public class BRANELORServerUtil : MonoBehaviour
 		else if (fail != null) fail();
 	}
 
+	/// <summary>
+	/// qry holds the items as "&amp;name=1" (selected) or "=0".
+	/// </summary>
+	public string getURL_item_select(string qry) { return OSURL.addInfo(qry.Split(new[] { '&', '=' }, StringSplitOptions.RemoveEmptyEntries)).getURL("item_select", false); }
+
+	public string getURL_add_team_slot() { return OSURL.addInfo().getURL("add_team_slot", false); }
+
+	public string getURL_unlock_unit(string unit_id) { return OSURL.addInfo("unit_id", unit_id).getURL("unlock_unit", false); }
+
 	public string getURL_buy_goldbar(int product, string orderId) { return OSURL.addInfo("product", product, "order_id", orderId).getURL("buy_goldbar", false); }
 
 	public string getURL_help_log() { return OSURL.addInfo().getURL("help_log", false); }
@@ -144,6 +153,18 @@ public class BRANELORServerUtil : MonoBehaviour
 	{
 		yield return StartCoroutine(alert(TextManager.GetText("SERVER_ERROR_TITLE"), TextManager.GetText("NEED_TERMINATE_BODY")));
 		Application.Quit();
+	}
+
+	/// <summary>
+	/// Sends a request that changes the player's data under the loading mark; its reply is synced.
+	/// </summary>
+	public IEnumerator coRequestAndSync(string url)
+	{
+		MCSWWW www = new MCSWWW(url);
+		KKHomeTools.setLoading(true);
+		yield return StartCoroutine(coRequestWWW(www));
+		if (www.wwwStatus == MCSWWW.WWW_STATUS.ok) GameProgressManager.GetInstance().syncResult((Hashtable)MiniJSON.jsonDecode(www.www.text));
+		KKHomeTools.setLoading(false);
 	}
 
 	public IEnumerator coRequestWWW(MCSWWW www)

@@ -126,6 +126,34 @@ public class KKHomeManager : MonoSingletonBase<KKHomeManager>
 	}
 
 	/// <summary>
+	/// A round that costs a ticket starts only while the player holds one.
+	/// </summary>
+	public void onGameStart()
+	{
+		if (GameProgressManager.GetInstance().TicketCount > 0) doStartGame();
+		else alert("Insufficient Heart", "Get more hearts by watching video ads!");
+	}
+
+	/// <summary>
+	/// Starts the round, through the VS loading scene when the round is a VS battle.
+	/// </summary>
+	public void doStartGame()
+	{
+		LoadSceneManager.LoadLevel("game_scene", OS_TeamManager.instance.isVSMode);
+	}
+
+	/// <summary>
+	/// Asks, then buys one more team slot from the server.
+	/// </summary>
+	public IEnumerator coOnClickAddTeamSlots()
+	{
+		bool yes = false;
+		yield return StartCoroutine(confirm("ADD_TEAM_SLOT_TITLE", "ADD_TEAM_SLOT_BODY", () => yes = true, null, "YES", "NO"));
+		if (!yes) yield break;
+		yield return StartCoroutine(BRANELORServerUtil.instance.coRequestAndSync(BRANELORServerUtil.instance.getURL_add_team_slot()));
+	}
+
+	/// <summary>
 	/// Back to a new round.
 	/// </summary>
 	public void doGameReady()

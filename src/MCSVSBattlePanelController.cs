@@ -112,7 +112,7 @@ public class MCSVSBattlePanelController : MonoBehaviour {
 		List<OS_TeamMemberUnit> units = OS_TeamManager.instance.myTeam.units;
 		foreach( OS_TeamMemberUnit unit in units )
 		{
-			gridTeam.addCell(unit, true);
+			gridTeam.addCell(unit);
 			yield return null;
 		}
 
@@ -120,7 +120,7 @@ public class MCSVSBattlePanelController : MonoBehaviour {
 		// empty cells.
 		for( int i = (units.Count + coms.Count) ; i < OS_TeamManager.instance.myTeam.totalSlotCnt; i++ )
 		{
-			gridTeam.addCell();
+			gridTeam.addCellEmpty();
 			yield return null;
 		}
 

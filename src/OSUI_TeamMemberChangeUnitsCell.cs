@@ -160,9 +160,7 @@ public class OSUI_TeamMemberChangeUnitsCell : MonoBehaviour {
 	//     Start---------------- Cell Selected -------------------- 
     public void OnCellSelected() {
         // deselect other cells. 
-        foreach (var cell in transform.parent.GetComponentsInChildren<BRANELORUnitPropWindowCell>()) {
-            // Deselection goes through siblings of type BRANELORUnitPropWindowCell, which is not this
-            // class.
+        foreach (var cell in transform.parent.GetComponentsInChildren<OSUI_TeamMemberChangeUnitsCell>()) {
             cell.doDeselectCell();
         }
 

@@ -141,7 +141,7 @@ public class OSUI_TeamMemberListTeamCell : MonoBehaviour {
 	//     Start---------------- Cell Selected --------------------
     public void OnCellSelected() {
         // deselect other cells. 
-        foreach (var cell in transform.parent.GetComponentsInChildren<OSUI_TeamMemberListCommanderCell>()) {
+        foreach (var cell in transform.parent.GetComponentsInChildren<OSUI_TeamMemberListTeamCell>()) {
             cell.doDeselectCell();
         }
 

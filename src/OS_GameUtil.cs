@@ -1,3 +1,5 @@
+using System.Collections;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -18,5 +20,18 @@ public static class OS_GameUtil
 	public static bool isTutorial()
 	{
 		return OS_TutorialController.instance != null;
+	}
+
+	/// <summary>
+	/// A unit's overall level: the mean of its upgrade category levels.
+	/// </summary>
+	public static float getOverallLevel(Hashtable unit_level)
+	{
+		return unit_level.Count == 0 ? 0f : (float)unit_level.Values.Cast<object>().Average(v => int.Parse(v.ToString()));
+	}
+
+	public static string getUpgradeCategoryName(string unit_id, string category)
+	{
+		return TextManager.GetText("UPGRADE_CATEGORY_" + category);
 	}
 }

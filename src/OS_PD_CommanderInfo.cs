@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 
 /// <summary>
@@ -5,6 +6,11 @@ using System.Collections;
 /// </summary>
 public class OS_PD_CommanderInfo
 {
+	/// <summary>
+	/// A commander's special level upgrade finished (commander id, new level).
+	/// </summary>
+	public static event Action<string, float> OnCommanderSLUpgradeFinished;
+
 	public string inventory_id;
 	public string commander_id;
 	public int level;
@@ -21,4 +27,6 @@ public class OS_PD_CommanderInfo
 	}
 
 	public OS_DB_Commander db { get { return OS_CommanderDB.instance.getDB(commander_id); } }
+
+	public float SpecialLevelEffective { get { return special_level; } }
 }

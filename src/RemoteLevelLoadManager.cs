@@ -438,6 +438,9 @@ public static RemoteLevelLoadManager instance;
         GameProgressManager.GetInstance().mailboxPollInterval = level.getFloat("kMailboxPollInterval");
 			
         OS_PlayerLevelDB.instance.syncData(level);
+        OS_CommanderDB.instance.syncData(level);
+        OS_UnitAbilityManager.instance.syncData(level);
+        OS_LevelResourceManager.instance.syncData(level);
         BRANELORServerGameSettingConfigManager.instance.syncData(level);
         BRANELORAdsServerConfig.instance.syncData(level);
         // Set last, so it is true only when every sync above ran.

@@ -56,4 +56,42 @@ public class UIMCS_VSTeamTable : MonoBehaviour {
 		cell.setEmpty();
 		cells.Add(cell);
 	}
+
+	/// <summary>
+	/// The cell that adds a team slot.
+	/// </summary>
+	public void addCellAddSlot()
+	{
+		GameObject go = NGUITools.AddChild(this.gameObject, cellPrefab);
+		UIMCS_CellTemVS cell = go.GetComponent<UIMCS_CellTemVS>();
+		go.name = go.name + "_" + this.transform.childCount.ToString("00");
+		cell.setAddSlot();
+	}
+
+	/// <summary>
+	/// The auto toggle shows whether the team fills itself.
+	/// </summary>
+	public UIToggle autoToggle;
+
+	public void checkAuto(OS_TeamManager.FILL_MODE fillMode)
+	{
+		autoToggle.Set(fillMode == OS_TeamManager.FILL_MODE.auto, false);
+	}
+
+	/// <summary>
+	/// Keeps the team as shown, by member id in slot order, for the next start.
+	/// </summary>
+	public void Save()
+	{
+		PlayerPrefs.SetString("DF_VS_TEAM", string.Join(",", cells.ConvertAll(c => c.memberId ?? string.Empty).ToArray()));
+		PlayerPrefs.Save();
+	}
+
+	/// <summary>
+	/// Marks the cell at index as selected; -1 selects none.
+	/// </summary>
+	public void selectOne(int index)
+	{
+		for (int i = 0; i < cells.Count; i++) cells[i].setSelected(i == index);
+	}
 }

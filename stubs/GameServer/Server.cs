@@ -26,6 +26,11 @@ namespace GameServer
 		public DateTime nextFreeGift = DateTime.UtcNow.AddHours(4);
 		/// <summary>When the next recording share reward may be claimed (once a UTC day).</summary>
 		public DateTime nextShareReward;
+		/// <summary>Team set-up: the primary commander's inventory id, the active mission team, the units unlocked, the team's slots and the items equipped.</summary>
+		public string primaryCommander = "1", activeTeam = "t1";
+		public List<string> units = new List<string> { "u01" };
+		public int teamSlots = 4;
+		public Dictionary<string, string> equipped = new Dictionary<string, string>();
 		public string reviewedVersion = "";
 		public List<JsonObject> mailbox = new List<JsonObject>();
 		public HashSet<string> claimedClicks = new HashSet<string>();
@@ -162,6 +167,11 @@ namespace GameServer
 					lock (pushes) pushes.Add(get(q, "to") + ": " + get(q, "msg"));
 					return new JsonObject { ["result"] = "ok" };
 				case "buy_goldbar": return buyGoldbar(player(q), q);
+				case "change_team_member_commander": return teamChange(player(q), p => p.primaryCommander = get(q, "new_commander_inventory_id"));
+				case "change_team_member_active_team": return teamChange(player(q), p => p.activeTeam = get(q, "new_active_team"));
+				case "item_select": return teamChange(player(q), p => { foreach (var kv in q.Where(kv => !new[] { "uid", "ver", "os", "hash" }.Contains(kv.Key))) p.equipped["equip_" + kv.Key] = kv.Value; });
+				case "unlock_unit": return unlockUnit(player(q), get(q, "unit_id"));
+				case "add_team_slot": return teamChange(player(q), p => { if (p.coins < 100 || p.teamSlots >= 8) throw new InvalidOperationException("cannot add a team slot"); p.coins -= 100; p.teamSlots++; });
 				case "receive_reward":
 				case "click": return claim(player(q), q);
 				default: throw new InvalidOperationException("unknown api " + name);
@@ -269,6 +279,24 @@ namespace GameServer
 			return result(p);
 		}
 
+		JsonNode teamChange(Player p, Action<Player> change)
+		{
+			change(p);
+			return result(p);
+		}
+
+		/// <summary>A unit is unlocked for its price in the item table, when the player can pay it.</summary>
+		JsonNode unlockUnit(Player p, string unitId)
+		{
+			JsonNode price = JsonNode.Parse(levelText)["level"]["items"]["unit_prices"].AsArray()
+				.First(r => r["unit_id"].GetValue<string>() == unitId && r["category"].GetValue<string>() == "unlock" && r["level"].GetValue<string>() == "1");
+			int cost = int.Parse(price["complete_price"].GetValue<string>());
+			if (p.coins < cost) return new JsonObject { ["error_code"] = "NOT_ENOUGH_COINS", ["error_msg"] = "not enough coins" };
+			p.coins -= cost;
+			if (!p.units.Contains(unitId)) p.units.Add(unitId);
+			return result(p);
+		}
+
 		/// <summary>Every mail's reward goes to the player; mail that is not kept always leaves the mailbox.</summary>
 		JsonNode acceptAllMails(Player p)
 		{
@@ -322,11 +350,27 @@ namespace GameServer
 					["goldbar"] = p.goldbar.ToString(), ["login_continued"] = p.loginContinued.ToString(), ["login_contined_last"] = p.loginContinuedLast.ToString(),
 					["next_login_continued_time"] = ((int)(DateTime.UtcNow.Date.AddDays(1) - DateTime.UtcNow).TotalSeconds).ToString(),
 					["lived_versions"] = new JsonArray("1.0.0"),
+					["equip_none"] = get(p.equipped, "equip_none"), ["equip_sonicrush_1km"] = get(p.equipped, "equip_sonicrush_1km"), ["equip_sonicrush_2km"] = get(p.equipped, "equip_sonicrush_2km"),
 				},
 				["player"] = new JsonObject
 				{
-					["primary_commander_inventory_id"] = "1",
-					["commanders"] = new JsonArray(new JsonObject { ["inventory_id"] = "1", ["commander_id"] = "c01", ["level"] = "1", ["exp"] = "0", ["special_level"] = "0" }),
+					["primary_commander_inventory_id"] = p.primaryCommander,
+					["commanders"] = new JsonArray(
+						new JsonObject { ["inventory_id"] = "1", ["commander_id"] = "c01", ["level"] = "1", ["exp"] = "0", ["special_level"] = "0" },
+						new JsonObject { ["inventory_id"] = "2", ["commander_id"] = "c02", ["level"] = "3", ["exp"] = "150", ["special_level"] = "1" }),
+					["units"] = new JsonArray(p.units.Select(u => (JsonNode)new JsonObject
+					{
+						["unit_id"] = u, ["levels"] = new JsonObject { ["add_stock"] = "3", ["upgrade_attack_power"] = "1", ["upgrade_moving_speed"] = "1", ["upgrade_defense"] = "1", ["upgrade_attack_range"] = "1", ["upgrade_fire_speed"] = "1" },
+					}).ToArray()),
+					["mission_team"] = new JsonObject
+					{
+						["active_team_id"] = p.activeTeam,
+						["teams"] = new JsonArray(
+							new JsonObject { ["mission_team_id"] = "t1", ["mission_team_name"] = "Team 1", ["commander_inventory_id"] = "1", ["units"] = new JsonArray("u01") },
+							new JsonObject { ["mission_team_id"] = "t2", ["mission_team_name"] = "Team 2", ["commander_inventory_id"] = "2", ["units"] = new JsonArray(p.units.Select(u => (JsonNode)u).ToArray()) }),
+					},
+					["player_extra"] = new JsonObject { ["recently_played_level_id"] = "1" },
+					["team_slot_cnt"] = p.teamSlots.ToString(),
 				},
 				["recordingshare"] = (p.nextShareReward == default ? 0 : new DateTimeOffset(p.nextShareReward, TimeSpan.Zero).ToUnixTimeSeconds()).ToString(),
 				["free_gift"] = new JsonObject { ["time_remaing"] = Math.Max(0, (int)(p.nextFreeGift - DateTime.UtcNow).TotalSeconds).ToString(), ["count"] = "1" },
