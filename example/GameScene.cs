@@ -87,7 +87,8 @@ public static partial class Scenes
 		ball.SoundOn = Node("sound on", ui);
 		ball.SoundOff = Node("sound off", ui);
 		ball.bodyTransform = Node("body", ballGo.transform).transform;
-		ball.dirlight = Node("light", null, typeof(Light)).GetComponent<Light>();
+		ball.dirlight = Node("light", null, typeof(Light), typeof(GameLight), typeof(RunmodeOption)).GetComponent<Light>();
+		ball.dirlight.GetComponent<RunmodeOption>().light = ball.dirlight;
 		ball.rigidbody = ballGo.GetComponent<Rigidbody>();
 		cam.GetComponent<CameraMovement>().BALL = ballGo;
 		Path(Block());
@@ -132,6 +133,7 @@ public static partial class Scenes
 		Button("btn share", menu.panelBottomMenu.transform, scene, "onClickShareSnapshot", "Share");
 		RoundRewards(menu);
 		BattleHud(ui);
+		SceneHelpers(ui, cam.transform, ballGo.transform);
 		Button("btn pause", ui, scene, "onClickGamePauseMenu", "Pause");
 		var snapshot = Node("snapshot", ui, typeof(Animator), typeof(UIMCSMessageBox), typeof(Lanlara.Util.BRANELORSnapshot)).GetComponent<Lanlara.Util.BRANELORSnapshot>();
 		snapshot.animator = snapshot.GetComponent<Animator>();

@@ -87,6 +87,7 @@ public static partial class Scenes
 
 		Shop(home.pnlContents.transform);
 		Team(home.pnlContents.transform);
+		HomeHelpers(home.pnlContents.transform, ranking);
 
 		GameObject tickets = Node("ticket gift", home.pnlContents.transform, typeof(TicketSendBtnEnableControl));
 		tickets.GetComponent<TicketSendBtnEnableControl>().cb = Node("gift toggle", tickets.transform, typeof(UICheckbox)).GetComponent<UICheckbox>();

@@ -15,6 +15,7 @@ public static partial class Scenes
 		EngineHost.RegisterScene("title", Title);
 		EngineHost.RegisterScene("game_scene", Game);
 		EngineHost.RegisterScene("home", Home);
+		EngineHost.RegisterScene("test", Test);
 	}
 
 	/// <summary>A node with the given components, under a parent.</summary>
@@ -78,6 +79,7 @@ public static partial class Scenes
 		return EngineHost.Prefab(() =>
 		{
 			GameObject root = Node("singletons", null);
+			root.AddComponent<BRANELORSecuredPrefInit>();
 			root.AddComponent<TextManager>();
 			AudioController audio = root.AddComponent<AudioController>();
 			audio.AudioCategories = new[]
@@ -108,6 +110,11 @@ public static partial class Scenes
 			root.AddComponent<OS_InboxData>();
 			root.AddComponent<OSPlayerFreeGift>().dataKey = "free_gift";
 			Placements(root);
+			root.AddComponent<LocalNotiUtil>();
+			root.AddComponent<BRANELORFlurryBinding>();
+			root.AddComponent<BRANELOR_ProjectConfDebug>();
+			root.AddComponent<IDs>();
+			root.AddComponent<Soomla.Store.Example.purchaseAds>();
 			root.AddComponent<BRANELORFacebookActionManager>().isLikeRewarded = new BRANELORPersistentInt { DF_KEY = "DF_FB_LIKE_REWARDED" };
 			var setup = root.AddComponent<OS_PlayerSetup>();
 			setup.autoRecord = new BRANELORPersistentInt { DF_KEY = "DF_AUTO_RECORD" };

@@ -65,6 +65,7 @@ public class GameProgressManager : MonoBehaviour
 		OS_PlayerData.instance.syncData(r);
 		OS_PlayerStageClearLogManager.instance.syncData(r);
 		if (OSPlayerFreeGift.instance != null) OSPlayerFreeGift.instance.syncData(r);
+		if (Lanlara.Util.BRANELORAuthManager.instance != null) Lanlara.Util.BRANELORAuthManager.instance.syncData(r);
 		if (BRANELORServerRewardRequestManager.instance != null) BRANELORServerRewardRequestManager.instance.syncData(r);
 	}
 

@@ -14,9 +14,15 @@ public class KakaoLBManager : MonoBehaviour
 	public PanelAnimationController pvpRankingPanel;
 	readonly Stack<PanelAnimationController> opened = new Stack<PanelAnimationController>();
 
+	/// <summary>
+	/// Profile pictures are kept a day: the cache is emptied once its day has passed.
+	/// </summary>
 	void Awake()
 	{
 		instance = this;
+		System.IO.Directory.CreateDirectory(getFBCacheDir());
+		BRANELORCacheUtil.initCache("cache_profile", 24 * 60);
+		BRANELORCacheUtil.needRefreshCache("cache_profile");
 	}
 
 	public static string getFBCacheDir()

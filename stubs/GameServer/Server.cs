@@ -47,6 +47,8 @@ namespace GameServer
 		public readonly List<string> pushes = new List<string>();
 		int guests, mails;
 		public string serverStatus = "ok";
+		/// <summary>How far the server's clock (the base_time it sends) runs ahead of this machine's.</summary>
+		public TimeSpan clockOffset;
 
 		/// <summary>host is "127.0.0.1:18080"; the sig key and level come from the files beside the server.</summary>
 		public Server(string host)
@@ -224,7 +226,7 @@ namespace GameServer
 			reply["migration_info"] = migration;
 			reply["alarms"] = new JsonArray();
 			reply["reviewed_version"] = p.reviewedVersion;
-			reply["world"] = new JsonObject { ["data_ver"] = JsonNode.Parse(levelText)["level"]["ver"].GetValue<string>(), ["base_time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString() };
+			reply["world"] = new JsonObject { ["data_ver"] = JsonNode.Parse(levelText)["level"]["ver"].GetValue<string>(), ["base_time"] = (DateTimeOffset.UtcNow + clockOffset).ToUnixTimeSeconds().ToString() };
 			reply["auth_key"] = md5(uid + sigKey).Substring(0, 16);
 			reply["enable_ticket_present"] = new JsonObject { ["android"] = "1", ["ios"] = "1" };
 			reply["kakao_msg_templates"] = new JsonObject { ["invite"] = "invite_01", ["kInviteMsgImgUrl"] = "http://" + host + "/img/invite.png" };
