@@ -85,6 +85,7 @@ public static partial class Scenes
 		var vs = Node("vs battle", parent, typeof(UIMCSMessageBox), typeof(MCSVSBattlePanelController)).GetComponent<MCSVSBattlePanelController>();
 		vs.gridTeam = Node("team grid", vs.transform, typeof(UITable), typeof(UIMCS_VSTeamTable)).GetComponent<UIMCS_VSTeamTable>();
 		vs.gridTeam.autoToggle = Add<UIToggle>("auto", vs.transform);
+		vs.gridTeam.savedTeam = new BRANELORPersistentString { DF_KEY = "DF_VS_TEAM" };
 		vs.gridTeam.cellPrefab = EngineHost.Prefab(() => Wire(Add<UIMCS_CellTemVS>("team cell", null)).gameObject);
 		Button("btn add slot", vs.gridTeam.cellPrefab.GetComponent<UIMCS_CellTemVS>().pnlAddSlot.transform, vs.gameObject, "onClickAddTeamSlot", "Add slot");
 		vs.gridStock = Node("stock grid", vs.transform, typeof(UITable), typeof(UIMCS_VSTeamSockTable)).GetComponent<UIMCS_VSTeamSockTable>();

@@ -81,10 +81,11 @@ public class UIMCS_VSTeamTable : MonoBehaviour {
 	/// <summary>
 	/// Keeps the team as shown, by member id in slot order, for the next start.
 	/// </summary>
+	public BRANELORPersistentString savedTeam;
+
 	public void Save()
 	{
-		PlayerPrefs.SetString("DF_VS_TEAM", string.Join(",", cells.ConvertAll(c => c.memberId ?? string.Empty).ToArray()));
-		PlayerPrefs.Save();
+		savedTeam.val = string.Join(",", cells.ConvertAll(c => c.memberId ?? string.Empty).ToArray());
 	}
 
 	/// <summary>

@@ -92,6 +92,7 @@ public class TeamTests
 			Round.Home();
 			GameRun.Until(() => TeamGrid().Length == 6);
 			Assert.Equal(new[] { "+", "1", "u01", "-", "-", "-" }, TeamGrid());
+			GameRun.Until(() => SecuredPlayerPrefs.GetString("DF_VS_TEAM") == "1,u01,,,");
 			server.players["guest-0042"].teamSlots = 8;
 			Cell<OSUI_TeamMemberListTeamCell>("team t2").SendMessage("onSelectTeamMemberNewActiveTeam");
 			GameRun.Until(() => TeamGrid().Length == 8 && TeamGrid()[0] == "2");
