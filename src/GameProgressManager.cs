@@ -146,14 +146,16 @@ public class GameProgressManager : MonoBehaviour
 	/// <summary>
 	/// The shop items of the item table ("shop": price and price_type), by index.
 	/// </summary>
-	public int getItemPrice(int index)
+	Hashtable getShopItem(int index)
 	{
-		return ((Items["shop"] as ArrayList)[index] as Hashtable).getInt("price");
+		return (Items["shop"] as ArrayList)[index] as Hashtable;
 	}
+
+	public int getItemPrice(int index) { return getShopItem(index).getInt("price"); }
 
 	public PRICE_TYPE getItemPriceType(UIMCS_CellShopItem.SHOP_ITEM_TYPE itemType, int index)
 	{
-		return BRANELORSysUtil.ToPriceType(((Items["shop"] as ArrayList)[index] as Hashtable).getString("price_type"));
+		return BRANELORSysUtil.ToPriceType(getShopItem(index).getString("price_type"));
 	}
 
 	/// <summary>

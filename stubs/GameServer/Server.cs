@@ -88,6 +88,9 @@ namespace GameServer
 			return doc.ToJsonString();
 		}
 
+		/// <summary>The level table as served.</summary>
+		JsonNode level() { return JsonNode.Parse(levelText)["level"]; }
+
 		static void canonical(StringBuilder sb, JsonNode n)
 		{
 			if (n is JsonObject o)
@@ -221,12 +224,13 @@ namespace GameServer
 				p.lastLoginDay = today;
 			}
 			var reply = result(p);
-			reply["items"] = JsonNode.Parse(levelText)["level"]["items"].DeepClone();
+			JsonNode served = level();
+			reply["items"] = served["items"].DeepClone();
 			reply["server"] = host;
 			reply["migration_info"] = migration;
 			reply["alarms"] = new JsonArray();
 			reply["reviewed_version"] = p.reviewedVersion;
-			reply["world"] = new JsonObject { ["data_ver"] = JsonNode.Parse(levelText)["level"]["ver"].GetValue<string>(), ["base_time"] = (DateTimeOffset.UtcNow + clockOffset).ToUnixTimeSeconds().ToString() };
+			reply["world"] = new JsonObject { ["data_ver"] = served["ver"].GetValue<string>(), ["base_time"] = (DateTimeOffset.UtcNow + clockOffset).ToUnixTimeSeconds().ToString() };
 			reply["auth_key"] = md5(uid + sigKey).Substring(0, 16);
 			reply["enable_ticket_present"] = new JsonObject { ["android"] = "1", ["ios"] = "1" };
 			reply["kakao_msg_templates"] = new JsonObject { ["invite"] = "invite_01", ["kInviteMsgImgUrl"] = "http://" + host + "/img/invite.png" };
@@ -277,7 +281,7 @@ namespace GameServer
 		/// <summary>A paid gold bar purchase: the product's quantity is added to the player's gold bars.</summary>
 		JsonNode buyGoldbar(Player p, Dictionary<string, string> q)
 		{
-			p.goldbar += int.Parse(JsonNode.Parse(levelText)["level"]["items"]["goldbar"][int.Parse(get(q, "product"))]["qty"].GetValue<string>());
+			p.goldbar += int.Parse(level()["items"]["goldbar"][int.Parse(get(q, "product"))]["qty"].GetValue<string>());
 			return result(p);
 		}
 
@@ -290,7 +294,7 @@ namespace GameServer
 		/// <summary>A unit is unlocked for its price in the item table, when the player can pay it.</summary>
 		JsonNode unlockUnit(Player p, string unitId)
 		{
-			JsonNode price = JsonNode.Parse(levelText)["level"]["items"]["unit_prices"].AsArray()
+			JsonNode price = level()["items"]["unit_prices"].AsArray()
 				.First(r => r["unit_id"].GetValue<string>() == unitId && r["category"].GetValue<string>() == "unlock" && r["level"].GetValue<string>() == "1");
 			int cost = int.Parse(price["complete_price"].GetValue<string>());
 			if (p.coins < cost) return new JsonObject { ["error_code"] = "NOT_ENOUGH_COINS", ["error_msg"] = "not enough coins" };
