@@ -52,7 +52,7 @@ public static partial class Scenes
 		Serialized(share.todayShareCnt, "DF_KEY", "DF_TODAY_SHARE_CNT");
 	}
 
-	/// <summary>Recording (before the scene's own window, so the back button reaches that one).</summary>
+	/// <summary>Recording: the everyplay window and its controls.</summary>
 	static void Recording()
 	{
 		var everyplay = Node("everyplay", null, typeof(BRANELOREveryPlayControl), typeof(EveryPlayWindowControl)).GetComponent<BRANELOREveryPlayControl>();

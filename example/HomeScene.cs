@@ -4,23 +4,6 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	static GameObject RankingCell()
-	{
-		return EngineHost.Prefab(() =>
-		{
-			var cell = Node("ranking cell", null, typeof(RankingPositionChangeCellControl)).GetComponent<RankingPositionChangeCellControl>();
-			cell.position = Label("position", cell.transform);
-			cell.name = Label("name", cell.transform);
-			cell.score = Label("score", cell.transform);
-			cell.rank = Label("rank", cell.transform);
-			cell.medal = Node("medal", cell.transform, typeof(UISprite)).GetComponent<UISprite>();
-			cell.spriteRank = Node("rank sprite", cell.transform, typeof(UISprite)).GetComponent<UISprite>();
-			cell.photoLoader = Node("photo", cell.transform, typeof(UITexture), typeof(KKProfileImgLoader)).GetComponent<KKProfileImgLoader>();
-			cell.photoLoader.texture = cell.photoLoader.GetComponent<UITexture>();
-			return cell.gameObject;
-		});
-	}
-
 	static GameObject FriendHelpCell()
 	{
 		return EngineHost.Prefab(() =>
@@ -39,7 +22,7 @@ public static partial class Scenes
 		var list = Node("list", ranking.transform, typeof(UIPanel), typeof(UIMCSScrollPanelRanking)).GetComponent<UIMCSScrollPanelRanking>();
 		list.grid = Node("grid", list.transform, typeof(UIGrid)).GetComponent<UIGrid>();
 		list.grid.maxPerLine = 1;
-		list.cellPrefab = RankingCell();
+		list.cellPrefab = (GameObject)Resources.Load("UI/cell ranking");
 		list.rankingPanel = ranking;
 		ranking.scrollPanel = list;
 		ranking.pnlYourInfo = Panel("your info", ranking.transform);
@@ -62,6 +45,7 @@ public static partial class Scenes
 		Button("btn community", home.pnlContents.transform, root, "onCommunity", "Community");
 		Button("btn cs", home.pnlContents.transform, root, "onCS", "Customer service");
 		Button("btn event", home.pnlContents.transform, root, "onEventBBS", "Events");
+		Button("btn facebook", home.pnlContents.transform, BRANELORFacebookManager.instance.gameObject, "login", "Sign in with Facebook");
 		GameObject migrate = Node("migration", home.pnlContents.transform, typeof(MigrationWindow));
 		Button("btn google play", migrate.transform, migrate, "migrateToNativeGameService", "Sign in with Google Play");
 

@@ -18,20 +18,36 @@ public static class Host
 	public static readonly Queue<Action> actions = new Queue<Action>();
 	static readonly HashSet<UnityEngine.Object> shown = new HashSet<UnityEngine.Object>();
 
-	/// <summary>Clicks the active button (or toggle) whose handler or name is given; the newest is on top.</summary>
+	/// <summary>
+	/// Clicks the active button (or toggle) whose handler or name is given; the newest is on top. A
+	/// path picks one item of a list ("goldbar 3/onBuyGoldbar"): the names before the last are those
+	/// of its parents. False while the button or its handler's object has not started.
+	/// </summary>
 	public static bool Press(string name)
 	{
+		string[] path = name.Split('/');
+		string last = path[path.Length - 1];
 		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>().Reverse())
 		{
-			if (!go.activeInHierarchy) continue;
 			UIButtonMessage msg = go.GetComponent<UIButtonMessage>();
 			UIButton button = go.GetComponent<UIButton>();
-			bool match = go.name == name || msg != null && msg.functionName == name || button != null && button.onClick.Any(d => d.methodName == name);
-			if (!match || msg == null && button == null && go.GetComponent<UIToggle>() == null) continue;
+			// A disabled button's collider is off: no touch reaches it.
+			if (!go.activeInHierarchy || button != null && !button.isEnabled) continue;
+			bool match = go.name == last || msg != null && msg.functionName == last || button != null && button.onClick.Any(d => d.methodName == last);
+			if (!match || msg == null && button == null && go.GetComponent<UIToggle>() == null || !under(go.transform.parent, path)) continue;
+			if (!EngineHost.Started(go) || msg != null && msg.target != null && !EngineHost.Started(msg.target)) return false;
 			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 			return true;
 		}
 		return false;
+	}
+
+	/// <summary>Whether the path's names before its last are those of t and its parents, in order.</summary>
+	static bool under(Transform t, string[] path)
+	{
+		int i = path.Length - 2;
+		for (; i >= 0 && t != null; t = t.parent) if (t.name == path[i]) i--;
+		return i < 0;
 	}
 
 	/// <summary>A new start of the program: no actions queued, nothing seen yet.</summary>

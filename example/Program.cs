@@ -1,7 +1,7 @@
 // Host program: does what Unity does for this game. Starts the game server stand-in (unless
 // --no-server), loads build index 0 and runs frames, printing what the player would see.
 //   dotnet run --project example -- [--seconds N] [--data DIR] [--verbose] [--no-server]
-//       [--google NAME] [--press HANDLER_OR_NAME[@SECONDS]] [--back] [--swipe left|right[@SECONDS]] [--steer CORNERS] [--wait SECONDS]
+//       [--google NAME] [--facebook NAME] [--press HANDLER_OR_NAME[@SECONDS]] [--back] [--swipe left|right[@SECONDS]] [--steer CORNERS] [--wait SECONDS]
 using System;
 using System.IO;
 using UnityEngine;
@@ -23,6 +23,7 @@ public static class Program
 				case "--verbose": EngineHost.verbose = true; break;
 				case "--no-server": server = false; break;
 				case "--google": GooglePlayConnection.localPlayer = new GooglePlayerTemplate("g-" + args[i + 1].ToLowerInvariant(), args[++i]); break;
+				case "--facebook": SPFacebook.localUser = new SPFacebook.FacebookLocalUser { id = "fb-" + args[i + 1].ToLowerInvariant(), name = args[++i] }; break;
 				case "--back": actions.Add((args[i], "")); break;
 				default: actions.Add((args[i], args[++i])); break;
 			}

@@ -51,9 +51,22 @@ public static partial class Scenes
 		return panel;
 	}
 
+	/// <summary>
+	/// The boot scene, loaded once: the intro and the scene loader, a single instance kept for the
+	/// whole game (a reset destroys the title's managers while a scene change is under way).
+	/// </summary>
 	static void Intro()
 	{
 		new GameObject("Intro").AddComponent<global::Intro>();
+		LoadSceneManager loader = Add<LoadSceneManager>("scene loader", null);
+		loader.sfx_shutsound = "sfx_shut";
+		loader.loadingSceneEffectorPrefab = EngineHost.Prefab(() => Node("loading effect", null, typeof(Animator), typeof(SceneLoadingEffector)));
+		loader.vsLoadingSceneEffectorPrefab = EngineHost.Prefab(() =>
+		{
+			GameObject vs = Node("vs loading effect", null, typeof(Animator), typeof(SceneLoadingEffector));
+			Node("vs", vs.transform, typeof(Animator), typeof(OS_VSLoadingScene));
+			return vs;
+		});
 	}
 
 	static void Splash()
@@ -73,7 +86,7 @@ public static partial class Scenes
 		root.AddComponent<UIMCS_Preloader>().uiPath = new[] { "panel message box", "panel loading" };
 	}
 
-	/// <summary>The managers that the title scene's loader makes and keeps for the whole game.</summary>
+	/// <summary>The managers that the title scene's loader makes and keeps until a reset.</summary>
 	static GameObject SingletonLoader()
 	{
 		return EngineHost.Prefab(() =>
@@ -92,7 +105,8 @@ public static partial class Scenes
 			};
 			root.AddComponent<BRANELOR_AudioConfig>();
 			root.AddComponent<OS_LoginManager>();
-			root.AddComponent<BRANELORFacebookManager>();
+			// The managers that a reset destroys by name each have their object (the root is the level loader's).
+			Add<BRANELORFacebookManager>("facebook", root.transform);
 			root.AddComponent<RemoteLevelLoadManager>();
 			root.AddComponent<KKHomeManager>();
 			root.AddComponent<BRANELORAudioManager>();
@@ -103,7 +117,7 @@ public static partial class Scenes
 			root.AddComponent<BRANELOR_LoadingNotice>();
 			root.AddComponent<BRANELORServerGameSettingConfigManager>().key = "server_game_setting";
 			root.AddComponent<BRANELORLeaderboard>();
-			root.AddComponent<OS_GameData>();
+			Add<OS_GameData>("game data", root.transform);
 			root.AddComponent<OSTimeManager>();
 			root.AddComponent<GameResultReporter>();
 			root.AddComponent<BRANELORAuthManager>();
@@ -119,12 +133,6 @@ public static partial class Scenes
 			var setup = root.AddComponent<OS_PlayerSetup>();
 			setup.autoRecord = new BRANELORPersistentInt { DF_KEY = "DF_AUTO_RECORD" };
 			setup.shadow = new BRANELORPersistentInt { DF_KEY = "DF_SHADOW", defaultVal = 1 };
-			LoadSceneManager loader = root.AddComponent<LoadSceneManager>();
-			loader.sfx_shutsound = "sfx_shut";
-			loader.loadingSceneEffectorPrefab = Node("loading effect", null, typeof(Animator), typeof(SceneLoadingEffector));
-			GameObject vs = Node("vs loading effect", null, typeof(Animator), typeof(SceneLoadingEffector));
-			Node("vs", vs.transform, typeof(Animator), typeof(OS_VSLoadingScene));
-			loader.vsLoadingSceneEffectorPrefab = vs;
 			return root;
 		});
 	}
@@ -148,5 +156,6 @@ public static partial class Scenes
 		Button("btn guest", title.pnlBtnsGuestLogin.transform, root, "onClickGuestPlay", "Guest play");
 		GameObject notice = Node("notice button", root.transform, typeof(BRANELOR_UI_NoticeBtn));
 		Button("btn notice", notice.transform, notice, "openNoticeListPopup", "Notice");
+		Button("btn start", root.transform, root, "onClickStart", "Start");
 	}
 }

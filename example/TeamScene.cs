@@ -92,6 +92,7 @@ public static partial class Scenes
 		vs.gridStock.cellPrefab = EngineHost.Prefab(() => Wire(Add<UIMCS_CellTemStock>("stock cell", null)).gameObject);
 		vs.opponentPanel = Wire(Add<OS_VSOpponentPanel>("opponent", vs.transform));
 		Button("btn vs start", vs.transform, vs.gameObject, "onGameStart", "Start VS");
+		Button("btn ranking", vs.transform, vs.gameObject, "onClickRanking", "Ranking");
 	}
 
 	/// <summary>The battle HUD of game_scene.</summary>

@@ -19,6 +19,8 @@ public class BRANELORFacebookActionManager : MonoSingletonBase<BRANELORFacebookA
 
 	private void SPFacebook_instance_OnAuthCompleteAction (FB_Result obj)
 	{
+		// Only a login started here (login(callback)) has a callback; BRANELORFacebookManager's own is answered there.
+		if (_loginCallback == null) return;
 		// An error reports false without looking at the login state.
 		if (obj.Error!=null) {
 			_loginCallback (false);

@@ -15,9 +15,17 @@ public class UIMCSBaseWin : MonoBehaviour
 
 	void Update()
 	{
-		if (!shown.Contains(this)) shown.Add(this);
+		// A scene's window is open while it is active; a box only once it is opened (fireWinOpen).
+		if (!(this is UIMCSMessageBox) && !shown.Contains(this)) shown.Add(this);
 		shown.RemoveAll(w => w == null || !w.isActiveAndEnabled);
-		if (Input.GetKeyDown(KeyCode.Escape) && shown[shown.Count - 1] == this) HandleOnBackButtonPressed();
+		if (Input.GetKeyDown(KeyCode.Escape) && shown.Count > 0 && shown[shown.Count - 1] == this) HandleOnBackButtonPressed();
+	}
+
+	/// <summary>Puts the window on top of the back button's list.</summary>
+	protected void setOpened()
+	{
+		shown.Remove(this);
+		shown.Add(this);
 	}
 
 	protected virtual void HandleOnBackButtonPressed()

@@ -65,6 +65,7 @@ public class UIMCSMessageBox : UIMCSBaseWin
 	public void fireWinOpen()
 	{
 		gameObject.SetActive(true);
+		setOpened();
 		dialogResult = UIMCS_MESSAGEBOX_RESULT.none;
 		onDidPopup();
 	}

@@ -68,7 +68,10 @@ public class AudioController : SingletonMonoBehaviour<AudioController>
 	public static void SetCategoryVolume(string name, float volume)
 	{
 		AudioCategory cat = Instance ? Instance.AudioCategories.FirstOrDefault(c => c.Name == name) : null;
-		if (cat != null) cat.Volume = volume;
+		if (cat == null) return;
+		// The music that plays on is heard again once its category is turned back up.
+		if (cat.Volume <= 0 && volume > 0 && cat.AudioItems.Contains(Instance.currentMusic)) EngineHost.output("[music] " + Instance.currentMusic + " (" + name + ")");
+		cat.Volume = volume;
 	}
 }
 

@@ -8,8 +8,10 @@ using UnityEngine;
 /// A method on a behaviour, wired in the inspector (onClick, onChange); a parameter may be bound to
 /// a field or property of another component, read when the delegate runs.
 /// </summary>
+[System.Serializable]
 public class EventDelegate
 {
+	[System.Serializable]
 	public class Parameter
 	{
 		public Component obj;
@@ -95,18 +97,19 @@ public class UIToggle : MonoBehaviour
 	public int group;
 	public bool optionCanBeNone;
 	public bool startsActive;
-	bool state;
+	/// <summary>Unset until a value is given (before or after Awake and Start): startsActive till then.</summary>
+	bool? state;
 
-	public bool value { get { return state; } set { Set(value, true); } }
+	public bool value { get { return state ?? startsActive; } set { Set(value, true); } }
 	public bool isChecked { get { return value; } set { this.value = value; } }
 
-	void Awake() { state = startsActive; all.Add(this); }
+	void Awake() { all.Add(this); }
 	void OnDestroy() { all.Remove(this); }
 
 	public void Set(bool newState, bool notify = true)
 	{
-		if (state == newState) return;
-		if (!newState && group != 0 && !optionCanBeNone && all.All(t => t == this || t.group != group || !t.state)) return;
+		if (value == newState) return;
+		if (!newState && group != 0 && !optionCanBeNone && all.All(t => t == this || t.group != group || !t.value)) return;
 		state = newState;
 		if (newState && group != 0)
 			foreach (UIToggle t in all.ToList()) if (t != this && t.group == group) t.Set(false, notify);

@@ -191,6 +191,15 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Whether every running behaviour on the object and its parents has had its Start.</summary>
+		public static bool Started(GameObject go)
+		{
+			for (Transform t = go.transform; t != null; t = t.parent)
+				foreach (Component c in t.gameObject.live)
+					if (c is MonoBehaviour mb && mb.isActiveAndEnabled && !mb.started) return false;
+			return true;
+		}
+
 		internal static IEnumerable<GameObject> liveObjects() { return objects.Where(g => !g.destroyed).ToList(); }
 
 		internal static void register(GameObject go) { if (!go.isAsset) objects.Add(go); }

@@ -188,6 +188,15 @@ namespace UnityEngine
 				foreach (object o in list) copy.Add(remap(o, map));
 				return copy;
 			}
+			// A plain [Serializable] class of the game or a library (not .NET's own) is copied by value,
+			// its references re-pointed into the copy.
+			Type type = value.GetType();
+			if (type.IsClass && !(value is Object) && type.IsDefined(typeof(SerializableAttribute), false) && !type.FullName.StartsWith("System.") && type.GetConstructor(Type.EmptyTypes) != null)
+			{
+				object copy = map[value] = Activator.CreateInstance(type);
+				copyFields(value, copy, map);
+				return copy;
+			}
 			return value;
 		}
 	}

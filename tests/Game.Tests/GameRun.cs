@@ -31,6 +31,8 @@ public static class GameRun
 		Host.Clear();
 		saved?.Invoke();
 		Scenes.Register();
+		// The boot scene's kept loader first, as the program starts there.
+		if (scene > 0) EngineHost.LoadScene(0);
 		EngineHost.LoadScene(scene);
 	}
 

@@ -26,7 +26,7 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void LinksOpenAndLogoutReturnsToTheSplash()
+	public void LinksOpenAndALogoutResetsTheGameBackToHome()
 	{
 		using (GameRun.Server())
 		{
@@ -39,6 +39,11 @@ public class HomeTests
 			Host.Parse("--press", "onClickBtnNegative");
 			Host.Parse("--press", "kakaoLogout");
 			GameRun.Until(() => Application.loadedLevelName == "splash");
+			// The reset rebuilds the title's managers once, and the scene change that led there finishes.
+			GameRun.Until(() => Application.loadedLevelName == "home");
+			Host.Parse("--press", "onCommunity");
+			GameRun.Until(() => Application.openedURLs.Count == 2);
+			Assert.Single(Object.FindObjectsOfType<RemoteLevelLoadManager>());
 		}
 	}
 
@@ -50,7 +55,7 @@ public class HomeTests
 			server.players["g-bob"] = new GameServer.Player { uid = "g-bob", nickname = "Bob", bestScore = 50 };
 			SPFacebook.localUser = new SPFacebook.FacebookLocalUser { id = "fb-7", name = "Carol" };
 			Round.Home();
-			BRANELORFacebookManager.instance.SendMessage("login");
+			Host.Parse("--press", "login");
 			GameRun.Until(() => OS_LoginManager.instance.activeSession.loginType == OS_LoginManager.LOGIN_TYPE.facebook && BRANELORLeaderboard.instance.rankings.Count == 2);
 			Assert.Equal("Carol", OS_Player.instance.name);
 			Assert.Equal("g-bob", BRANELORLeaderboard.instance.getUser(0).id);

@@ -42,6 +42,24 @@ public class SettingsTests
 	}
 
 	[Fact]
+	public void ThePauseMenuShowsTheSavedSoundOptionsAndTurnsMusicBackOn()
+	{
+		using (GameRun.Server())
+		{
+			Round.Enter();
+			Host.Parse("--press", "onClickGamePauseMenu");
+			GameRun.Until(() => Time.timeScale == 0);
+			GamePausePanelController menu = Object.FindObjectOfType<GamePausePanelController>();
+			Assert.True(menu.chkBGM.value && menu.chkSFX.value);
+			Host.Parse("--press", "bgm");
+			GameRun.Until(() => MusicVolume() == 0f);
+			Host.Parse("--press", "bgm");
+			GameRun.Until(() => MusicVolume() == 1f);
+			Assert.True(UserPrefsManager.getOptionBGM());
+		}
+	}
+
+	[Fact]
 	public void TheClockFollowsTheServersBaseTimeAndADailyValueResetsOnItsNextDay()
 	{
 		using (GameServer.Server server = GameRun.Server())
