@@ -113,6 +113,11 @@ public class BRANELORServerUtil : MonoBehaviour
 
 	public string getURL_buy_goldbar(int product, string orderId) { return OSURL.addInfo("product", product, "order_id", orderId).getURL("buy_goldbar", false); }
 
+	/// <summary>
+	/// A spin of the prize wheel: the server draws the prize, pays it and names it ("prize", one-based).
+	/// </summary>
+	public string getURL_spin() { return OSURL.addInfo().getURL("spin", false); }
+
 	public string getURL_help_log() { return OSURL.addInfo().getURL("help_log", false); }
 
 	public string getURL_app_friends() { return OSURL.addInfo().getURL("app_friends", false); }
@@ -156,15 +161,23 @@ public class BRANELORServerUtil : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Sends a request that changes the player's data under the loading mark; its reply is synced.
+	/// Sends a request that changes the player's data under the loading mark; its reply is synced and
+	/// handed to synced. A refused request tells the player the server's reason.
 	/// </summary>
-	public IEnumerator coRequestAndSync(string url)
+	public IEnumerator coRequestAndSync(string url, Action<Hashtable> synced = null)
 	{
 		MCSWWW www = new MCSWWW(url);
 		KKHomeTools.setLoading(true);
 		yield return StartCoroutine(coRequestWWW(www));
-		if (www.wwwStatus == MCSWWW.WWW_STATUS.ok) GameProgressManager.GetInstance().syncResult((Hashtable)MiniJSON.jsonDecode(www.www.text));
 		KKHomeTools.setLoading(false);
+		if (www.wwwStatus != MCSWWW.WWW_STATUS.ok)
+		{
+			yield return StartCoroutine(alert(TextManager.GetText("SERVER_ERROR_TITLE"), www.err));
+			yield break;
+		}
+		Hashtable r = (Hashtable)MiniJSON.jsonDecode(www.www.text);
+		GameProgressManager.GetInstance().syncResult(r);
+		if (synced != null) synced(r);
 	}
 
 	public IEnumerator coRequestWWW(MCSWWW www)

@@ -9,5 +9,6 @@ public class OS_Player
 	public string uid = string.Empty;
 	public string name = string.Empty;
 	public string profile_url = string.Empty;
-	public int level;
+	/// <summary>The player level that the reputation score has reached in the level data's table.</summary>
+	public int level { get { return OS_PlayerLevelDB.instance.getLevel(GameProgressManager.GetInstance().ReputationLevelScore); } }
 }

@@ -12,4 +12,14 @@ public class OS_PlayerLevelDB
 	{
 		playerLevels = level.getObject("player_level");
 	}
+
+	/// <summary>The highest level whose exp the reputation has reached; level 1 before the table is known.</summary>
+	public int getLevel(int exp)
+	{
+		int found = 1;
+		if (playerLevels != null)
+			foreach (object row in (System.Collections.IEnumerable)playerLevels)
+				if (row.getInt("exp") <= exp && row.getInt("level") > found) found = row.getInt("level");
+		return found;
+	}
 }

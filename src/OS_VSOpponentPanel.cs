@@ -32,7 +32,7 @@ public class OS_VSOpponentPanel : MonoBehaviour
 		if (others.Count == 0) yield break;
 		Hashtable opponent = (Hashtable)others[Random.Range(0, others.Count)];
 		opponentUid = opponent.getString("uid");
-		lblName.text = opponent.getString("nick_name");
+		lblName.text = BRANELORCryptography.Decrypt(opponent.getString("nick_name"));
 		lblScore.text = opponent.getString("best_score");
 		isOpponentReady = true;
 	}

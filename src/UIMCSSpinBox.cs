@@ -1,8 +1,10 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// The prize wheel: a spin draws the prize (one of prizeCount, one-based), hands it to every reel
-/// and stops the first reel after spinTime; the reels stop in their chain and the last one reports.
+/// The prize wheel: a spin asks the server, which draws the prize (one of prizeCount, one-based) and
+/// pays it; the prize goes to every reel and the first reel stops after spinTime; the reels stop in
+/// their chain and the last one reports.
 /// </summary>
 public class UIMCSSpinBox : MonoBehaviour
 {
@@ -14,8 +16,19 @@ public class UIMCSSpinBox : MonoBehaviour
 
 	void onClickSpin()
 	{
-		prize = Random.Range(1, prizeCount + 1);
+		StartCoroutine(coSpin());
+	}
+
+	IEnumerator coSpin()
+	{
+		prize = 0;
 		btnSpin.SetActive(false);
+		yield return StartCoroutine(BRANELORServerUtil.instance.coRequestAndSync(BRANELORServerUtil.instance.getURL_spin(), r => prize = r.getInt("prize")));
+		if (prize == 0)
+		{
+			btnSpin.SetActive(true);
+			yield break;
+		}
 		foreach (SpinWheelControl wheel in wheels)
 		{
 			wheel.setPrizeIndex(prize);

@@ -1,6 +1,8 @@
 // Stand-in for the game's server: an HTTP server on loopback that answers the APIs the game's
 // BRANELORServerUtil builds urls for (/api/NAME?uid=..&k=v..&hash=..), with JSON computed from the
-// request and players kept in memory by uid. Scalar values travel as text, as the game reads them.
+// request and players kept by uid in players.json in its data folder. Scalar values travel as text,
+// as the game reads them. /img/NAME.png answers a blank placeholder picture (profile pictures, the
+// EULA's pages).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -17,7 +19,7 @@ namespace GameServer
 {
 	public class Player
 	{
-		public string uid, nickname;
+		public string uid, nickname, thumbUrl = "";
 		public bool isGuest;
 		public int tickets = 5, coins = 100, bestScore, reputation, rounds, playTime, goldbar;
 		/// <summary>Days logged in in a row, before and after the last login, and that login's UTC day.</summary>
@@ -33,31 +35,74 @@ namespace GameServer
 		public Dictionary<string, string> equipped = new Dictionary<string, string>();
 		public string reviewedVersion = "";
 		public List<JsonObject> mailbox = new List<JsonObject>();
+		/// <summary>Items held (the prize wheel's shop items), by item name.</summary>
+		public Dictionary<string, int> items = new Dictionary<string, int>();
 		public HashSet<string> claimedClicks = new HashSet<string>();
+	}
+
+	/// <summary>What the server keeps between starts.</summary>
+	public class State
+	{
+		public int guests, mails;
+		public Dictionary<string, Player> players = new Dictionary<string, Player>();
 	}
 
 	public class Server : IDisposable
 	{
 		readonly HttpListener listener = new HttpListener();
-		readonly string sigKey, host;
+		readonly string sigKey, cryptKey, host, stateFile;
+		readonly byte[] picture;
 		/// <summary>The remote level's text as served (signed level.json).</summary>
 		public string levelText;
 		public readonly Dictionary<string, Player> players = new Dictionary<string, Player>();
 		public readonly List<string> stats = new List<string>();
 		public readonly List<string> pushes = new List<string>();
 		int guests, mails;
+		static readonly JsonSerializerOptions stateOptions = new JsonSerializerOptions { IncludeFields = true };
 		public string serverStatus = "ok";
 		/// <summary>How far the server's clock (the base_time it sends) runs ahead of this machine's.</summary>
 		public TimeSpan clockOffset;
 
-		/// <summary>host is "127.0.0.1:18080"; the sig key and level come from the files beside the server.</summary>
-		public Server(string host)
+		/// <summary>
+		/// host is "127.0.0.1:18080"; the keys, level and placeholder picture come from the files beside
+		/// the server; the players are read from and kept in dataFolder.
+		/// </summary>
+		public Server(string host, string dataFolder)
 		{
 			this.host = host;
 			string dir = AppContext.BaseDirectory;
-			sigKey = JsonNode.Parse(File.ReadAllText(Path.Combine(dir, "DorroRixConfig_steps.asset")))["fields"]["sig_key"].GetValue<string>();
+			JsonNode settings = JsonNode.Parse(File.ReadAllText(Path.Combine(dir, "DorroRixConfig_steps.asset")))["fields"];
+			sigKey = settings["sig_key"].GetValue<string>();
+			cryptKey = settings["crypt_key"].GetValue<string>();
 			levelText = signedLevel(File.ReadAllText(Path.Combine(dir, "level.json")));
+			picture = File.ReadAllBytes(Path.Combine(dir, "placeholder.png"));
+			Directory.CreateDirectory(dataFolder);
+			stateFile = Path.Combine(dataFolder, "players.json");
+			if (File.Exists(stateFile))
+			{
+				State state = JsonSerializer.Deserialize<State>(File.ReadAllText(stateFile), stateOptions);
+				guests = state.guests;
+				mails = state.mails;
+				foreach (var kv in state.players) players[kv.Key] = kv.Value;
+			}
 			listener.Prefixes.Add("http://" + host + "/");
+		}
+
+		/// <summary>Keeps the players for the next start.</summary>
+		void save()
+		{
+			File.WriteAllText(stateFile, JsonSerializer.Serialize(new State { guests = guests, mails = mails, players = players }, stateOptions));
+		}
+
+		/// <summary>A text as the protocol encrypts names and picture addresses: AES-CBC under the SHA-256 of the settings' crypt key, the IV first, in Base64.</summary>
+		public string encrypt(string text)
+		{
+			using (Aes aes = Aes.Create())
+			{
+				aes.Key = SHA256.HashData(Encoding.UTF8.GetBytes(cryptKey));
+				byte[] iv = RandomNumberGenerator.GetBytes(16);
+				return Convert.ToBase64String(iv.Concat(aes.EncryptCbc(Encoding.UTF8.GetBytes(text), iv)).ToArray());
+			}
 		}
 
 		public void Start()
@@ -131,6 +176,13 @@ namespace GameServer
 				reply(ctx, new JsonObject { ["result"] = "ok" });
 				return;
 			}
+			if (path.StartsWith("/img/") && path.EndsWith(".png"))
+			{
+				ctx.Response.ContentType = "image/png";
+				ctx.Response.OutputStream.Write(picture, 0, picture.Length);
+				ctx.Response.Close();
+				return;
+			}
 			if (!path.StartsWith("/api/")) { ctx.Response.StatusCode = 404; ctx.Response.Close(); return; }
 			int at = query.LastIndexOf("&hash=", StringComparison.Ordinal);
 			if (at < 0 || md5(sigKey + "|" + query.Substring(0, at)) != q["hash"])
@@ -138,7 +190,12 @@ namespace GameServer
 				reply(ctx, new JsonObject { ["error_code"] = "BAD_HASH", ["error_msg"] = "request signature does not match" });
 				return;
 			}
-			lock (players) reply(ctx, api(path.Substring(5), q));
+			lock (players)
+			{
+				JsonNode body = api(path.Substring(5), q);
+				save();
+				reply(ctx, body);
+			}
 		}
 
 		string get(Dictionary<string, string> q, string key) { return q.TryGetValue(key, out string v) ? v : ""; }
@@ -157,7 +214,7 @@ namespace GameServer
 				case "check_notice":
 					return new JsonObject
 					{
-						["eula"] = new JsonObject { ["ver"] = "1", ["title"] = "Terms of service" },
+						["eula"] = new JsonObject { ["ver"] = "1", ["title"] = "Terms of service", ["terms"] = "http://" + host + "/img/eula_terms.png", ["privacy"] = "http://" + host + "/img/eula_privacy.png" },
 						["notice"] = new JsonArray(new JsonObject { ["id"] = "1", ["title"] = "Welcome to the ball run", ["contents"] = "http://" + host + "/notice/1" }),
 					};
 				case "get_guest_id": return new JsonObject { ["guest_id"] = "guest-" + (++guests).ToString("0000") };
@@ -176,7 +233,8 @@ namespace GameServer
 				case "change_team_member_active_team": return teamChange(player(q), p => p.activeTeam = get(q, "new_active_team"));
 				case "item_select": return teamChange(player(q), p => { foreach (var kv in q.Where(kv => !new[] { "uid", "ver", "os", "hash" }.Contains(kv.Key))) p.equipped["equip_" + kv.Key] = kv.Value; });
 				case "unlock_unit": return unlockUnit(player(q), get(q, "unit_id"));
-				case "add_team_slot": return teamChange(player(q), p => { if (p.coins < 100 || p.teamSlots >= 8) throw new InvalidOperationException("cannot add a team slot"); p.coins -= 100; p.teamSlots++; });
+				case "add_team_slot": return addTeamSlot(player(q));
+				case "spin": return spin(player(q));
 				case "receive_reward":
 				case "click": return claim(player(q), q);
 				default: throw new InvalidOperationException("unknown api " + name);
@@ -209,19 +267,21 @@ namespace GameServer
 					players.Remove(guestId);
 					migration["migrated"] = "1";
 				}
-				else migration["old_name"] = players[uid].nickname;
+				else migration["old_name"] = encrypt(players[uid].nickname);
 			}
 			if (!players.TryGetValue(uid, out Player p))
 			{
 				players[uid] = p = new Player { uid = uid, nickname = get(q, "nickname"), isGuest = get(q, "is_guest") == "1" };
 				AddMail(p, "Welcome gift", "coins", 100);
 			}
+			if (get(q, "profile_img_url") != "") p.thumbUrl = get(q, "profile_img_url");
 			DateTime today = DateTime.UtcNow.Date;
 			if (p.lastLoginDay != today)
 			{
 				p.loginContinuedLast = p.loginContinued;
 				p.loginContinued = p.lastLoginDay == today.AddDays(-1) ? p.loginContinued + 1 : 1;
 				p.lastLoginDay = today;
+				dailyPresent(p);
 			}
 			var reply = result(p);
 			JsonNode served = level();
@@ -249,7 +309,7 @@ namespace GameServer
 			foreach (Player o in community(p))
 				rows.Add(new JsonObject
 				{
-					["uid"] = o.uid, ["nick_name"] = o.nickname, ["thumb_url"] = "", ["best_score"] = o.bestScore.ToString(),
+					["uid"] = o.uid, ["nick_name"] = encrypt(o.nickname), ["thumb_url"] = encrypt(o.thumbUrl), ["best_score"] = o.bestScore.ToString(),
 					["reputation_score"] = o.reputation.ToString(), ["allow_send_ticket"] = o == p ? "0" : "1", ["commander_id"] = "c01",
 					["exp"] = "0", ["special_level"] = "0", ["total_battle_cnt"] = o.rounds.ToString(),
 				});
@@ -285,6 +345,37 @@ namespace GameServer
 			return result(p);
 		}
 
+		/// <summary>A day's first login pays that day of the stamp's present (a cycle of 15 days), by mail.</summary>
+		void dailyPresent(Player p)
+		{
+			JsonArray presents = level()["daily_rewards_popup"].AsArray();
+			int day = (p.loginContinued - 1) % 15;
+			if (day >= presents.Count) return;
+			string prize = presents[day]["prize"].GetValue<string>();
+			string type = presents[day]["img"].GetValue<string>() == "goldbar" ? "goldbar" : presents[day]["img"].GetValue<string>() + "s";
+			AddMail(p, "Daily present: " + prize, type, int.Parse(prize.Split(' ')[0]));
+		}
+
+		/// <summary>The prize wheel: one of the level's spin prizes, drawn and paid; the reply names it (one-based).</summary>
+		JsonNode spin(Player p)
+		{
+			JsonArray prizes = level()["spin_prizes"].AsArray();
+			int prize = Random.Shared.Next(prizes.Count);
+			pay(p, prizes[prize]["reward_type"].GetValue<string>(), int.Parse(prizes[prize]["reward_value"].GetValue<string>()));
+			JsonObject reply = result(p);
+			reply["prize"] = (prize + 1).ToString();
+			return reply;
+		}
+
+		JsonNode addTeamSlot(Player p)
+		{
+			if (p.teamSlots >= 8) return new JsonObject { ["error_code"] = "TEAM_SLOTS_FULL", ["error_msg"] = "Every team slot is open already." };
+			if (p.coins < 100) return new JsonObject { ["error_code"] = "NOT_ENOUGH_COINS", ["error_msg"] = "A team slot costs 100 coins." };
+			p.coins -= 100;
+			p.teamSlots++;
+			return result(p);
+		}
+
 		JsonNode teamChange(Player p, Action<Player> change)
 		{
 			change(p);
@@ -316,10 +407,13 @@ namespace GameServer
 			return result(p);
 		}
 
+		/// <summary>Coins, tickets and gold bars go to the player's counts; anything else is an item held.</summary>
 		static void pay(Player p, string type, int value)
 		{
 			if (type == "coins") p.coins += value;
 			else if (type == "tickets") p.tickets += value;
+			else if (type == "goldbar") p.goldbar += value;
+			else p.items[type] = p.items.GetValueOrDefault(type) + value;
 		}
 
 		/// <summary>A reward claim (review, video, like, recording share) reaches the player as mail, once per click id; a recording share once a day.</summary>
@@ -330,6 +424,7 @@ namespace GameServer
 			if ((share && DateTime.UtcNow < p.nextShareReward) || !p.claimedClicks.Add(id))
 				return new JsonObject { ["error_code"] = "ALREADY_CLAIMED", ["error_msg"] = "reward already claimed" };
 			if (share) p.nextShareReward = DateTime.UtcNow.Date.AddDays(1);
+			if (get(q, "type") == "review") p.reviewedVersion = get(q, "ver");
 			AddMail(p, get(q, "click_code") != "" ? get(q, "click_code") : get(q, "type"), get(q, "reward_type"), (int)double.Parse(get(q, "reward_value"), CultureInfo.InvariantCulture));
 			return result(p);
 		}
@@ -356,6 +451,7 @@ namespace GameServer
 					["goldbar"] = p.goldbar.ToString(), ["login_continued"] = p.loginContinued.ToString(), ["login_contined_last"] = p.loginContinuedLast.ToString(),
 					["next_login_continued_time"] = ((int)(DateTime.UtcNow.Date.AddDays(1) - DateTime.UtcNow).TotalSeconds).ToString(),
 					["lived_versions"] = new JsonArray("1.0.0"),
+					["items_in_stock"] = new JsonObject(p.items.Select(kv => new KeyValuePair<string, JsonNode>(kv.Key, (JsonNode)kv.Value.ToString()))),
 					["equip_none"] = get(p.equipped, "equip_none"), ["equip_sonicrush_1km"] = get(p.equipped, "equip_sonicrush_1km"), ["equip_sonicrush_2km"] = get(p.equipped, "equip_sonicrush_2km"),
 				},
 				["player"] = new JsonObject
@@ -388,7 +484,7 @@ namespace GameServer
 		public static void Main(string[] args)
 		{
 			string host = args.Length > 0 ? args[0] : "127.0.0.1:18080";
-			using (var server = new Server(host))
+			using (var server = new Server(host, args.Length > 1 ? args[1] : "server-data"))
 			{
 				server.Start();
 				Console.WriteLine("game server stand-in on http://" + host + "/ (Ctrl+C to stop)");

@@ -59,8 +59,17 @@ namespace UnityEngine
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
 		public void Apply() { }
-		public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
-		public byte[] EncodeToPNG() { return new byte[0]; }
+		byte[] png = new byte[0];
+		/// <summary>A PNG keeps its bytes and takes its size from its header; no pixels are decoded here.</summary>
+		public bool LoadImage(byte[] data)
+		{
+			if (data == null || data.Length < 24 || data[1] != 'P' || data[2] != 'N' || data[3] != 'G') return false;
+			png = data;
+			width = data[16] << 24 | data[17] << 16 | data[18] << 8 | data[19];
+			height = data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23];
+			return true;
+		}
+		public byte[] EncodeToPNG() { return png; }
 	}
 	public class Sprite : Object { }
 

@@ -64,7 +64,15 @@ namespace UnityEngine
 		public bool isDone { get { return task.IsCompleted; } }
 		public float progress { get { return isDone ? 1f : 0f; } }
 		public string text { get { return bytes == null ? "" : Encoding.UTF8.GetString(bytes); } }
-		public Texture2D texture { get { return new Texture2D(2, 2); } }
+		public Texture2D texture
+		{
+			get
+			{
+				var t = new Texture2D(2, 2);
+				t.LoadImage(bytes);
+				return t;
+			}
+		}
 		public AssetBundle assetBundle { get { return null; } }
 		public void Dispose() { }
 

@@ -81,7 +81,9 @@ public class AfterRoundTests
 			Assert.Equal("Welcome gift (100 coins)", GameObject.Find("item 0").GetComponentInChildren<UILabel>().text);
 			Host.Parse("--press", "btn accept all");
 			GameRun.Until(() => MonoSingletonBase<OS_InboxData>.instance.lists.Count == 0);
-			Assert.Equal(200, server.players["guest-0042"].coins);
+			Assert.Empty(RemoteLevelLoadManager.instance.Mailbox);
+			// 100 of the start, the welcome gift's 100 and the first day's present of 100.
+			Assert.Equal(300, server.players["guest-0042"].coins);
 			Assert.Empty(server.players["guest-0042"].mailbox);
 		}
 	}
@@ -141,13 +143,14 @@ public class ReviewTests
 			Host.Parse("--press", "onClickBtnPositive");
 			Host.Parse("--press", "onClickBtnPositive");
 			GameRun.Until(() => Application.openedURLs.Count == 1);
-			Assert.StartsWith("market://details?id=", Application.openedURLs[0]);
+			Assert.StartsWith("market://details?id=com.example.ballrun", Application.openedURLs[0]);
 
 			// A minute later the next round's end pays the reward, as mail; after that it is not paid again.
 			EngineHost.Run(61f);
 			Object.FindObjectOfType<GameSceneController>().onClickRetry();
-			GameRun.Until(() => server.players["guest-0042"].mailbox.Count == 1, 60f);
-			Assert.Equal("review", server.players["guest-0042"].mailbox[0]["title"].GetValue<string>());
+			GameRun.Until(() => server.players["guest-0042"].mailbox.Count == 2, 60f);
+			Assert.Equal("review", server.players["guest-0042"].mailbox[1]["title"].GetValue<string>());
+			Assert.Equal(OS_ClientVersion.instance.ClientVersion, server.players["guest-0042"].reviewedVersion);
 			GameRun.Until(() => !BRANELOR_ConfirmReviewManager.instance.shouldRewardForReview());
 		}
 	}

@@ -36,9 +36,10 @@ public static class GameRun
 		EngineHost.LoadScene(scene);
 	}
 
-	public static GameServer.Server Server()
+	/// <summary>The server stand-in keeping its players in folder (by default one of this test's own).</summary>
+	public static GameServer.Server Server(string folder = null)
 	{
-		var server = new GameServer.Server("127.0.0.1:18080");
+		var server = new GameServer.Server("127.0.0.1:18080", folder ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")));
 		server.Start();
 		return server;
 	}

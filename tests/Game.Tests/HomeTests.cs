@@ -15,13 +15,16 @@ public class HomeTests
 		using (GameServer.Server server = GameRun.Server())
 		{
 			server.players["g-alice"] = new GameServer.Player { uid = "g-alice", nickname = "Alice", bestScore = 30 };
-			server.players["g-bob"] = new GameServer.Player { uid = "g-bob", nickname = "Bob", bestScore = 50 };
-			server.players["guest-0042"] = new GameServer.Player { uid = "guest-0042", nickname = "Me", bestScore = 40, isGuest = true };
+			server.players["g-bob"] = new GameServer.Player { uid = "g-bob", nickname = "Bob", bestScore = 50, thumbUrl = "http://127.0.0.1:18080/img/g-bob.png" };
+			server.players["guest-0042"] = new GameServer.Player { uid = "guest-0042", nickname = "Me", bestScore = 40, isGuest = true, reputation = 150 };
 			Round.Home();
 			Assert.True(Object.FindObjectOfType<BRANELORHomeController>().pnlContents.gameObject.activeInHierarchy);
 			GameRun.Until(() => rankingNames().Length == 3);
 			Assert.Equal(new[] { "1 Bob 50", "2 Me 40", "3 Alice 30" }, rankingNames());
 			Assert.Equal("2", Object.FindObjectOfType<RankingPanelController>().lbl_myPosition.text);
+			Assert.Equal("2", Object.FindObjectOfType<RankingPanelController>().lbl_level.text);
+			// Bob's picture loads from the address he signed in with.
+			GameRun.Until(() => Object.FindObjectsOfType<RankingPositionChangeCellControl>()[0].photoLoader.texture.mainTexture != null);
 		}
 	}
 
@@ -73,12 +76,12 @@ public class HomeTests
 			Round.Enter();
 			SPFacebook.instance.SendMessage("Login", new string[0]);
 			Round.UntilPlaying();
-			GameRun.Until(() => server.players["guest-0042"].mailbox.Count == 3);
-			Assert.Equal(new[] { "fb_like", "fb_like" }, server.players["guest-0042"].mailbox.Skip(1).Select(m => m["title"].GetValue<string>()));
+			GameRun.Until(() => server.players["guest-0042"].mailbox.Count == 4);
+			Assert.Equal(new[] { "fb_like", "fb_like" }, server.players["guest-0042"].mailbox.Skip(2).Select(m => m["title"].GetValue<string>()));
 			Lanlara.ToyEngine toy = Round.Toy;
 			toy.doGameClear();
 			EngineHost.Run(6f);
-			Assert.Equal(3, server.players["guest-0042"].mailbox.Count);
+			Assert.Equal(4, server.players["guest-0042"].mailbox.Count);
 			SPFacebook.localUser = null;
 		}
 	}

@@ -79,10 +79,10 @@ public class ShopTests
 			me.loginContinued = 2;
 			me.lastLoginDay = DateTime.UtcNow.Date.AddDays(-1);
 			Round.Home();
-			GameRun.Until(() => Object.FindObjectsOfType<UI_DS_stamp>().Length == 7);
+			GameRun.Until(() => Object.FindObjectsOfType<UI_DS_stamp>().Length == 15);
 			EngineHost.Step();
 			UI_DS_stamp[] stamps = Object.FindObjectsOfType<UI_DS_stamp>().OrderBy(s => s.day).ToArray();
-			Assert.Equal(new[] { true, true, true, false, false, false, false }, stamps.Select(s => s.panelFinish.gameObject.activeSelf));
+			Assert.Equal(new[] { 1, 2, 3 }, stamps.Where(s => s.panelFinish.gameObject.activeSelf).Select(s => s.day));
 			Assert.Equal(new[] { 4 }, stamps.Where(s => s.panelNextDay.gameObject.activeSelf).Select(s => s.day));
 			Assert.Equal("2 tickets", stamps[3].lblPresent.text);
 		}
@@ -91,12 +91,16 @@ public class ShopTests
 	[Fact]
 	public void ThePrizeWheelStopsOnThePrizeItDrewAndNamesIt()
 	{
-		using (GameRun.Server())
+		using (GameServer.Server server = GameRun.Server())
 		{
 			Round.Home();
 			var box = Object.FindObjectOfType<UIMCSSpinBox>();
+			Func<int> held = () => { GameServer.Player p = server.players["guest-0042"]; return p.coins + p.tickets + p.goldbar + p.items.Values.Sum(); };
+			int before = held();
 			Host.Parse("--press", "onClickSpin");
 			GameRun.Until(() => box.prize > 0 && box.btnSpin.activeSelf);
+			// The server drew the prize and paid it.
+			Assert.Equal(before + int.Parse(JsonNode.Parse(server.levelText)["level"]["spin_prizes"][box.prize - 1]["reward_value"].GetValue<string>()), held());
 			Assert.Equal(TextManager.GetText("SPIN_PRIZE_NM_0" + box.prize), box.wheels[2].itemNm.text);
 			Assert.Single(box.wheels.Select(w => w.cellBottom.spriteName).Distinct());
 		}

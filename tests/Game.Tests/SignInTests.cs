@@ -26,6 +26,19 @@ public class SignInTests
 	}
 
 	[Fact]
+	public void TheServerKeepsItsPlayersAcrossStartsAndPaysADaysPresentOnce()
+	{
+		string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests", System.Guid.NewGuid().ToString("N"));
+		using (GameRun.Server(folder)) signInSavedGuest(null);
+		using (GameServer.Server server = GameRun.Server(folder))
+		{
+			GameRun.Restart(GameRun.Title);
+			GameRun.Until(levelSetup);
+			Assert.Equal(new[] { "Welcome gift", "Daily present: 100 coins" }, DorroRix.MonoSingletonBase<OS_InboxData>.instance.lists.ConvertAll(m => m.title));
+		}
+	}
+
+	[Fact]
 	public void NewPlayerSignsInAsGuestAfterTwoConfirmations()
 	{
 		using (GameServer.Server server = GameRun.Server())
@@ -87,6 +100,8 @@ public class SignInChoiceTests
 			GameRun.Start(GameRun.Title);
 			googleSignIn("Alice");
 			GameRun.Until(() => Object.FindObjectOfType<EULAPanelControllerSCR>() != null);
+			// Both pages load from the addresses in the server's eula data.
+			GameRun.Until(() => System.Array.TrueForAll(Object.FindObjectOfType<EULAPanelControllerSCR>().GetComponentsInChildren<UITexture>(), t => t.mainTexture != null));
 			Host.Parse("--back", "");
 			GameRun.Until(() => Object.FindObjectOfType<EULAPanelControllerSCR>() == null);
 			EngineHost.Run(2f);

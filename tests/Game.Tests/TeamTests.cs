@@ -84,6 +84,20 @@ public class TeamTests
 	}
 
 	[Fact]
+	public void ATeamSlotTheServerRefusesTellsThePlayerWhy()
+	{
+		using (GameServer.Server server = GameRun.Server())
+		{
+			server.players["guest-0042"] = new GameServer.Player { uid = "guest-0042", nickname = "Me", isGuest = true, coins = 50 };
+			Round.Home();
+			Host.Parse("--press", "onClickAddTeamSlot");
+			Host.Parse("--press", "onClickBtnPositive");
+			GameRun.Until(() => Object.FindObjectsOfType<UIMCSMessageBox>().Any(b => b.lblBody != null && b.lblBody.text == "A team slot costs 100 coins."));
+			Assert.Equal(4, server.players["guest-0042"].teamSlots);
+		}
+	}
+
+	[Fact]
 	public void TheVSTeamGridIsPaddedToTheSlotsWithAnAddSlotCellUntilFull()
 	{
 		using (GameServer.Server server = GameRun.Server())
