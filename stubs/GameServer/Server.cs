@@ -114,7 +114,12 @@ namespace GameServer
 				{
 					HttpListenerContext ctx;
 					try { ctx = listener.GetContext(); } catch (Exception) { return; }
-					try { answer(ctx); } catch (Exception e) { reply(ctx, new JsonObject { ["error_code"] = "SERVER_ERROR", ["error_msg"] = e.Message }); }
+					try { answer(ctx); }
+					catch (Exception e)
+					{
+						// A request still open when the server closes has nobody to answer.
+						try { reply(ctx, new JsonObject { ["error_code"] = "SERVER_ERROR", ["error_msg"] = e.Message }); } catch (ObjectDisposedException) { }
+					}
 				}
 			}) { IsBackground = true }.Start();
 		}

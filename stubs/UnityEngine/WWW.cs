@@ -19,7 +19,8 @@ namespace UnityEngine
 
 	public class WWW : IDisposable
 	{
-		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+		/// <summary>Each request on a connection of its own: none is kept to a server that has since closed.</summary>
+		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10), DefaultRequestHeaders = { ConnectionClose = true } };
 		/// <summary>How long one frame may wait on a request before the game goes on (a phone's network is quick next to a frame).</summary>
 		public static TimeSpan frameWait = TimeSpan.FromSeconds(10);
 
