@@ -131,6 +131,7 @@ public static partial class Scenes
 		menu.panelBlock = Panel("block", menu.panelContents.transform);
 		menu.pnlTicketInfo = Panel("ticket info", menu.panelContents.transform);
 		Button("btn share", menu.panelBottomMenu.transform, scene, "onClickShareSnapshot", "Share");
+		UnityEngine.Object.Instantiate((GameObject)Resources.Load("UI/panel game result"), menu.panelContents.transform).name = "game result";
 		RoundRewards(menu);
 		BattleHud(ui);
 		SceneHelpers(ui, cam.transform, ballGo.transform);

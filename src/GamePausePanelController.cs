@@ -44,6 +44,13 @@ public class GamePausePanelController : MonoBehaviour {
 	public void onBack() {
 	}
 
+	/// <summary>
+	/// The record toggle's change: rounds started from now on are recorded while it is on.
+	/// </summary>
+	public void onToggleAutoRecord() {
+		OS_PlayerSetup.instance.AutoRecord = UIToggle.current.value;
+	}
+
 	void updateToggles() {
 		chkBGM.Set (UserPrefsManager.getOptionBGM (), false);
 		chkSFX.Set (UserPrefsManager.getOptionSFX (), false);

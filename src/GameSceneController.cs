@@ -22,6 +22,23 @@ public class GameSceneController : UIMCSBaseWin
 		Application.LoadLevel("game_scene");
 	}
 
+	/// <summary>
+	/// The pause menu's quit leaves the round for home.
+	/// </summary>
+	public new void OnEnable(){
+		base.OnEnable();
+		GamePausePanelController.OnGamePauseGameQuit += onGamePauseGameQuit;
+	}
+
+	public new void OnDisable(){
+		GamePausePanelController.OnGamePauseGameQuit -= onGamePauseGameQuit;
+		base.OnDisable();
+	}
+
+	void onGamePauseGameQuit(){
+		LoadSceneManager.LoadLevel("home");
+	}
+
 	public void onClickGamePauseMenu(){
 		StartCoroutine(coGamePauseMenu());
 	}

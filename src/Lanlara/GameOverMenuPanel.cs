@@ -30,6 +30,9 @@ namespace Lanlara{
 		void GameController_OnGameOver (GameResultInfo gameResultInfo)
 		{
 			showBottomMenu();
+			// The result panel in the menu takes the round's result before its Start.
+			GameResultPanelController resultPanel = GetComponentInChildren<GameResultPanelController>();
+			if(resultPanel != null) resultPanel.setGameResultInfo(gameResultInfo);
 		}
 
 		void OnDisable() {

@@ -124,7 +124,7 @@ public class AndroidToast
 
 public class SPAndroidShare : SA_Singleton<SPAndroidShare>
 {
-	public static void ShareFile(string path, string title, string body) { EngineHost.output("[share] " + title + ": " + path); }
+	public static void ShareFile(string path, string title, string body) { EngineHost.output("[share] " + title + ": " + body + " (" + path + ")"); }
 }
 
 /// <summary>No expansion files here: there is nothing to fetch.</summary>

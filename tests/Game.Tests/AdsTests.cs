@@ -17,7 +17,7 @@ public class AdsTests
 	}
 
 	/// <summary>Runs with what the stand-ins print (ads shown, banner state) collected.</summary>
-	static List<string> Printed(Action run)
+	internal static List<string> Printed(Action run)
 	{
 		var printed = new List<string>();
 		Action<string> console = EngineHost.output;
@@ -94,13 +94,49 @@ public class AdsTests
 		}
 	}
 
+	static string[] VideoRewards(GameServer.Server server)
+	{
+		return server.players["guest-0042"].mailbox.Where(m => m["title"].GetValue<string>() == "video_reward")
+			.Select(m => m["reward_type"].GetValue<string>() + " " + m["reward_value"].GetValue<string>()).ToArray();
+	}
+
+	[Fact]
+	public void EachWatchedVideoPaysOnlyItsOwnReward()
+	{
+		using (GameServer.Server server = GameRun.Server())
+		{
+			server.players["guest-0042"] = new GameServer.Player { uid = "guest-0042", nickname = "Me", isGuest = true, tickets = 2 };
+			Round.Enter();
+			playOutRound(server);
+			Host.Parse("--press", "openVideoAds");
+			Host.Parse("--press", "onClickBtnPositive");
+			Host.Parse("--press", "onClickBtnPositive");
+			Host.Parse("--press", "onClickRetry");
+			GameRun.Until(() => VideoRewards(server).Length == 1 && Round.Ball != null && Round.Ball.Phase == 2);
+			Input.PulseAxis("Horizontal", 1f);
+			GameRun.Until(() => server.players["guest-0042"].rounds == 2 && Object.FindObjectOfType<UIMCS_VideoRewardPanel>() != null);
+			Host.Parse("--press", "openVideoAds");
+			GameRun.Until(() => VideoRewards(server).Length == 2);
+			EngineHost.Run(2f);
+			Assert.Equal(new[] { "coins 30", "tickets 1" }, VideoRewards(server));
+		}
+	}
+
 	[Fact]
 	public void ASharedRecordingClaimsItsCoinsOnceADay()
 	{
 		using (GameServer.Server server = GameRun.Server())
 		{
-			Round.Enter(saved: () => SecuredPlayerPrefs.SetInt("DF_AUTO_RECORD", 1));
+			// Recording is switched on in the pause menu before the round starts.
+			Round.Enter(seen: false);
+			Host.Parse("--press", "onClickGamePauseMenu");
+			Host.Parse("--press", "auto record");
+			Host.Parse("--press", "onClickContinue");
+			Host.Parse("--press", "onBtnClicked");
+			Host.Parse("--press", "onBtnClicked");
+			Host.Parse("--press", "onClickBtnPositive");
 			playOutRound(server);
+			Assert.True(OS_PlayerSetup.instance.AutoRecord);
 			var share = Object.FindObjectOfType<BRANELORRecordingShareButton>();
 			GameRun.Until(() => share.shareButton.gameObject.activeSelf);
 			Assert.True(share.pnlReardInfoPanel.gameObject.activeSelf);

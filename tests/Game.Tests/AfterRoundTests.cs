@@ -35,6 +35,42 @@ public class AfterRoundTests
 	}
 
 	[Fact]
+	public void TheResultPanelShowsTheRoundTheShareCarriesItsScoreAndHomeLeaves()
+	{
+		using (GameServer.Server server = GameRun.Server())
+		{
+			Round.Enter();
+			playOutRound(server);
+			GameRun.Until(() => Object.FindObjectOfType<GameResultPanelController>() != null);
+			Assert.Equal("MISSION CLEARED", Object.FindObjectOfType<GameResultPanelController>().lblMissionResultTitle.text);
+			System.Collections.Generic.List<string> printed = AdsTests.Printed(() =>
+			{
+				Host.Parse("--press", "onClickShareSnapshot");
+				EngineHost.RunUntil(() => { Host.Frame(); return false; }, 2f);
+			});
+			Assert.Contains(printed, l => l.StartsWith("[share] Share: I scored " + Round.Toy.score + " in my run! Play it too: http://127.0.0.1:18080/web/install"));
+			Host.Parse("--press", "onClickReward");
+			Host.Parse("--press", "onClickBtnPositive");
+			Host.Parse("--press", "onClickHome");
+			GameRun.Until(() => Application.loadedLevelName == "home");
+		}
+	}
+
+	[Fact]
+	public void QuitInThePauseMenuLeavesTheRoundForHome()
+	{
+		using (GameRun.Server())
+		{
+			Round.Enter();
+			Host.Parse("--press", "onClickGamePauseMenu");
+			Host.Parse("--press", "onClickQuit");
+			Host.Parse("--press", "onClickBtnPositive");
+			GameRun.Until(() => Application.loadedLevelName == "home");
+			Assert.Equal(1f, Time.timeScale);
+		}
+	}
+
+	[Fact]
 	public void RetryWithoutTicketsSaysSo()
 	{
 		using (GameServer.Server server = GameRun.Server())

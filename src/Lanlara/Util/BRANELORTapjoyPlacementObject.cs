@@ -35,7 +35,7 @@ namespace Lanlara.Util
 
         /// <summary>
         /// The video-complete event carries no placement, so isShowed limits rewards to instances
-        /// that called show.
+        /// that called show, once per show.
         /// </summary>
         void Tapjoy_OnVideoComplete()
         {
@@ -43,6 +43,7 @@ namespace Lanlara.Util
             {
                 return;
             }
+            this.isShowed = false;
 
             // Sends a reward claim with a new Guid per completion; coins use the coins count, any
             // other reward type the tickets count.
