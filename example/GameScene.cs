@@ -131,7 +131,9 @@ public static partial class Scenes
 		menu.panelBlock = Panel("block", menu.panelContents.transform);
 		menu.pnlTicketInfo = Panel("ticket info", menu.panelContents.transform);
 		Button("btn share", menu.panelBottomMenu.transform, scene, "onClickShareSnapshot", "Share");
-		UnityEngine.Object.Instantiate((GameObject)Resources.Load("UI/panel game result"), menu.panelContents.transform).name = "game result";
+		GameObject result = UnityEngine.Object.Instantiate((GameObject)Resources.Load("UI/panel game result"), menu.panelContents.transform);
+		result.name = "game result";
+		result.SetActive(false);
 		RoundRewards(menu);
 		BattleHud(ui);
 		SceneHelpers(ui, cam.transform, ballGo.transform);
@@ -150,6 +152,20 @@ public static partial class Scenes
 		Node("restore panel", ui, typeof(RestoreAndRemove));
 		Node("game over title", ui, typeof(GameOverMovement));
 		Node("hud", ui, typeof(GameHud)).GetComponent<GameHud>().lblCoin = Label("coins", ui);
+	}
+
+	/// <summary>
+	/// The tutorial: the round's scene run by the tutorial controller, with the session's game data
+	/// that restarting the tutorial destroys.
+	/// </summary>
+	static void Tutorial()
+	{
+		Game();
+		Node("tutorial", null, typeof(OS_TutorialController));
+		Node("game data", null, typeof(OS_GameData));
+		// Before any sign-in there is no mailbox or stage to show.
+		UnityEngine.Object.DestroyImmediate(GameObject.Find("mail count"));
+		UnityEngine.Object.DestroyImmediate(GameObject.Find("stage name"));
 	}
 
 	/// <summary>The intro dialog: an actor whose lines type out, and a continue button.</summary>

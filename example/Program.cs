@@ -2,7 +2,7 @@
 // --no-server; its players are kept in --server-data, by default "server-data" beside the save
 // folder), loads build index 0 and runs frames, printing what the player would see.
 //   dotnet run --project example -- [--seconds N] [--data DIR] [--server-data DIR] [--verbose] [--no-server]
-//       [--google NAME] [--facebook NAME] [--press HANDLER_OR_NAME[@SECONDS]] [--back] [--swipe left|right[@SECONDS]] [--steer CORNERS] [--wait SECONDS]
+//       [--google NAME] [--facebook NAME [--likes-page]] [--press HANDLER_OR_NAME[@SECONDS]] [--back] [--swipe left|right[@SECONDS]] [--steer CORNERS] [--wait SECONDS]
 using System;
 using System.IO;
 using UnityEngine;
@@ -14,6 +14,7 @@ public static class Program
 		float seconds = 10f;
 		bool server = true;
 		string data = Path.Combine(Directory.GetCurrentDirectory(), "save"), serverData = null;
+		bool likesPage = false;
 		var actions = new System.Collections.Generic.List<(string, string)>();
 		for (int i = 0; i < args.Length; i++)
 		{
@@ -30,10 +31,12 @@ public static class Program
 					GooglePlayConnection.localPlayer = new GooglePlayerTemplate(id, args[++i]) { iconImageUrl = "http://127.0.0.1:18080/img/" + id + ".png" };
 					break;
 				case "--facebook": SPFacebook.localUser = new SPFacebook.FacebookLocalUser { id = "fb-" + args[i + 1].ToLowerInvariant(), name = args[++i] }; break;
+				case "--likes-page": likesPage = true; break;
 				case "--back": actions.Add((args[i], "")); break;
 				default: actions.Add((args[i], args[++i])); break;
 			}
 		}
+		if (likesPage && SPFacebook.localUser != null) SPFacebook.localUser.likes.Add(Scenes.facebookPageId);
 		serverData = serverData ?? Path.Combine(Path.GetDirectoryName(Path.GetFullPath(data).TrimEnd(Path.DirectorySeparatorChar)), "server-data");
 		using (GameServer.Server gameServer = server ? new GameServer.Server("127.0.0.1:18080", serverData) : null)
 		{

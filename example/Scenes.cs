@@ -8,6 +8,9 @@ using UnityEngine;
 
 public static partial class Scenes
 {
+	/// <summary>The game's Facebook page, whose like is rewarded.</summary>
+	public const string facebookPageId = "1000000000000001";
+
 	public static void Register()
 	{
 		EngineHost.RegisterScene("intro", Intro);
@@ -16,6 +19,7 @@ public static partial class Scenes
 		EngineHost.RegisterScene("game_scene", Game);
 		EngineHost.RegisterScene("home", Home);
 		EngineHost.RegisterScene("test", Test);
+		EngineHost.RegisterScene("level_game_tutorial", Tutorial);
 	}
 
 	/// <summary>A node with the given components, under a parent.</summary>
@@ -52,12 +56,14 @@ public static partial class Scenes
 	}
 
 	/// <summary>
-	/// The boot scene, loaded once: the intro and the scene loader, a single instance kept for the
-	/// whole game (a reset destroys the title's managers while a scene change is under way).
+	/// The boot scene, loaded once: the intro, the managers kept for the whole game and the scene
+	/// loader, a single instance (a reset destroys the title's managers while a scene change is under
+	/// way).
 	/// </summary>
 	static void Intro()
 	{
 		new GameObject("Intro").AddComponent<global::Intro>();
+		KeptManagers();
 		LoadSceneManager loader = Add<LoadSceneManager>("scene loader", null);
 		loader.sfx_shutsound = "sfx_shut";
 		loader.loadingSceneEffectorPrefab = EngineHost.Prefab(() => Node("loading effect", null, typeof(Animator), typeof(SceneLoadingEffector)));
@@ -79,60 +85,69 @@ public static partial class Scenes
 		Label("label", splash.panelLoading.transform, "Loading...");
 		splash.splash_audio = root.AddComponent<AudioSource>();
 		splash.splash_audio.clip = new AudioClip { name = "splash jingle" };
-		splash.tutorialScene = "";
+		splash.tutorialScene = "level_game_tutorial";
 		splash.titleScene = "title";
 		GameObject logo = Node("logo", splash.panelKakao.transform, typeof(SplashIPadControl));
 		logo.GetComponent<SplashIPadControl>().targetScale = Vector3.one;
 		root.AddComponent<UIMCS_Preloader>().uiPath = new[] { "panel message box", "panel loading" };
 	}
 
-	/// <summary>The managers that the title scene's loader makes and keeps until a reset.</summary>
+	/// <summary>The managers kept for the whole game, made once in the boot scene.</summary>
+	static void KeptManagers()
+	{
+		GameObject root = Node("managers", null);
+		root.AddComponent<BRANELORSecuredPrefInit>();
+		root.AddComponent<TextManager>();
+		AudioController audio = root.AddComponent<AudioController>();
+		audio.AudioCategories = new[]
+		{
+			new AudioCategory { Name = "Music", AudioItems = new[] { "bgm_home", "bgm_game", "bgm_game_result" } },
+			new AudioCategory { Name = "SFX", AudioItems = new[] { "jump", "Subtle Jump with Voice", "Arcade Game Jump 21", "Game Over Arcade 6",
+				"sfx_ui_loading_panel_moving", "sfx_money_count_lp", "sfx_money_count_done", "fx_home_button_click", "fx_game_wind",
+				"slot_btn", "slot_stop", "slot_wheel", "second_player_engine_start", "sfx_countdown", "sfx_shut", "sfx_coin" } },
+			new AudioCategory { Name = "Voice", AudioItems = new[] { "Character Death Voice 11", "vo_boss_enter_03_2" } },
+		};
+		root.AddComponent<BRANELOR_AudioConfig>();
+		root.AddComponent<OS_LoginManager>();
+		root.AddComponent<KKHomeManager>();
+		root.AddComponent<BRANELORAudioManager>();
+		root.AddComponent<BRANELORAdsPlacementManager>();
+		var review = root.AddComponent<BRANELOR_ConfirmReviewManager>();
+		review.startConfirmReviewAfterPlayTimeInSec = 60;
+		review.confirmReviewEveryRound = 3;
+		root.AddComponent<BRANELOR_LoadingNotice>();
+		root.AddComponent<BRANELORServerGameSettingConfigManager>().key = "server_game_setting";
+		root.AddComponent<BRANELORLeaderboard>();
+		root.AddComponent<OSTimeManager>();
+		root.AddComponent<GameResultReporter>();
+		root.AddComponent<BRANELORAuthManager>();
+		root.AddComponent<OS_InboxData>();
+		root.AddComponent<OSPlayerFreeGift>().dataKey = "free_gift";
+		Placements(root);
+		root.AddComponent<LocalNotiUtil>();
+		root.AddComponent<BRANELORFlurryBinding>();
+		root.AddComponent<BRANELOR_ProjectConfDebug>();
+		root.AddComponent<IDs>();
+		root.AddComponent<Soomla.Store.Example.purchaseAds>();
+		var facebookActions = root.AddComponent<BRANELORFacebookActionManager>();
+		facebookActions.isLikeRewarded = new BRANELORPersistentInt { DF_KEY = "DF_FB_LIKE_REWARDED" };
+		facebookActions.FacebookPageID = facebookPageId;
+		var setup = root.AddComponent<OS_PlayerSetup>();
+		setup.autoRecord = new BRANELORPersistentInt { DF_KEY = "DF_AUTO_RECORD" };
+		setup.shadow = new BRANELORPersistentInt { DF_KEY = "DF_SHADOW", defaultVal = 1 };
+	}
+
+	/// <summary>
+	/// What the title scene's loader makes on each visit and a reset destroys by name: the level
+	/// loader, the social sign-in and the session's game data.
+	/// </summary>
 	static GameObject SingletonLoader()
 	{
 		return EngineHost.Prefab(() =>
 		{
-			GameObject root = Node("singletons", null);
-			root.AddComponent<BRANELORSecuredPrefInit>();
-			root.AddComponent<TextManager>();
-			AudioController audio = root.AddComponent<AudioController>();
-			audio.AudioCategories = new[]
-			{
-				new AudioCategory { Name = "Music", AudioItems = new[] { "bgm_home", "bgm_game", "bgm_game_result" } },
-				new AudioCategory { Name = "SFX", AudioItems = new[] { "jump", "Subtle Jump with Voice", "Arcade Game Jump 21", "Game Over Arcade 6",
-					"sfx_ui_loading_panel_moving", "sfx_money_count_lp", "sfx_money_count_done", "fx_home_button_click", "fx_game_wind",
-					"slot_btn", "slot_stop", "slot_wheel", "second_player_engine_start", "sfx_countdown", "sfx_shut", "sfx_coin" } },
-				new AudioCategory { Name = "Voice", AudioItems = new[] { "Character Death Voice 11", "vo_boss_enter_03_2" } },
-			};
-			root.AddComponent<BRANELOR_AudioConfig>();
-			root.AddComponent<OS_LoginManager>();
-			// The managers that a reset destroys by name each have their object (the root is the level loader's).
+			GameObject root = Node("level loader", null, typeof(RemoteLevelLoadManager));
 			Add<BRANELORFacebookManager>("facebook", root.transform);
-			root.AddComponent<RemoteLevelLoadManager>();
-			root.AddComponent<KKHomeManager>();
-			root.AddComponent<BRANELORAudioManager>();
-			root.AddComponent<BRANELORAdsPlacementManager>();
-			var review = root.AddComponent<BRANELOR_ConfirmReviewManager>();
-			review.startConfirmReviewAfterPlayTimeInSec = 60;
-			review.confirmReviewEveryRound = 3;
-			root.AddComponent<BRANELOR_LoadingNotice>();
-			root.AddComponent<BRANELORServerGameSettingConfigManager>().key = "server_game_setting";
-			root.AddComponent<BRANELORLeaderboard>();
 			Add<OS_GameData>("game data", root.transform);
-			root.AddComponent<OSTimeManager>();
-			root.AddComponent<GameResultReporter>();
-			root.AddComponent<BRANELORAuthManager>();
-			root.AddComponent<OS_InboxData>();
-			root.AddComponent<OSPlayerFreeGift>().dataKey = "free_gift";
-			Placements(root);
-			root.AddComponent<LocalNotiUtil>();
-			root.AddComponent<BRANELORFlurryBinding>();
-			root.AddComponent<BRANELOR_ProjectConfDebug>();
-			root.AddComponent<IDs>();
-			root.AddComponent<Soomla.Store.Example.purchaseAds>();
-			root.AddComponent<BRANELORFacebookActionManager>().isLikeRewarded = new BRANELORPersistentInt { DF_KEY = "DF_FB_LIKE_REWARDED" };
-			var setup = root.AddComponent<OS_PlayerSetup>();
-			setup.autoRecord = new BRANELORPersistentInt { DF_KEY = "DF_AUTO_RECORD" };
-			setup.shadow = new BRANELORPersistentInt { DF_KEY = "DF_SHADOW", defaultVal = 1 };
 			return root;
 		});
 	}

@@ -35,32 +35,30 @@ public static partial class Scenes
 		return c;
 	}
 
+	/// <summary>A list of the team set-up with its grid and the cell prefab it fills in.</summary>
+	static void TeamList(Transform parent, string name, UIPanelTeamList.LIST list, Func<GameObject> cell)
+	{
+		var panel = Add<UIPanelTeamList>(name, parent);
+		panel.list = list;
+		panel.grid = panel.gameObject.AddComponent<UIGrid>();
+		panel.cellPrefab = EngineHost.Prefab(cell);
+	}
+
+	/// <summary>A list cell: the component's widgets and a select button sending handler to it.</summary>
+	static GameObject Cell<T>(string handler) where T : Component
+	{
+		T cell = Wire(Add<T>("cell", null));
+		Button("btn select", cell.transform, cell.gameObject, handler, "Select");
+		return cell.gameObject;
+	}
+
 	static void Team(Transform parent)
 	{
 		Transform team = Panel("team", parent).transform;
-		Transform commanders = Add<UIGrid>("commanders", team).transform;
-		foreach (OS_PD_CommanderInfo pd in OS_PlayerData.instance.inventoryCommanders)
-		{
-			var cell = Wire(Add<OSUI_TeamMemberListCommanderCell>("commander " + pd.inventory_id, commanders));
-			Button("btn select", cell.transform, cell.gameObject, "onSelectTeamMemberCommander", "Select");
-			cell.load(pd.inventory_id);
-		}
-		Transform teams = Add<UIGrid>("teams", team).transform;
-		foreach (OS_MissionTeamInfo info in OS_PlayerData.instance.mission_team.teams)
-		{
-			var cell = Wire(Add<OSUI_TeamMemberListTeamCell>("team " + info.mission_team_id, teams));
-			Button("btn select", cell.transform, cell.gameObject, "onSelectTeamMemberNewActiveTeam", "Select");
-			cell.load(info);
-		}
+		TeamList(team, "commanders", UIPanelTeamList.LIST.commanders, () => Cell<OSUI_TeamMemberListCommanderCell>("onSelectTeamMemberCommander"));
+		TeamList(team, "teams", UIPanelTeamList.LIST.teams, () => Cell<OSUI_TeamMemberListTeamCell>("onSelectTeamMemberNewActiveTeam"));
 		Wire(Add<UIPanelTeamMissionUnits>("active team units", team));
-
-		Transform units = Add<UIGrid>("units", team).transform;
-		foreach (string unit in OS_UnitAbilityManager.instance.ally_units)
-		{
-			var cell = Wire(Add<OSUI_TeamMemberChangeUnitsCell>("unit " + unit, units));
-			Button("btn select", cell.transform, cell.gameObject, "OnCellSelected", "Select");
-			cell.load(unit);
-		}
+		TeamList(team, "units", UIPanelTeamList.LIST.units, () => Cell<OSUI_TeamMemberChangeUnitsCell>("OnCellSelected"));
 		var detail = Wire(Add<OS_UI_UnitSelectedInfoPanel>("unit detail", team));
 		var unlock = Wire(Add<BRANELORUnitUpgradeCellUnlock>("unlock", detail.pnlLocked.transform));
 		unlock.fmtUnlockCondition = "{0} {1}";
@@ -68,14 +66,14 @@ public static partial class Scenes
 		unlock.btnUnlock.priceTypeIcons = PriceIcons(unlock.btnUnlock.transform);
 		Button("btn buy", unlock.btnUnlock.transform, unlock.gameObject, "OnClickUnlock", "Unlock");
 
-		for (int area = 0; area < OS_LevelResourceManager.instance.levelAreaInfos.Count; area++)
+		TeamList(team, "areas", UIPanelTeamList.LIST.areas, () =>
 		{
-			var tab = Node("area " + area, team, typeof(UIToggle), typeof(UI_BattelAreaTab)).GetComponent<UI_BattelAreaTab>();
+			var tab = Node("area", null, typeof(UIToggle), typeof(UI_BattelAreaTab)).GetComponent<UI_BattelAreaTab>();
 			tab.GetComponent<UIToggle>().group = 7;
-			tab.battleAreaIndex = area;
 			tab.lockIcon = Add<UISprite>("lock", tab.transform);
 			Label("name", tab.transform);
-		}
+			return tab.gameObject;
+		});
 		Wire(Add<ReputationLevelControl>("reputation", team));
 		Versus(team);
 	}
@@ -99,8 +97,6 @@ public static partial class Scenes
 	static void BattleHud(Transform ui)
 	{
 		var skills = Node("skill bar", ui, typeof(UISkillGroup), typeof(UISkillPanel), typeof(OSSkillManager), typeof(SkillGenerator)).GetComponent<UISkillPanel>();
-		foreach (OSSkillDB.SKILL_TYPE type in Enum.GetValues(typeof(OSSkillDB.SKILL_TYPE)))
-			skills.GetComponent<OSSkillManager>().skills.Add(new OSSkillDB { skill_type = type, skill_sprite_nm = "skill_" + type });
 		skills.table = Node("slots", skills.transform, typeof(UITable), typeof(UI_CenterChildren)).GetComponent<UITable>();
 		Node("slot", skills.table.transform);
 		skills.panelBtns = Panel("buttons", skills.transform);

@@ -764,6 +764,8 @@ public class BRANELORFacebookManager : MonoSingletonBase<BRANELORFacebookManager
 			for(int i=0;i<users.Count; i++){
 				BRANELORSocialUser ku = BRANELORLeaderboard.instance.getSocialUser(users[i] as Hashtable, i+1);
 				BRANELORLeaderboard.instance.AddEntry(ku);
+				// The player has a row in the ranking but is no friend of their own.
+				if((users[i] as Hashtable)["uid"] as string == BRANELORServerUtil.instance.uid) continue;
 				// Add throws on a duplicate uid in the server list.
 				app_friends_users.Add((users[i] as Hashtable)["uid"] as string, ku);
 				app_friends_uids.Add((users[i] as Hashtable)["uid"] as string);

@@ -83,7 +83,7 @@ public class BRANELORHomeController : UIMCSBaseWin {
 	/// coming back from a result screen does not restart it.
 	/// </summary>
 	IEnumerator checkInternetAndStart() {		
-		if( OS_LoginManager.instance.IsGuestLogin || BRANELORFacebookManager.instance.isAuthenticated() || BRANELORSysUtil.isEditor() ) {
+		if( OS_LoginManager.instance.isGuestLogin || BRANELORFacebookManager.instance.isAuthenticated() || BRANELORSysUtil.isEditor() ) {
 			checkEulaAndProceed();
 		}
 		else {
@@ -119,7 +119,7 @@ public class BRANELORHomeController : UIMCSBaseWin {
 			//
 			bFb = BRANELORFacebookManager.instance.isAuthenticated();
 			
-			if( OS_LoginManager.instance.IsGuestLogin || bFb || BRANELORSysUtil.isEditor() ) {
+			if( OS_LoginManager.instance.isGuestLogin || bFb || BRANELORSysUtil.isEditor() ) {
 				onLogin();
 			}
 			else {
@@ -250,7 +250,7 @@ public class BRANELORHomeController : UIMCSBaseWin {
 		box.close();
 		
 		if( result == UIMCSMessageBox.UIMCS_MESSAGEBOX_RESULT.positive ) {
-			if( OS_LoginManager.instance.IsGuestLogin ) {
+			if( OS_LoginManager.instance.isGuestLogin ) {
 				
 			}
 		}

@@ -63,9 +63,16 @@ public class KakaoLBManager : MonoBehaviour
 			StartCoroutine(KKHomeManager.instance.coOpenDailyStamp());
 	}
 
+	/// <summary>
+	/// A Facebook player's friends load from Facebook first (getFriends, page by page), as at the
+	/// title; the leaderboard follows.
+	/// </summary>
 	void loadLeaderboard()
 	{
-		BRANELORFacebookManager.instance.retrieveAppFriends();
+		if (OS_LoginManager.instance.activeSession.loginType == OS_LoginManager.LOGIN_TYPE.facebook)
+			BRANELORFacebookManager.instance.getFriends(BRANELORFacebookManager.instance.retrieveAppFriends);
+		else
+			BRANELORFacebookManager.instance.retrieveAppFriends();
 	}
 
 	void showRankings()

@@ -11,6 +11,12 @@ public class OSSkillManager : MonoSingletonBase<OSSkillManager>
 	public static event Action<OSSkillDB.SKILL_TYPE, int> OnSkillUsed;
 	public List<OSSkillDB> skills = new List<OSSkillDB>();
 
+	public override void Awake()
+	{
+		base.Awake();
+		skills = OSSkillDB.loadAll();
+	}
+
 	public OSSkillDB.SKILL_TYPE pickSkill()
 	{
 		return skills[UnityEngine.Random.Range(0, skills.Count)].skill_type;

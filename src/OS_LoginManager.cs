@@ -221,6 +221,15 @@ public class OS_LoginManager : MonoSingletonBase<OS_LoginManager>
         get { return HasActiveSession && (activeSession.loginType == LOGIN_TYPE.guest); }
     }
 
+    /// <summary>
+    /// Signed in through this manager: a guest or a native game service player (Facebook has its
+    /// own check).
+    /// </summary>
+    public bool isGuestLogin
+    {
+        get { return HasActiveSession && activeSession.loginType != LOGIN_TYPE.facebook; }
+    }
+
     public bool HasActiveSession
     {
         // A session needs both a non-empty uid and a defined login type.

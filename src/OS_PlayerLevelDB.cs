@@ -13,6 +13,16 @@ public class OS_PlayerLevelDB
 		playerLevels = level.getObject("player_level");
 	}
 
+	/// <summary>The reputation at which a level starts; past the table's last level, the last level's.</summary>
+	public int getLevelExp(int level)
+	{
+		int exp = 0;
+		if (playerLevels != null)
+			foreach (object row in (System.Collections.IEnumerable)playerLevels)
+				if (row.getInt("level") <= level && row.getInt("exp") > exp) exp = row.getInt("exp");
+		return exp;
+	}
+
 	/// <summary>The highest level whose exp the reputation has reached; level 1 before the table is known.</summary>
 	public int getLevel(int exp)
 	{

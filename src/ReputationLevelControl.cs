@@ -19,7 +19,11 @@ public class ReputationLevelControl : MonoBehaviour {
 	}
 
 	public void onReputationLevelChanged(){
-
+		// The level reached and its span come from the player level table of the level data.
+		int level = OS_PlayerLevelDB.instance.getLevel(GameProgressManager.GetInstance().ReputationLevelScore);
+		repucationLevelStartVal = OS_PlayerLevelDB.instance.getLevelExp(level);
+		repucationLevelEndVal = OS_PlayerLevelDB.instance.getLevelExp(level + 1);
+		lblRepuatationLevel.text = level.ToString();
 		 updateBar();
 	}
 

@@ -30,9 +30,12 @@ namespace Lanlara{
 		void GameController_OnGameOver (GameResultInfo gameResultInfo)
 		{
 			showBottomMenu();
-			// The result panel in the menu takes the round's result before its Start.
-			GameResultPanelController resultPanel = GetComponentInChildren<GameResultPanelController>();
-			if(resultPanel != null) resultPanel.setGameResultInfo(gameResultInfo);
+			// The result panel in the menu shows with the round's result, taken before its Start.
+			GameResultPanelController resultPanel = GetComponentInChildren<GameResultPanelController>(true);
+			if(resultPanel != null) {
+				resultPanel.gameObject.SetActive(true);
+				resultPanel.setGameResultInfo(gameResultInfo);
+			}
 		}
 
 		void OnDisable() {

@@ -56,10 +56,11 @@ public static class GameRun
 		return UnityEngine.Object.FindObjectsOfType<UIMCSMessageBox>().LastOrDefault(b => b.lblTitle != null);
 	}
 
-	/// <summary>A guest signed in on an earlier start, as OSLoginSession saves it.</summary>
+	/// <summary>A guest signed in on an earlier start, as OSLoginSession saves it, past the tutorial.</summary>
 	public static void SavedGuest(string uid)
 	{
 		new OSLoginSession().setSession(uid, "Guest000001", "", OS_LoginManager.LOGIN_TYPE.guest, true);
+		PlayerPrefs.SetInt(OS_GameUtil.K_TUTORIAL_DONE, 1);
 	}
 }
 

@@ -23,6 +23,8 @@ public class HomeTests
 			Assert.Equal(new[] { "1 Bob 50", "2 Me 40", "3 Alice 30" }, rankingNames());
 			Assert.Equal("2", Object.FindObjectOfType<RankingPanelController>().lbl_myPosition.text);
 			Assert.Equal("2", Object.FindObjectOfType<RankingPanelController>().lbl_level.text);
+			var reputation = Object.FindObjectOfType<ReputationLevelControl>();
+			Assert.Equal(("2", "150/300"), (reputation.lblRepuatationLevel.text, reputation.lblRepucationProgressVal.text));
 			// Bob's picture loads from the address he signed in with.
 			GameRun.Until(() => Object.FindObjectsOfType<RankingPositionChangeCellControl>()[0].photoLoader.texture.mainTexture != null);
 		}
@@ -57,11 +59,13 @@ public class HomeTests
 		{
 			server.players["g-bob"] = new GameServer.Player { uid = "g-bob", nickname = "Bob", bestScore = 50 };
 			SPFacebook.localUser = new SPFacebook.FacebookLocalUser { id = "fb-7", name = "Carol" };
+			SPFacebook.localUser.friends.Add(new SPFacebook.FacebookLocalUser { id = "fb-8", name = "Dave" });
 			Round.Home();
 			Host.Parse("--press", "login");
 			GameRun.Until(() => OS_LoginManager.instance.activeSession.loginType == OS_LoginManager.LOGIN_TYPE.facebook && BRANELORLeaderboard.instance.rankings.Count == 2);
 			Assert.Equal("Carol", OS_Player.instance.name);
 			Assert.Equal("g-bob", BRANELORLeaderboard.instance.getUser(0).id);
+			Assert.True(BRANELORLeaderboard.instance.isAppFriend("fb-8"));
 			SPFacebook.localUser = null;
 		}
 	}
@@ -72,7 +76,7 @@ public class HomeTests
 		using (GameServer.Server server = GameRun.Server())
 		{
 			SPFacebook.localUser = new SPFacebook.FacebookLocalUser { id = "fb-7", name = "Carol" };
-			SPFacebook.localUser.likes.Add(BRANELORFacebookActionManager.instance == null ? "YOUR_FACEBOOK_PAGE_ID" : BRANELORFacebookActionManager.instance.FacebookPageID);
+			SPFacebook.localUser.likes.Add(Scenes.facebookPageId);
 			Round.Enter();
 			SPFacebook.instance.SendMessage("Login", new string[0]);
 			Round.UntilPlaying();
@@ -94,6 +98,8 @@ public class HomeTests
 			server.players["g-bob"] = new GameServer.Player { uid = "g-bob", nickname = "Bob", rounds = 3 };
 			Round.Home();
 			GameRun.Until(() => Object.FindObjectsOfType<Cell_FriendHelp>().Any(c => c.lblName.text == "Bob" && c.lblHelp.text == "Bob sent you a helping hand"));
+			// The player is no friend of their own.
+			Assert.Single(Object.FindObjectsOfType<Cell_FriendHelp>());
 		}
 	}
 

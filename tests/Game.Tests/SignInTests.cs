@@ -39,6 +39,19 @@ public class SignInTests
 	}
 
 	[Fact]
+	public void ANoticeOfTheListOpensInTheWebView()
+	{
+		using (GameRun.Server())
+		{
+			GameRun.Start(GameRun.Title);
+			Host.Parse("--press", "openNoticeListPopup");
+			Host.Parse("--press", "notice 1");
+			GameRun.Until(() => Object.FindObjectOfType<NoticePanelController>() != null);
+			Assert.Equal("Welcome to the ball run", Object.FindObjectOfType<NoticePanelController>().lblTitle.text);
+		}
+	}
+
+	[Fact]
 	public void NewPlayerSignsInAsGuestAfterTwoConfirmations()
 	{
 		using (GameServer.Server server = GameRun.Server())
@@ -114,6 +127,8 @@ public class SignInChoiceTests
 			Host.Parse("--press", "agree privacy");
 			GameRun.Until(() => Application.loadedLevelName == "home");
 			Assert.True(EULAstatManager.isEulaAgreed());
+			// The Google Play player's home fills its contents.
+			GameRun.Until(() => System.Array.Exists(Object.FindObjectsOfType<RankingPositionChangeCellControl>(), c => c.name.text == "Alice"));
 		}
 	}
 

@@ -13,4 +13,18 @@ public class StartUpTests
 		Assert.Equal("splash", Application.loadedLevelName);
 		Assert.Equal(1, PlayerPrefs.GetInt("Login"));
 	}
+
+	[Fact]
+	public void ANewPlayerStartsInTheTutorialAndOnceQuitStartsAtTheTitle()
+	{
+		GameRun.Start();
+		GameRun.Until(() => Application.loadedLevelName == "level_game_tutorial");
+		Host.Parse("--press", "onClickGamePauseMenu");
+		Host.Parse("--press", "coQuitTutorial");
+		Host.Parse("--press", "onClickBtnPositive");
+		GameRun.Until(() => Application.loadedLevelName == "title");
+		GameRun.Restart(0);
+		GameRun.Until(() => Application.loadedLevel > 1);
+		Assert.Equal("title", Application.loadedLevelName);
+	}
 }
