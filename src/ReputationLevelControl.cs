@@ -20,7 +20,7 @@ public class ReputationLevelControl : MonoBehaviour {
 
 	public void onReputationLevelChanged(){
 		// The level reached and its span come from the player level table of the level data.
-		int level = OS_PlayerLevelDB.instance.getLevel(GameProgressManager.GetInstance().ReputationLevelScore);
+		int level = OS_Player.instance.level;
 		repucationLevelStartVal = OS_PlayerLevelDB.instance.getLevelExp(level);
 		repucationLevelEndVal = OS_PlayerLevelDB.instance.getLevelExp(level + 1);
 		lblRepuatationLevel.text = level.ToString();
