@@ -150,12 +150,14 @@ public class BRANELORFacebookManager : MonoSingletonBase<BRANELORFacebookManager
 				OnLoadLocalUser();
 			}
 		}else {
-			// Only a non-empty text response raises OnLoadLocalUser. Errors, texture responses and
-			// empty responses raise no event at all, so listeners waiting on it get no signal in
-			// those cases.
+			// Only a non-empty text response raises OnLoadLocalUser. Errors and empty responses raise
+			// OnLoadLocalUserFailed; a texture response raises no event.
 			FB.API("me", Facebook.HttpMethod.GET, delegate(FBResult result)  {
 				if (!String.IsNullOrEmpty(result.Error)) {
 					BRANELORSysUtil.p("Error Response:\n" + result.Error);
+					if(OnLoadLocalUserFailed != null){
+						OnLoadLocalUserFailed();
+					}
 				} else if (!String.IsNullOrEmpty(result.Text)) {
 					BRANELORSysUtil.p("Success Response:\n" + result.Text);
 					FacebookMeResult fb_friend = Prime31.Json.decodeObject<FacebookMeResult>( Prime31.Json.jsonDecode((result.Text)) );
@@ -179,6 +181,9 @@ public class BRANELORFacebookManager : MonoSingletonBase<BRANELORFacebookManager
 					BRANELORSysUtil.p("Success Response: texture\n");
 				} else {
 					BRANELORSysUtil.p("Empty Response\n");
+					if(OnLoadLocalUserFailed != null){
+						OnLoadLocalUserFailed();
+					}
 				}
 			}, null);		
 		}
@@ -210,12 +215,13 @@ public class BRANELORFacebookManager : MonoSingletonBase<BRANELORFacebookManager
 
 
 	/// <summary>
-	/// Only all_friends and its uid list are reset here. Pages are merged into app_friends, where
-	/// an id that is already present is skipped, not replaced.
+	/// Only all_friends, its uid list and the invitation candidates are reset here. Pages are merged
+	/// into app_friends, where an id that is already present is skipped, not replaced.
 	/// </summary>
 	public void getFriends(Action callbck) {
 		all_friends.Clear();
 		all_firends_uids.Clear();
+		random_invitation_candidates.Clear();
 
 		BRANELORSysUtil.p("getFriends");
 		if(BRANELORSysUtil.isEditor() ){
@@ -267,7 +273,12 @@ public class BRANELORFacebookManager : MonoSingletonBase<BRANELORFacebookManager
 				// Wait for request to complete.
 				yield return www;
 				BRANELORSysUtil.p ("rt:" + www.text);
-				FacebookFriendsResult rt = Prime31.Json.decodeObject<FacebookFriendsResult>( Prime31.Json.jsonDecode(www.text) );
+				FacebookFriendsResult rt = www.error == null ? Prime31.Json.decodeObject<FacebookFriendsResult>( Prime31.Json.jsonDecode(www.text) ) : null;
+				// A page that fails or is no friends list ends the paging with what has arrived.
+				if (rt == null || rt.data == null) {
+					callback();
+					yield break;
+				}
 				UnityEngine.MonoBehaviour.print("rt:"+rt.data.Count);
 
 				yield return StartCoroutine(coProcessingPaging( rt, callback));
@@ -490,8 +501,8 @@ public class BRANELORFacebookManager : MonoSingletonBase<BRANELORFacebookManager
 
 	public void onGetFriendsFailed(string dummy) {
 		BRANELORSysUtil.p("onGetFriendsFailed");
-		if(OnLoadFriends != null){
-			OnLoadFriends();
+		if(OnLoadFriendsFailed != null){
+			OnLoadFriendsFailed();
 		}
 	}
 	public void onLoadFriends(string dummy) {
@@ -509,6 +520,7 @@ public class BRANELORFacebookManager : MonoSingletonBase<BRANELORFacebookManager
 	private void clearFriendsCache(){
 		all_friends.Clear();
 		all_firends_uids.Clear();
+		random_invitation_candidates.Clear();
 		app_friends.Clear();
 	}
 	public void deleteProfileImag(string uid){

@@ -33,8 +33,8 @@ public class NoticeListPopupPanelController : UIMCSMessageBox
 	}
 	
 	/// <summary>
-	/// Syncs progress only on success, but the completion toast and close run even when the request
-	/// fails.
+	/// Syncs progress and shows the completion toast only on success; the close runs even when the
+	/// request fails.
 	/// </summary>
 	private IEnumerator onClickAcceptAll() {
 
@@ -46,11 +46,10 @@ public class NoticeListPopupPanelController : UIMCSMessageBox
 		if (www.wwwStatus == MCSWWW.WWW_STATUS.ok) {
 			Hashtable remoteData = (Hashtable)DorroRix.MiniJSON.jsonDecode(www.www.text);
 			GameProgressManager.GetInstance().syncResult(remoteData);
+			KakaoLBManager.instance.toast(TextManager.GetText("VS_BATTLE_LOG_REWARD_ACCEPT_ALL_DONE_TITLE"), TextManager.GetText("VS_BATTLE_LOG_REWARD_ACCEPT_ALL_DONE_BODY"));
 		}
 
 		KKHomeTools.setLoading(false);
-
-		KakaoLBManager.instance.toast(TextManager.GetText("VS_BATTLE_LOG_REWARD_ACCEPT_ALL_DONE_TITLE"), TextManager.GetText("VS_BATTLE_LOG_REWARD_ACCEPT_ALL_DONE_BODY"));
 
 		cancelDialog();
 	}
@@ -66,8 +65,7 @@ public class NoticeListPopupPanelController : UIMCSMessageBox
 
 	/// <summary>
 	/// The panel is hidden (alpha 0) while the grid fills. If the request fails, remoteNotice keeps
-	/// its earlier value; if that is null or has no notice list, the lookup below throws and
-	/// loading stays on.
+	/// its earlier value; if that is null or has no notice list, the list is empty.
 	/// </summary>
 	private IEnumerator retrieveData(float delay) {
 		yield return new WaitForSeconds(delay);
@@ -79,7 +77,8 @@ public class NoticeListPopupPanelController : UIMCSMessageBox
 		scrollPanel.GetComponent<UIPanel>().alpha = 0.0f;
 
 		yield return StartCoroutine(loadNotice());
-		ArrayList notices = GameProgressManager.GetInstance().remoteNotice["notice"] as ArrayList;
+		Hashtable remoteNotice = GameProgressManager.GetInstance().remoteNotice;
+		ArrayList notices = (remoteNotice != null ? remoteNotice["notice"] as ArrayList : null) ?? new ArrayList();
 		
 		yield return StartCoroutine(scrollPanel.coFillGrids(notices));
 

@@ -22,7 +22,7 @@ public class RankingPanelController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The level shown is the local player's, not ku's. The info panel is hidden after it is
+	/// The level shown is the local player's, not ku's. The info panel is shown once it is
 	/// filled.
 	/// </summary>
 	public void displayMyInfo(int position, BRANELORSocialUser ku)		
@@ -31,7 +31,7 @@ public class RankingPanelController : MonoBehaviour {
 		lbl_score.text = ku.score.ToString(AppConfig.kScoreFormat);
 		lbl_highscore.text = ku.highscore.ToString(AppConfig.kScoreFormat);
 		lbl_level.text = OS_Player.instance.level.ToString();
-		pnlYourInfo.gameObject.SetActive(false);
+		pnlYourInfo.gameObject.SetActive(true);
 	}
 
 	public IEnumerator showRanking()

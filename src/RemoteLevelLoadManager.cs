@@ -328,9 +328,8 @@ public static RemoteLevelLoadManager instance;
             if (isValidLevel(lastKnownGoodLevel))
             {
                 print("LEVEL taken from LKG level:" + lastKnownGoodLevelVer);
-                // The last known good text is saved again under the requested data_ver, so the
-                // next start with that version finds it in the cache.
-                processLevel(lastKnownGoodLevel, data_ver);
+                // Kept under its own version, so the next start asks the server for data_ver again.
+                processLevel(lastKnownGoodLevel, lastKnownGoodLevelVer);
                 if (OnLoadRemoteLevel != null) OnLoadRemoteLevel();
                 needNextAction = false;
             }

@@ -147,6 +147,8 @@ public class StartSceneController : MonoBehaviour {
 
         if (expPath == null)
         {
+            // No expansion storage to look in: go on with what the build holds.
+            doNextScene();
         }
         else
         {
@@ -165,6 +167,9 @@ public class StartSceneController : MonoBehaviour {
 
             if (mainPath == null)
             {
+                // The main file is not there yet: fetch it and wait for it, as the alert's confirm does.
+                GooglePlayDownloader.FetchOBB();
+                StartCoroutine(loadLevel());
             }
         }
 
@@ -214,6 +219,8 @@ public class StartSceneController : MonoBehaviour {
             if (www.error != null)
             {
                 print("wwww error " + www.error);
+                // The next scene loads even when the expansion file fails to open.
+                doNextScene();
             }
             else
             {

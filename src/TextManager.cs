@@ -86,8 +86,8 @@ public class TextManager : MonoSingletonBase<TextManager>
                 val = val.Trim();
                 if (AppConfig.isSandBox)
                     Debug.Log("*key:" + key + "    *val:" + val);
-                // Add throws on a duplicate key, which stops loading partway through.
-                textTable.Add(key, val);
+                // A duplicate key keeps its last value.
+                textTable[key] = val;
             }
             else
             {

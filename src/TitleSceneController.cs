@@ -875,6 +875,7 @@ public class TitleSceneController : IXVOVANLoggable
                 canConnectToServer = false;
             }
         }
+        www.Dispose();
 
         print("is internet ok:" + internetOK);
         if (canConnectToServer == false)

@@ -23,6 +23,7 @@ public class HomeTests
 			Assert.Equal(new[] { "1 Bob 50", "2 Me 40", "3 Alice 30" }, rankingNames());
 			Assert.Equal("2", Object.FindObjectOfType<RankingPanelController>().lbl_myPosition.text);
 			Assert.Equal("2", Object.FindObjectOfType<RankingPanelController>().lbl_level.text);
+			Assert.True(Object.FindObjectOfType<RankingPanelController>().pnlYourInfo.gameObject.activeSelf);
 			var reputation = Object.FindObjectOfType<ReputationLevelControl>();
 			Assert.Equal(("2", "150/300"), (reputation.lblRepuatationLevel.text, reputation.lblRepucationProgressVal.text));
 			// Bob's picture loads from the address he signed in with.
@@ -67,6 +68,36 @@ public class HomeTests
 			Assert.Equal("g-bob", BRANELORLeaderboard.instance.getUser(0).id);
 			Assert.True(BRANELORLeaderboard.instance.isAppFriend("fb-8"));
 			SPFacebook.localUser = null;
+		}
+	}
+
+	[Fact]
+	public void FacebookFailuresAreReportedAndARefreshForgetsTheInvitationCandidates()
+	{
+		using (GameRun.Server())
+		{
+			Round.Home();
+			BRANELORFacebookManager fb = BRANELORFacebookManager.instance;
+			var failed = new System.Collections.Generic.List<string>();
+			System.Action profile = () => failed.Add("profile"), friends = () => failed.Add("friends");
+			BRANELORFacebookManager.OnLoadLocalUserFailed += profile;
+			BRANELORFacebookManager.OnLoadFriendsFailed += friends;
+			try
+			{
+				// Nobody is signed in to Facebook, so the profile request fails.
+				fb.localUser();
+				fb.SendMessage("onGetFriendsFailed", "");
+				Assert.Equal(new[] { "profile", "friends" }, failed);
+			}
+			finally
+			{
+				BRANELORFacebookManager.OnLoadLocalUserFailed -= profile;
+				BRANELORFacebookManager.OnLoadFriendsFailed -= friends;
+			}
+			fb.SendMessage("onReceiveFriend", "{\"user_id\":\"k-1\",\"nickname\":\"Kim\",\"supported_device\":true}");
+			Assert.Equal("Kim", fb.KKUserInvitationCanditate()["nickname"]);
+			fb.getFriends(() => { });
+			Assert.Null(fb.KKUserInvitationCanditate());
 		}
 	}
 

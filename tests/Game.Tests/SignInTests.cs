@@ -73,6 +73,11 @@ public class SignInTests
 		GameRun.Start(GameRun.Title);
 		GameRun.Until(() => GameRun.Box() != null);
 		Assert.Equal(TextManager.GetText("CANT_CONNECT_TO_SERVER_TITLE"), GameRun.Box().lblTitle.text);
+		// The notice list opens empty.
+		Host.Parse("--press", "openNoticeListPopup");
+		GameRun.Until(() => Object.FindObjectOfType<NoticeListPopupPanelController>() != null);
+		EngineHost.Run(2f);
+		Assert.True(Object.FindObjectOfType<NoticeListPopupPanelController>().pnlNoRankingInfo.gameObject.activeSelf);
 	}
 
 	/// <summary>The level comes from the cache, then the server, then the last good one, then the built-in one.</summary>
@@ -92,6 +97,8 @@ public class SignInTests
 				SecuredPlayerPrefs.SetString("DF_REMOTE_LEVEL_CACHE_VER", "7");
 				SecuredPlayerPrefs.SetString("K_DF_REMOTE_LEVEL_CACHE_7", lkg);
 			}));
+			// The last good level is not kept as the server's version, which is asked for again next time.
+			Assert.Equal("", SecuredPlayerPrefs.GetString("K_DF_REMOTE_LEVEL_CACHE_forged", ""));
 			Assert.Equal("1", signInSavedGuest(server));
 		}
 	}

@@ -15,6 +15,18 @@ public class StartUpTests
 	}
 
 	[Fact]
+	public void WithoutExpansionStorageTheSplashGoesOn()
+	{
+		AppConfig.useExpansion = true;
+		try
+		{
+			GameRun.Start();
+			GameRun.Until(() => Application.loadedLevelName == "level_game_tutorial");
+		}
+		finally { AppConfig.useExpansion = false; }
+	}
+
+	[Fact]
 	public void ANewPlayerStartsInTheTutorialAndOnceQuitStartsAtTheTitle()
 	{
 		GameRun.Start();
