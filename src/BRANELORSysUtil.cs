@@ -83,13 +83,14 @@ public class BRANELORSysUtil : MonoBehaviour {
         for(int i = 1; i < temp.Length; i++)
         {
             int index = temp[i].IndexOf(';');
-            if(index < 0) continue;
+            // A fragment that is no escape gets back the prefix that the split took.
+            if(index < 0) { temp[i] = "&#x" + temp[i]; continue; }
             string replace = temp[i].Substring(0, index);
             try{
                 int charCode = Convert.ToInt32(replace, 16);
 
                 temp[i] = (char)charCode + temp[i].Substring(index + 1);
-            }catch{}
+            }catch{ temp[i] = "&#x" + temp[i]; }
         }
 
         return string.Join(string.Empty, temp);
@@ -247,7 +248,7 @@ public class BRANELORSysUtil : MonoBehaviour {
 		if(www.error != null){ //액세스 실패시
 		  	www = new WWW(url);
 			yield return www;
-			if(www.error == null && www.texture.width > 8){ //액세스 성공시
+			if(www.error == null && (isBinary || www.texture.width > 8)){ //액세스 성공시
 				print("save to cache:" + cachefilenm);
 				if(isBinary){
 					File.WriteAllBytes(cachefilenm, www.bytes);
@@ -415,7 +416,7 @@ public class BRANELORSysUtil : MonoBehaviour {
 
 	public static List<T> Randomize<T>(List<T> list) {
 		List<T> result = new List<T>();
-		
+		list = new List<T>(list); // the caller's list stays as it is
 		System.Random r = new System.Random();
 		while(list.Count > 0) {
 			int rInd = r.Next(0,list.Count); //pick a random item
@@ -491,6 +492,7 @@ public class BRANELORSysUtil : MonoBehaviour {
 
 public static class StackExtension{
     public static T Remove<T>(this Stack<T> stack, T element) {
+    	if(stack.Count == 0) return default(T); // not in the stack: what was popped goes back
     	T popped = stack.Pop();
     	
     	if(popped.Equals(element)){

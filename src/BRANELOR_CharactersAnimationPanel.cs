@@ -63,6 +63,7 @@ public class BRANELOR_CharactersAnimationPanel : MonoBehaviour {
 
 	public void play()
 	{
+		firedTime = 0; // a replay shows the characters for the destroy period again
 		StartCoroutine(doAnimation());
 	}
 }

@@ -61,10 +61,10 @@ public class BRANELOR_ConfirmReviewManager : MonoBehaviour {
 	{
 		string thisAppVer = OS_ClientVersion.instance.ClientVersion;
 		print("TotalRoundCnt:"+GameProgressManager.GetInstance().TotalRoundCnt);
-		// Versions are compared as ordinal strings, not numerically, so "1.10" sorts before "1.9".
+		// Versions are compared part by part as numbers, so "1.10" is newer than "1.9".
 		return GameProgressManager.GetInstance().getTotalPlayTime() > startConfirmReviewAfterPlayTimeInSec &&
 												canShowConfirmReview() &&
-												string.CompareOrdinal(thisAppVer,user_reviewed_version) > 0 &&
+												compareVersion(thisAppVer,user_reviewed_version) > 0 &&
 												GameProgressManager.GetInstance().TotalRoundCnt % confirmReviewEveryRound == (confirmReviewEveryRound-1);
 	}
 
@@ -73,7 +73,30 @@ public class BRANELOR_ConfirmReviewManager : MonoBehaviour {
 		string thisAppVer = OS_ClientVersion.instance.ClientVersion;
 		BRANELORSysUtil.p("shouldConfirmReview: thisAppVer"+ thisAppVer +" reviewed Ver:"+user_reviewed_version);
 		return canShowConfirmReview() &&
-												string.CompareOrdinal(thisAppVer,user_reviewed_version) > 0;
+												compareVersion(thisAppVer,user_reviewed_version) > 0;
+	}
+
+	/// <summary>
+	/// Compares dotted versions part by part by their leading digits; a missing part counts as 0,
+	/// so "1.0.0_dev" equals "1.0.0" and anything is newer than an empty version.
+	/// </summary>
+	static int compareVersion(string a, string b)
+	{
+		string[] x = a.Split('.');
+		string[] y = b.Split('.');
+		for (int i = 0; i < Mathf.Max(x.Length, y.Length); i++)
+		{
+			int c = versionPart(x, i).CompareTo(versionPart(y, i));
+			if (c != 0) return c;
+		}
+		return 0;
+	}
+
+	static int versionPart(string[] parts, int i)
+	{
+		int n = 0;
+		if (i < parts.Length) int.TryParse(System.Text.RegularExpressions.Regex.Match(parts[i], "^[0-9]+").Value, out n);
+		return n;
 	}
 
 	public IEnumerator	coConfirmReviewIfNeeded()

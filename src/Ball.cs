@@ -146,6 +146,7 @@ public class Ball : MonoSingletonBase<Ball> {
 				Phase=3;
 			}else{
 				ttym=0;
+				dont=true; // the next check starts afresh
 			}
 		}
 

@@ -11,13 +11,12 @@ public class GameResultInfoVS
 		GameID = game_id;
 		
 		BaseCoin = new BRANELORIntNumber ();
-		// ExtraCoinPercent is created but never set here, so TotalCoin uses whatever value it
-		// holds by default.
 		ExtraCoinPercent = new BRANELORIntNumber ();
 		Clear_rank = clear_rank;
 		IsVictory = is_victory;
 		
 		BaseCoin.setValue((int)coin);
+		ExtraCoinPercent.setValue((int)extraCoinPer);
 		
 		this.challenger = challenger;
 		this.challengee = challengee;

@@ -6,6 +6,7 @@ using DorroRix;
 public class  GameResultReporter : MonoSingletonBase<GameResultReporter >
 {
 	public			List<GameResultInfo>	gameResultInfos;
+	bool processing;
 
 	public	GameResultReporter()
 	{
@@ -24,12 +25,15 @@ public class  GameResultReporter : MonoSingletonBase<GameResultReporter >
 		gameResultInfos.Add(gameResultInfo);
 
 		// Every added result starts a new pass over the whole list, so results left from earlier
-		// passes are retried too.
+		// passes are retried too. Passes run one after another.
 		StartCoroutine(coProcessGameResult());
 	}
 
 	IEnumerator coProcessGameResult()
 	{
+		// A pass waits for the one still running, so no result is sent twice and no index goes stale.
+		while (processing) yield return null;
+		processing = true;
 		// Walks from the last index down so that removing a delivered result never shifts the
 		// results still to be visited.
 		int	i=gameResultInfos.Count -1;
@@ -88,5 +92,6 @@ public class  GameResultReporter : MonoSingletonBase<GameResultReporter >
 			yield return null;
 			i--;
 		}
+		processing = false;
 	}
 }

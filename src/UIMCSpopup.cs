@@ -14,6 +14,11 @@ public class UIMCSpopup : MonoBehaviour {
     public GameObject chracter;
     public UIImageButton uiBtnNegative;
     public UIImageButton uiBtnPositive;
+    float positiveBtnX;
+
+	void Awake () {
+		positiveBtnX = uiBtnPositive.gameObject.transform.localPosition.x;
+	}
 
 	// Use this for initialization
 	void Start () {
@@ -64,8 +69,7 @@ public class UIMCSpopup : MonoBehaviour {
     }
 
     /// <summary>
-    /// Two-button variant; the positive button keeps whatever position it already has, so after a
-    /// single-button call it stays centred at x = 0.
+    /// Two-button variant; the positive button goes back to its own place beside the negative one.
     /// </summary>
     public IEnumerator doPopup(string title, string positiveBtnTitle, string negativeBtnTitle)
     {
@@ -84,6 +88,10 @@ public class UIMCSpopup : MonoBehaviour {
             uiBtnNegative.gameObject.SetActive(true);
             uiBtnNegative.setTitle(negativeBtnTitle);
         }
+        uiBtnPositive.gameObject.transform.localPosition = new Vector3(
+            positiveBtnX,
+            uiBtnPositive.gameObject.transform.localPosition.y,
+            uiBtnPositive.gameObject.transform.localPosition.z);
         uiBtnPositive.setTitle(positiveBtnTitle);
         while (!ret)
         {

@@ -186,6 +186,10 @@ namespace Lanlara
 
             elapsed += Time.deltaTime;
 
+            // The remaining time drops by timeDropRate a second; at zero the run times out.
+            timeRemaining -= timeDropRate * Time.deltaTime;
+            if (timeRemaining <= 0) doTimeout();
+
             updateTimeBar();
 
             // Difficulty is driven by the accumulated elapsed time, which only grows while the

@@ -49,10 +49,14 @@ public class AfterRoundTests
 				EngineHost.RunUntil(() => { Host.Frame(); return false; }, 2f);
 			});
 			Assert.Contains(printed, l => l.StartsWith("[share] Share: I scored " + Round.Toy.score + " in my run! Play it too: http://127.0.0.1:18080/web/install"));
+			Texture shot = Object.FindObjectOfType<Lanlara.Util.BRANELORSnapshot>().textureSnapshot.mainTexture;
 			Host.Parse("--press", "onClickReward");
 			Host.Parse("--press", "onClickBtnPositive");
 			Host.Parse("--press", "onClickHome");
 			GameRun.Until(() => Application.loadedLevelName == "home");
+			// The capture is released with the round's scene.
+			EngineHost.Step();
+			Assert.True(shot == null);
 		}
 	}
 
@@ -161,6 +165,13 @@ public class AfterRoundTests
 			GameResultReporter.instance.addGameResult(new GameResultInfo("", 20, 1, 1, 30, 0, 0, 0, "1", "1", 0, true, true));
 			GameRun.Until(() => GameResultReporter.instance.gameResultInfos.Count == 0);
 			Assert.Equal(2, server.players["guest-0042"].rounds);
+			// Two results in one frame go once each.
+			GameResultReporter.instance.addGameResult(new GameResultInfo("", 30, 1, 1, 30, 0, 0, 0, "1", "1", 0, true, true));
+			GameResultReporter.instance.addGameResult(new GameResultInfo("", 40, 1, 1, 30, 0, 0, 0, "1", "1", 0, true, true));
+			GameRun.Until(() => GameResultReporter.instance.gameResultInfos.Count == 0);
+			EngineHost.Run(1f);
+			Assert.Equal(4, server.players["guest-0042"].rounds);
+			Assert.DoesNotContain(EngineHost.errors, e => e.StartsWith("ArgumentOutOfRange"));
 		}
 	}
 }
@@ -216,5 +227,14 @@ public class ReviewTests
 		review.user_reviewed_version = "0.9";
 		user["lived_versions"] = new System.Collections.ArrayList { "0.9" };
 		Assert.False(review.shouldConfirmReview());
+		// 1.10 is newer than 1.9.
+		Application.version = "1.10";
+		try
+		{
+			user["lived_versions"] = new System.Collections.ArrayList { "1.10" };
+			review.user_reviewed_version = "1.9";
+			Assert.True(review.shouldConfirmReview());
+		}
+		finally { Application.version = "1.0.0"; }
 	}
 }

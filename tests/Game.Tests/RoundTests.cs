@@ -59,6 +59,38 @@ public class RoundTests
 	}
 
 	[Fact]
+	public void StandingStillAfterMovingThroughTheFirstCheckEndsTheRunToo()
+	{
+		using (GameRun.Server())
+		{
+			Round.Enter();
+			Round.UntilPlaying();
+			Round.Ball.velocity = 0;
+			Round.Toy.difficulty.maxVal = 0;
+			// The ball is moved on its block just before the first check, then left still.
+			EngineHost.Run(6.5f);
+			Round.Ball.transform.position += new Vector3(0.4f, 0, 0);
+			EngineHost.Run(1.5f);
+			Assert.Equal(2, Round.Ball.Phase);
+			GameRun.Until(() => Round.Ball.Phase == 3, 10f);
+		}
+	}
+
+	[Fact]
+	public void TheRunTimesOutWhenItsTimeRunsDown()
+	{
+		using (GameRun.Server())
+		{
+			Round.Enter();
+			Round.UntilPlaying();
+			Round.Ball.velocity = 0;
+			Round.Toy.timeDropRate = 60f;
+			GameRun.Until(() => !Round.Toy.isGameRunning, 3f);
+			Assert.Equal(ToyEngine.GAMEOVER_TYPE.timeout, Round.Toy.gameOverReason);
+		}
+	}
+
+	[Fact]
 	public void DifficultyRisesAfterItsStartTimeUpToItsMaximum()
 	{
 		var d = new LevelDifficulty { startVal = 1, maxVal = 4, deltaPerSecond = 0.2f, effectiveTimeFrom = 5 };

@@ -21,6 +21,7 @@ namespace Lanlara.Util
         private bool isSnapshotOpen;
 
         private bool snapShotAvailable;
+        private Texture2D capturedTexture;
 
         void OnEnable()
         {
@@ -44,6 +45,11 @@ namespace Lanlara.Util
         void Start()
         {
             animatedPanel.gameObject.SetActive(false);
+        }
+
+        void OnDestroy()
+        {
+            if (capturedTexture != null) Destroy(capturedTexture);
         }
 
         IEnumerator takeSnapshot()
@@ -86,6 +92,9 @@ namespace Lanlara.Util
             // data.
             tex.Apply();
 
+            // The earlier capture is released once the new one replaces it.
+            if (capturedTexture != null) Destroy(capturedTexture);
+            capturedTexture = tex;
             textureSnapshot.mainTexture = tex;
 
             yield return null;

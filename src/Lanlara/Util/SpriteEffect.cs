@@ -45,18 +45,19 @@ namespace Lanlara.Util
             }
         }
 
+        Coroutine flash;
+
         public void doFlash(float duration)
         {
-            // Stopping by name has no effect on a coroutine started from an IEnumerator, so two
-            // flashes can overlap.
-            StopCoroutine("coFlashColor");
-            StartCoroutine(coFlashColor(Color.white, duration));
+            // A new flash stops the one still running, so two flashes never overlap.
+            if (flash != null) StopCoroutine(flash);
+            flash = StartCoroutine(coFlashColor(Color.white, duration));
         }
 
         public void doFlash(Color color, float duration)
         {
-            StopCoroutine("coFlashColor");
-            StartCoroutine(coFlashColor(color, duration));
+            if (flash != null) StopCoroutine(flash);
+            flash = StartCoroutine(coFlashColor(color, duration));
         }
 
 
