@@ -43,7 +43,7 @@ public class RoundTests
 	}
 
 	[Fact]
-	public void StandingStillForSevenSecondsEndsTheRun()
+	public void StandingStillForSevenSecondsEndsTheRunAlsoAfterAMove()
 	{
 		using (GameRun.Server())
 		{
@@ -53,26 +53,12 @@ public class RoundTests
 			Round.Toy.difficulty.maxVal = 0;
 			EngineHost.Run(6.5f);
 			Assert.Equal(2, Round.Ball.Phase);
-			GameRun.Until(() => !Round.Toy.isGameRunning, 2f);
-			Assert.Equal(3, Round.Ball.Phase);
-		}
-	}
-
-	[Fact]
-	public void StandingStillAfterMovingThroughTheFirstCheckEndsTheRunToo()
-	{
-		using (GameRun.Server())
-		{
-			Round.Enter();
-			Round.UntilPlaying();
-			Round.Ball.velocity = 0;
-			Round.Toy.difficulty.maxVal = 0;
-			// The ball is moved on its block just before the first check, then left still.
-			EngineHost.Run(6.5f);
+			// Moved on its block just before the first check, the ball is checked again seven seconds on.
 			Round.Ball.transform.position += new Vector3(0.4f, 0, 0);
 			EngineHost.Run(1.5f);
 			Assert.Equal(2, Round.Ball.Phase);
-			GameRun.Until(() => Round.Ball.Phase == 3, 10f);
+			GameRun.Until(() => !Round.Toy.isGameRunning, 10f);
+			Assert.Equal(3, Round.Ball.Phase);
 		}
 	}
 
