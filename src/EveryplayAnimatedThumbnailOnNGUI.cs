@@ -134,6 +134,7 @@ public class EveryplayAnimatedThumbnailOnNGUI : MonoBehaviour {
 					
 					Material transitionMaterial = new Material(Shader.Find("Unlit/Transparent Colored"));
 					uiTexture.mainTexture = thumbnailPool.thumbnailTextures[currentIndex];
+					Destroy(uiTexture.material); // made here for the thumbnail before
 					uiTexture.material = transitionMaterial;
 					
 					transitionInProgress = false;

@@ -56,11 +56,11 @@ public class GoldBarShopControl : MonoBehaviour {
 			
 			if (dt.TotalSeconds >= 0)
 			{
-				// The hours field is shown only when it is nonzero, so the last hour counts down
-				// as minutes and seconds.
-				if (dt.Hours > 0)
+				// The hours field (whole days included) is shown only when it is nonzero, so the
+				// last hour counts down as minutes and seconds.
+				if ((int)dt.TotalHours > 0)
 				{
-					lblRemaining.text = string.Format(TextManager.GetText("SPOT_EVENT_TIME_REMAINING").Replace("##","{0}:{1}:{2}"), dt.Hours, dt.Minutes, dt.Seconds);
+					lblRemaining.text = string.Format(TextManager.GetText("SPOT_EVENT_TIME_REMAINING").Replace("##","{0}:{1}:{2}"), (int)dt.TotalHours, dt.Minutes, dt.Seconds);
 				}
 				else
 				{

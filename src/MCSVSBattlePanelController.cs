@@ -63,19 +63,22 @@ public class MCSVSBattlePanelController : MonoBehaviour {
 	}
 	void HandleOnPlayerDataUpdated ()
 	{
-		StartCoroutine(loadTeam());
+		StopCoroutine("loadTeam");
+		StartCoroutine("loadTeam");
 	}
 
 
 	void Start () {
 		restoreLastSelections();
 		StartCoroutine(loadStock());
-		StartCoroutine(loadTeam());
+		StopCoroutine("loadTeam");
+		StartCoroutine("loadTeam");
 	}
 
 	void HandleOnTeamChanged ()
 	{
-		StartCoroutine(loadTeam());
+		StopCoroutine("loadTeam");
+		StartCoroutine("loadTeam");
 	}
 
 	void checkSaveMyteam()
@@ -90,8 +93,7 @@ public class MCSVSBattlePanelController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Several loadTeam coroutines can run at once because each event starts a new one; each begins
-	/// with reset().
+	/// Each event stops the loadTeam still running and starts a new one, which begins with reset().
 	/// </summary>
 	IEnumerator loadTeam()
 	{

@@ -127,6 +127,7 @@ public class OSUI_TeamMemberListTeamCell : MonoBehaviour {
 		// get the team's team member's portraits.
 		for (int i = 0; i < unitPortraits.Length; i++){
 			if (teamInfo.units.Count>i) {
+				unitPortraits[i].gameObject.SetActive(true);
 				// A team unit with no match in the ability data will throw here.
 				unitPortraits[i].spriteName = OS_UnitAbilityManager.instance.getUnit(teamInfo.units[i]).getShopPortraitSprite(); 
 			}else{ 

@@ -30,8 +30,8 @@ public class UI_DS_stamp : MonoBehaviour {
 
 		nextGiftTime = DorroRix.MonoSingletonBase<OSTimeManager>.instance.UTCNow.AddSeconds(time);
 		// The next stamp is the day after the last one done, e.g. position 0 makes day 2 the next
-		// day.
-		isNextDay = (day == login_continued+1+1);
+		// day; after the cycle's last day it is day 1.
+		isNextDay = (day == (login_continued+1) % stamp_period + 1);
 		panelNextDay.gameObject.SetActive(isNextDay);
 
 		// day is 1-based, so dailyRewardsPopup needs at least day entries.

@@ -106,6 +106,12 @@ public class TeamTests
 			Round.Home();
 			GameRun.Until(() => TeamGrid().Length == 6);
 			Assert.Equal(new[] { "+", "1", "u01", "-", "-", "-" }, TeamGrid());
+			// A player data update and a team change in one frame draw the grid once.
+			var panel = Object.FindObjectOfType<MCSVSBattlePanelController>();
+			panel.SendMessage("HandleOnPlayerDataUpdated");
+			panel.SendMessage("HandleOnTeamChanged");
+			EngineHost.Run(1f);
+			Assert.Equal(new[] { "+", "1", "u01", "-", "-", "-" }, TeamGrid());
 			GameRun.Until(() => SecuredPlayerPrefs.GetString("DF_VS_TEAM") == "1,u01,,,");
 			server.players["guest-0042"].teamSlots = 8;
 			Cell<OSUI_TeamMemberListTeamCell>("team t2").SendMessage("onSelectTeamMemberNewActiveTeam");

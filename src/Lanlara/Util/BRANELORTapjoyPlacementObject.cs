@@ -26,8 +26,7 @@ namespace Lanlara.Util
             
             OS_PlayerData.OnPlayerDataUpdated += OS_Player_onPlayerUpdated;
 
-            // This is unsubscribed nowhere in OnDisable, so the handler stays attached after the
-            // object is disabled.
+            // Removed again in OnDisable, like the placement events.
             TapjoyUnity.Tapjoy.OnVideoComplete += Tapjoy_OnVideoComplete;
 
             base.OnEnable();
@@ -35,7 +34,7 @@ namespace Lanlara.Util
 
         /// <summary>
         /// The video-complete event carries no placement, so isShowed limits rewards to instances
-        /// that called show, once per show.
+        /// that called show, once per show; a show closed before its video completes pays nothing.
         /// </summary>
         void Tapjoy_OnVideoComplete()
         {
@@ -89,6 +88,7 @@ namespace Lanlara.Util
                 {
                     this.OnContentsHide(this);
                 }
+                this.isShowed = false;
 
                 // Requests new content after dismissal so the placement is ready for the next
                 // show.
@@ -173,6 +173,7 @@ namespace Lanlara.Util
             TapjoyUnity.TJPlacement.OnRequestFailure -= TJPlacement_OnRequestFailure;
 
             OS_PlayerData.OnPlayerDataUpdated -= OS_Player_onPlayerUpdated;
+            TapjoyUnity.Tapjoy.OnVideoComplete -= Tapjoy_OnVideoComplete;
             base.OnDisable();
         }
 
