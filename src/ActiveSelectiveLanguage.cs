@@ -14,7 +14,7 @@ public class ActiveSelectiveLanguage : MonoBehaviour {
 	void Start () {
 		// The object stays active only when the system language matches activeLang exactly; any
 		// other language deactivates it once at Start.
-		if (!DorroRix.MonoSingletonBase<TextManager>.instance.systemLang.Equals(activeLang.ToString().Replace("_","-")))
+		if (!TextManager.instance.systemLang.Equals(activeLang.ToString().Replace("_","-")))
 		{
 			gameObject.SetActive(false);
 			return;

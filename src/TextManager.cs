@@ -53,9 +53,9 @@ public class TextManager : MonoSingletonBase<TextManager>
 
         print("TextManager Init:" + systemLang);
         LoadLanguage(systemLang);
-        MonoSingletonBase<TextManager>.instance.systemLang = systemLang;
+        TextManager.instance.systemLang = systemLang;
 
-        print("TextManager systemLang:" + MonoSingletonBase<TextManager>.instance.systemLang);
+        print("TextManager systemLang:" + TextManager.instance.systemLang);
     }
 
 
@@ -104,7 +104,7 @@ public class TextManager : MonoSingletonBase<TextManager>
     {
         // Lazy load for calls made before Awake; this needs the instance to exist.
         if (textTable == null)
-            MonoSingletonBase<TextManager>.instance.loadLanguage();
+            TextManager.instance.loadLanguage();
 
         key = key.Trim();
         if (textTable[key] != null)

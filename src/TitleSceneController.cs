@@ -46,9 +46,9 @@ public class TitleSceneController : IXVOVANLoggable
         RemoteLevelLoadManager.OnMigrationFailed += HandleOnMigrationFailed;
     }
 
-    void OS_GuestUserManager_OnNativeGameSerivceUserStateChanged(bool isReady)
+    void OS_LoginManager_OnNativeGameSerivceUserStateChanged(bool isReady)
     {
-        print("OS_GuestUserManager_OnNativeGameSerivceUserStateChanged");
+        print("OS_LoginManager_OnNativeGameSerivceUserStateChanged");
         if (!isReady)
         {
             return;
@@ -171,7 +171,7 @@ public class TitleSceneController : IXVOVANLoggable
         canProceed = false;
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
         // The int overload excludes the upper bound, so the theme index is 0 to 3.
-        bgThemeIndex = (int)UnityEngine.Random.Range(0, 4);
+        bgThemeIndex = UnityEngine.Random.Range(0, 4);
      
 
         lblLadingInfo.text = "Loading...";
@@ -236,11 +236,11 @@ public class TitleSceneController : IXVOVANLoggable
             StartAudio();
 
 
-            print("OS_LoginManager.instance.isReady:" + MonoSingletonBase<OS_LoginManager>.instance.isReady);
+            print("OS_LoginManager.instance.isReady:" + OS_LoginManager.instance.isReady);
 
             // Automatic login reads the login manager's native user and saved session, so it must
             // wait until that manager reports ready.
-            while (!MonoSingletonBase<OS_LoginManager>.instance.isReady)
+            while (!OS_LoginManager.instance.isReady)
             {
                 yield return null;
             }
@@ -294,42 +294,42 @@ public class TitleSceneController : IXVOVANLoggable
         print("handleFBLogin");
         print("facebook session:" + FB.IsLoggedIn);
 
-        if (MonoSingletonBase<OS_LoginManager>.instance.nativeGameServiceUser.isSignedIn
-            && MonoSingletonBase<OS_LoginManager>.instance.ShouldAutoLogin(OS_LoginManager.LOGIN_TYPE.gamecenter) 
-            && MonoSingletonBase<OS_LoginManager>.instance.nativeGameServiceUser.UID.Equals(MonoSingletonBase<OS_LoginManager>.instance.savedLoginSession.uid))
+        if (OS_LoginManager.instance.nativeGameServiceUser.isSignedIn
+            && OS_LoginManager.instance.ShouldAutoLogin(OS_LoginManager.LOGIN_TYPE.gamecenter) 
+            && OS_LoginManager.instance.nativeGameServiceUser.UID.Equals(OS_LoginManager.instance.savedLoginSession.uid))
         {
         }
 
-        else if (MonoSingletonBase<OS_LoginManager>.instance.nativeGameServiceUser.isSignedIn && MonoSingletonBase<OS_LoginManager>.instance.ShouldAutoLogin(OS_LoginManager.LOGIN_TYPE.googleplus) && MonoSingletonBase<OS_LoginManager>.instance.nativeGameServiceUser.UID.Equals(MonoSingletonBase<OS_LoginManager>.instance.savedLoginSession.uid))
+        else if (OS_LoginManager.instance.nativeGameServiceUser.isSignedIn && OS_LoginManager.instance.ShouldAutoLogin(OS_LoginManager.LOGIN_TYPE.googleplus) && OS_LoginManager.instance.nativeGameServiceUser.UID.Equals(OS_LoginManager.instance.savedLoginSession.uid))
         {
             // Auto-login with the native service happens only when its signed-in UID equals the
             // saved session uid. Otherwise a different account on the device would take over the
             // saved player.
             print("handleFBLogin condition2");
             setLoading(true);
-            MonoSingletonBase<OS_LoginManager>.instance.setActiveSession(OS_LoginManager.LOGIN_TYPE.googleplus, MonoSingletonBase<OS_LoginManager>.instance.nativeGameServiceUser.UID, MonoSingletonBase<OS_LoginManager>.instance.nativeGameServiceUser.name, MonoSingletonBase<OS_LoginManager>.instance.nativeGameServiceUser.profile_url);
-            MonoSingletonBase<BRANELORFacebookManager>.instance.setLocalUser();
+            OS_LoginManager.instance.setActiveSession(OS_LoginManager.LOGIN_TYPE.googleplus, OS_LoginManager.instance.nativeGameServiceUser.UID, OS_LoginManager.instance.nativeGameServiceUser.name, OS_LoginManager.instance.nativeGameServiceUser.profile_url);
+            BRANELORFacebookManager.instance.setLocalUser();
              // The server login starts only after the friends list has loaded, inside the
              // callback. That way the friends data is in place before the level loads.
              LoadGooglePlusFriends(() =>
                 {
-                    StartCoroutine(RemoteLevelLoadManager.instance.coIXVOVAN_login(MonoSingletonBase<OS_LoginManager>.instance.activeSession.uid, false, RemoteLevelLoadManager.MIGRATION_MODE.none));
+                    StartCoroutine(RemoteLevelLoadManager.instance.coIXVOVAN_login(OS_LoginManager.instance.activeSession.uid, false, RemoteLevelLoadManager.MIGRATION_MODE.none));
                 });
 
         }
-        else if (!MonoSingletonBase<OS_LoginManager>.instance.IsMigrationInProgress && MonoSingletonBase<OS_LoginManager>.instance.ShouldAutoLogin(OS_LoginManager.LOGIN_TYPE.guest))
+        else if (!OS_LoginManager.instance.IsMigrationInProgress && OS_LoginManager.instance.ShouldAutoLogin(OS_LoginManager.LOGIN_TYPE.guest))
         {
             print("handleFBLogin condition3");
 
             setLoading(true);
             // The active session is rebuilt from the last saved one, so the guest keeps the same
             // uid as before. The true argument marks the login as a guest login.
-            MonoSingletonBase<OS_LoginManager>.instance.restoreActiveSessionFromLastSavedSession();
-            MonoSingletonBase<BRANELORFacebookManager>.instance.setLocalUser();
+            OS_LoginManager.instance.restoreActiveSessionFromLastSavedSession();
+            BRANELORFacebookManager.instance.setLocalUser();
 
-            yield return StartCoroutine(RemoteLevelLoadManager.instance.coIXVOVAN_login(MonoSingletonBase<OS_LoginManager>.instance.activeSession.uid, true, RemoteLevelLoadManager.MIGRATION_MODE.none));
+            yield return StartCoroutine(RemoteLevelLoadManager.instance.coIXVOVAN_login(OS_LoginManager.instance.activeSession.uid, true, RemoteLevelLoadManager.MIGRATION_MODE.none));
         }
-        else if (MonoSingletonBase<OS_LoginManager>.instance.IsMigrationInProgress)
+        else if (OS_LoginManager.instance.IsMigrationInProgress)
         {
             loading.gameObject.SetActive(false);
             prepareMigrationLogin();
@@ -392,7 +392,7 @@ public class TitleSceneController : IXVOVANLoggable
     {
         UserPrefsManager.setPrefBGM(UserPrefsManager.getOptionBGM());
         UserPrefsManager.setPrefSFX(UserPrefsManager.getOptionSFX());
-        MonoSingletonBase<BRANELORAudioManager>.instance.playHome(true);
+        BRANELORAudioManager.instance.playHome(true);
 
     }
 
@@ -433,33 +433,33 @@ public class TitleSceneController : IXVOVANLoggable
         print("------------------------------coCheckTitlePlacmentAndLoadNextScene");
         loading.gameObject.SetActive(true);
         
-        if (MonoSingletonBase<OS_LoginManager>.instance.HasLastLoginSession)
+        if (OS_LoginManager.instance.HasLastLoginSession)
         {
             print("------------------------------:1" + preStartupAdPlacementId);
             if (GameProgressManager.GetInstance().isLivedVersion())
             {
                 if (!string.IsNullOrEmpty(preStartupAdPlacementId))
                 {
-                    yield return StartCoroutine(MonoSingletonBase<Lanlara.Util.BRANELORAdsPlacementManager>.instance.WaitAndShow(preStartupAdPlacementId, delegate
+                    yield return StartCoroutine(Lanlara.Util.BRANELORAdsPlacementManager.instance.WaitAndShow(preStartupAdPlacementId, delegate
                     {
                         print("------------------------------:2" + preStartupAdPlacementId);
-                        MonoSingletonBase<Lanlara.Util.BRANELORAdsPlacementManager>.instance.run();
+                        Lanlara.Util.BRANELORAdsPlacementManager.instance.run();
                         LoadSceneManager.LoadLevel(nextLevel);
                     }));
                 }
                 else {
 
-                    yield return StartCoroutine(MonoSingletonBase<Lanlara.Util.BRANELORAdsPlacementManager>.instance.WaitAndShow(startupAdPlacementId, delegate
+                    yield return StartCoroutine(Lanlara.Util.BRANELORAdsPlacementManager.instance.WaitAndShow(startupAdPlacementId, delegate
                     {
                         print ("-----loading next scene");
-                        MonoSingletonBase<Lanlara.Util.BRANELORAdsPlacementManager>.instance.run();
+                        Lanlara.Util.BRANELORAdsPlacementManager.instance.run();
                         LoadSceneManager.LoadLevel(nextLevel);
                     }));
                 }
             }
             else {
                 print("-----loading next scene");
-                MonoSingletonBase<Lanlara.Util.BRANELORAdsPlacementManager>.instance.run();
+                Lanlara.Util.BRANELORAdsPlacementManager.instance.run();
                 LoadSceneManager.LoadLevel(nextLevel);
             }
         }
@@ -522,8 +522,7 @@ public class TitleSceneController : IXVOVANLoggable
 
             while (!www.isDone)
             {
-                float progress = www.progress;
-                uiProgressbar.sliderValue = progress;
+                uiProgressbar.sliderValue = www.progress;
                 yield return null;
             }
 
@@ -605,12 +604,12 @@ public class TitleSceneController : IXVOVANLoggable
         if (r == UIMCSMessageBox.UIMCS_MESSAGEBOX_RESULT.positive)
         {
             RemoteLevelLoadManager.instance.clearLogin();
-            StartCoroutine(RemoteLevelLoadManager.instance.coIXVOVAN_login(MonoSingletonBase<OS_LoginManager>.instance.activeSession.uid, false, RemoteLevelLoadManager.MIGRATION_MODE.discard_guest));
+            StartCoroutine(RemoteLevelLoadManager.instance.coIXVOVAN_login(OS_LoginManager.instance.activeSession.uid, false, RemoteLevelLoadManager.MIGRATION_MODE.discard_guest));
         }
         else
         {
             RemoteLevelLoadManager.instance.clearLogin();
-            StartCoroutine(RemoteLevelLoadManager.instance.coIXVOVAN_login(MonoSingletonBase<OS_LoginManager>.instance.activeSession.uid, false, RemoteLevelLoadManager.MIGRATION_MODE.preserve_guest));
+            StartCoroutine(RemoteLevelLoadManager.instance.coIXVOVAN_login(OS_LoginManager.instance.activeSession.uid, false, RemoteLevelLoadManager.MIGRATION_MODE.preserve_guest));
         }
     }
 
@@ -656,7 +655,7 @@ public class TitleSceneController : IXVOVANLoggable
     IEnumerator onClickNativeLoginPlay()
     {
 
-        if (MonoSingletonBase<OS_LoginManager>.instance.nativeGameServiceUser.isSignedIn)
+        if (OS_LoginManager.instance.nativeGameServiceUser.isSignedIn)
         {
             StartCoroutine(startNativeLoginPlayMode());
         }
@@ -664,7 +663,7 @@ public class TitleSceneController : IXVOVANLoggable
         {
             hideLoginBtns();
             setLoading(true);
-            MonoSingletonBase<OS_LoginManager>.instance.loginGoogle((success) =>
+            OS_LoginManager.instance.loginGoogle((success) =>
                 {
                     if (success)
                     {
@@ -685,20 +684,20 @@ public class TitleSceneController : IXVOVANLoggable
     }
     IEnumerator startNativeLoginPlayMode()
     {
-        if (MonoSingletonBase<OS_LoginManager>.instance.nativeGameServiceUser.isSignedIn)
+        if (OS_LoginManager.instance.nativeGameServiceUser.isSignedIn)
         {
             hideLoginBtns();
             // The session takes its login type from the native user, so the same path serves every
             // platform service. Signing in here uses migration mode normal, unlike auto-login,
             // which uses none.
-            MonoSingletonBase<OS_LoginManager>.instance.setActiveSession(MonoSingletonBase<OS_LoginManager>.instance.nativeGameServiceUser.loginType, MonoSingletonBase<OS_LoginManager>.instance.nativeGameServiceUser.UID, MonoSingletonBase<OS_LoginManager>.instance.nativeGameServiceUser.name, MonoSingletonBase<OS_LoginManager>.instance.nativeGameServiceUser.profile_url);
-            if (MonoSingletonBase<OS_LoginManager>.instance.HasActiveSession)
+            OS_LoginManager.instance.setActiveSession(OS_LoginManager.instance.nativeGameServiceUser.loginType, OS_LoginManager.instance.nativeGameServiceUser.UID, OS_LoginManager.instance.nativeGameServiceUser.name, OS_LoginManager.instance.nativeGameServiceUser.profile_url);
+            if (OS_LoginManager.instance.HasActiveSession)
             {
                 setLoading(true);
-                MonoSingletonBase<BRANELORFacebookManager>.instance.setLocalUser();
+                BRANELORFacebookManager.instance.setLocalUser();
                 LoadGooglePlusFriends(() =>
                     {
-                        StartCoroutine(RemoteLevelLoadManager.instance.coIXVOVAN_login(MonoSingletonBase<OS_LoginManager>.instance.activeSession.uid, false, RemoteLevelLoadManager.MIGRATION_MODE.normal));
+                        StartCoroutine(RemoteLevelLoadManager.instance.coIXVOVAN_login(OS_LoginManager.instance.activeSession.uid, false, RemoteLevelLoadManager.MIGRATION_MODE.normal));
                     });
             }
         }
@@ -717,7 +716,7 @@ public class TitleSceneController : IXVOVANLoggable
     {
 
         string btnTitle = TextManager.GetText("ABOUT_GUEST_PLAY_TITLE");
-        string btnBody = !MonoSingletonBase<OS_LoginManager>.instance.IsMigrationInProgress ? TextManager.GetText("ABOUT_GUEST_PLAY_BODY").Replace("##NATIVE_GAME_SERVICE_NAME##", GameUtil.getNativeGameServiceName()) : TextManager.GetText("ABOUT_CONTINUE_GUEST_PLAY_BODY").Replace("##NATIVE_GAME_SERVICE_NAME##", GameUtil.getNativeGameServiceName());
+        string btnBody = !OS_LoginManager.instance.IsMigrationInProgress ? TextManager.GetText("ABOUT_GUEST_PLAY_BODY").Replace("##NATIVE_GAME_SERVICE_NAME##", GameUtil.getNativeGameServiceName()) : TextManager.GetText("ABOUT_CONTINUE_GUEST_PLAY_BODY").Replace("##NATIVE_GAME_SERVICE_NAME##", GameUtil.getNativeGameServiceName());
         string guestBody_migration_info = (TextManager.GetText("ABOUT_GUEST_PLAY_BODY_2").Replace("##NATIVE_GAME_SERVICE_NAME##", GameUtil.getNativeGameServiceName()));
         UIMCSMessageBox box = (KKHomeTools.createMsgBox(btnTitle, btnBody, TextManager.GetText("YES"), TextManager.GetText("NO")));
         yield return StartCoroutine(box.show());
@@ -733,9 +732,9 @@ public class TitleSceneController : IXVOVANLoggable
             yield return null;
 
 
-            if (MonoSingletonBase<OS_LoginManager>.instance.IsMigrationInProgress)
+            if (OS_LoginManager.instance.IsMigrationInProgress)
             {
-                MonoSingletonBase<OS_LoginManager>.instance.cancelSetMigration();
+                OS_LoginManager.instance.cancelSetMigration();
             }
 
 
@@ -756,12 +755,12 @@ public class TitleSceneController : IXVOVANLoggable
     IEnumerator startGuestMode()
     {
         setLoading(true);
-        if (MonoSingletonBase<OS_LoginManager>.instance.HasActiveSession)
+        if (OS_LoginManager.instance.HasActiveSession)
         {
             print("using old guest account");
 
-            MonoSingletonBase<BRANELORFacebookManager>.instance.setLocalUser();
-            yield return StartCoroutine(RemoteLevelLoadManager.instance.coIXVOVAN_login(MonoSingletonBase<OS_LoginManager>.instance.activeSession.uid, true, RemoteLevelLoadManager.MIGRATION_MODE.none));
+            BRANELORFacebookManager.instance.setLocalUser();
+            yield return StartCoroutine(RemoteLevelLoadManager.instance.coIXVOVAN_login(OS_LoginManager.instance.activeSession.uid, true, RemoteLevelLoadManager.MIGRATION_MODE.none));
         }
         else
         {
@@ -777,17 +776,17 @@ public class TitleSceneController : IXVOVANLoggable
 
                     if (guest_id != null)
                     {
-                        MonoSingletonBase<OS_LoginManager>.instance.setActiveGuestLogin(guest_id);
+                        OS_LoginManager.instance.setActiveGuestLogin(guest_id);
                     }
                 }
 
             }
 
 
-            if (MonoSingletonBase<OS_LoginManager>.instance.HasActiveSession)
+            if (OS_LoginManager.instance.HasActiveSession)
             {
-                MonoSingletonBase<BRANELORFacebookManager>.instance.setLocalUser();
-                yield return StartCoroutine(RemoteLevelLoadManager.instance.coIXVOVAN_login(MonoSingletonBase<OS_LoginManager>.instance.activeSession.uid, true, RemoteLevelLoadManager.MIGRATION_MODE.none));
+                BRANELORFacebookManager.instance.setLocalUser();
+                yield return StartCoroutine(RemoteLevelLoadManager.instance.coIXVOVAN_login(OS_LoginManager.instance.activeSession.uid, true, RemoteLevelLoadManager.MIGRATION_MODE.none));
             }
             else
             {
