@@ -257,7 +257,7 @@ public static RemoteLevelLoadManager instance;
     /// </summary>
     void processLevel(string rawLevel,string data_ver)
     {
-        object level_obj = (object)Prime31.Json.jsonDecode(rawLevel);
+        object level_obj = Prime31.Json.jsonDecode(rawLevel);
         object level = level_obj.getObject("level");
 
         isLevelVerified = true;

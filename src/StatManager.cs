@@ -66,13 +66,13 @@ public class StatManager : MonoBehaviour {
     {
         if (PlayerPrefs.HasKey(guid_key))
         {
-            return PlayerPrefs.GetString(guid_key).ToString();
+            return PlayerPrefs.GetString(guid_key);
         }
         else
         {
             PlayerPrefs.SetString(guid_key, System.Guid.NewGuid().ToString());
             PlayerPrefs.Save();
-            return PlayerPrefs.GetString(guid_key).ToString();
+            return PlayerPrefs.GetString(guid_key);
         }
     }
 
