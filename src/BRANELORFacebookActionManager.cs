@@ -209,8 +209,7 @@ public class BRANELORFacebookActionManager : MonoSingletonBase<BRANELORFacebookA
 		_likeCallBack = likeCallBack;
 		// The likes already held by the plugin are checked first; the network load happens only
 		// when this returns false.
-		var result = SPFacebook.instance.IsUserLikesPage (SPFacebook.instance.UserId, FacebookPageID);
-		if (result) {
+		if (SPFacebook.instance.IsUserLikesPage (SPFacebook.instance.UserId, FacebookPageID)) {
 			_likeCallBack(true);
 		}else{
 			// Subscribed only when the likes are not already known, and removed in OnLikesLoaded
@@ -223,8 +222,7 @@ public class BRANELORFacebookActionManager : MonoSingletonBase<BRANELORFacebookA
 	
 	private void OnLikesLoaded (FB_Result result)
 	{
-		var resultt = SPFacebook.instance.IsUserLikesPage(SPFacebook.instance.UserId, FacebookPageID);
-		if (resultt)
+		if (SPFacebook.instance.IsUserLikesPage(SPFacebook.instance.UserId, FacebookPageID))
 		{
 			_likeCallBack(true);
 		}

@@ -96,7 +96,7 @@ public class BRANELORFacebookManager : MonoSingletonBase<BRANELORFacebookManager
 	}
 
 	private void OnInitComplete(){
-		UnityEngine.Debug.Log("FB.Init completed: Is user logged in? " + SA_Singleton<SPFacebook>.Instance.FB.IsLoggedIn);
+		UnityEngine.Debug.Log("FB.Init completed: Is user logged in? " + SPFacebook.Instance.FB.IsLoggedIn);
 	}
 
 	void OnHideUnity(bool isGameShown) {
@@ -111,10 +111,10 @@ public class BRANELORFacebookManager : MonoSingletonBase<BRANELORFacebookManager
 	public void login() {
 		BRANELORSysUtil.p("login");
 		// All three permissions go in one comma-joined string as a single array element.
-		SA_Singleton<SPFacebook>.instance.Login(new string[] {"email,user_friends,public_profile"});
+		SPFacebook.instance.Login(new string[] {"email,user_friends,public_profile"});
 	}
 	private void OnAuth(FB_Result result){
-		if(SA_Singleton<SPFacebook>.instance.IsLoggedIn)
+		if(SPFacebook.instance.IsLoggedIn)
 		{
 			sessionOpenedEvent();	
 			BRANELORSysUtil.p("Login was successful!");
@@ -135,11 +135,11 @@ public class BRANELORFacebookManager : MonoSingletonBase<BRANELORFacebookManager
 
 		if (BRANELORSysUtil.isEditor() ) {
 			localuser = new Hashtable();
-			localuser.Add ("user_id", MonoSingletonBase<OS_LoginManager>.instance.testFacebookUser.uid);
-			localuser.Add ("nickname", MonoSingletonBase<OS_LoginManager>.instance.testFacebookUser.name);
+			localuser.Add ("user_id", OS_LoginManager.instance.testFacebookUser.uid);
+			localuser.Add ("nickname", OS_LoginManager.instance.testFacebookUser.name);
 			localuser.Add ("message_blocked", false);
-			localuser.Add ("profile_image_url", getProfileUrl(MonoSingletonBase<OS_LoginManager>.instance.testFacebookUser.uid));
-			MonoSingletonBase<OS_LoginManager>.instance.setActiveSession(OS_LoginManager.LOGIN_TYPE.facebook, localuser.getString("user_id"),
+			localuser.Add ("profile_image_url", getProfileUrl(OS_LoginManager.instance.testFacebookUser.uid));
+			OS_LoginManager.instance.setActiveSession(OS_LoginManager.LOGIN_TYPE.facebook, localuser.getString("user_id"),
 				localuser.getString("nickname"),localuser.getString("profile_image_url") );
 
 			OS_Player.instance.uid = localuser["user_id"].ToString();
@@ -170,7 +170,7 @@ public class BRANELORFacebookManager : MonoSingletonBase<BRANELORFacebookManager
 					OS_Player.instance.uid = localuser["user_id"].ToString();
 					OS_Player.instance.name = localuser["nickname"].ToString();
 					OS_Player.instance.profile_url = localuser ["profile_image_url"].ToString ();
-					MonoSingletonBase<OS_LoginManager>.instance.setActiveSession(OS_LoginManager.LOGIN_TYPE.facebook, OS_Player.instance.uid,
+					OS_LoginManager.instance.setActiveSession(OS_LoginManager.LOGIN_TYPE.facebook, OS_Player.instance.uid,
 						OS_Player.instance.name, OS_Player.instance.profile_url);
 					UnityEngine.Debug.Log("me Graph Request finished: ");
 					UnityEngine.Debug.Log(result);
@@ -191,10 +191,10 @@ public class BRANELORFacebookManager : MonoSingletonBase<BRANELORFacebookManager
 	}
 	public void setLocalUser(){
 		localuser = new Hashtable();
-		localuser.Add ("user_id", MonoSingletonBase<OS_LoginManager>.instance.activeSession.uid);
-		localuser.Add ("nickname", MonoSingletonBase<OS_LoginManager>.instance.activeSession.name);
+		localuser.Add ("user_id", OS_LoginManager.instance.activeSession.uid);
+		localuser.Add ("nickname", OS_LoginManager.instance.activeSession.name);
 		localuser.Add ("message_blocked", false);
-		localuser.Add ("profile_image_url", MonoSingletonBase<OS_LoginManager>.instance.activeSession.profileUrl);
+		localuser.Add ("profile_image_url", OS_LoginManager.instance.activeSession.profileUrl);
 
 		OS_Player.instance.uid = localuser["user_id"].ToString();
 		OS_Player.instance.name = localuser["nickname"].ToString();
@@ -239,7 +239,7 @@ public class BRANELORFacebookManager : MonoSingletonBase<BRANELORFacebookManager
 		} else {
 			// Each branch ends in exactly one call to callbck, including on error or an empty
 			// response, so callers cannot read the callback as success.
-			SA_Singleton<SPFacebook>.Instance.FB.API ("me/friends",FB_HttpMethod.GET,delegate(FB_Result result) {
+			SPFacebook.Instance.FB.API ("me/friends",FB_HttpMethod.GET,delegate(FB_Result result) {
 				if (!String.IsNullOrEmpty(result.Error)) {
 					BRANELORSysUtil.p("Error Response:\n" + result.Error);
 					callbck();
@@ -351,7 +351,7 @@ public class BRANELORFacebookManager : MonoSingletonBase<BRANELORFacebookManager
 	public void logout() {
 		BRANELORSysUtil.p("logout");
 		clearLocaluser();
-		SA_Singleton<SPFacebook>.Instance.FB.Logout();
+		SPFacebook.Instance.FB.Logout();
 		onLogout(null);
 	}
 	public void unregister() {
@@ -376,8 +376,7 @@ public class BRANELORFacebookManager : MonoSingletonBase<BRANELORFacebookManager
 		capturing = true;
 		yield return StartCoroutine(BRANELORSysUtil.saveScreenshotToDoccuments());
 		yield return null;
-		string path = System.IO.Path.Combine(Application.persistentDataPath, "app_screenshot.png");
-		string imagePath = path;
+		string imagePath = System.IO.Path.Combine(Application.persistentDataPath, "app_screenshot.png");
 		yield return null;
 		Kakao_Android.postStory(imagePath, TextManager.GetText("POST_KAKAOSTORY_DEFAULT_BODY"));
 		capturing = false;
@@ -688,7 +687,7 @@ public class BRANELORFacebookManager : MonoSingletonBase<BRANELORFacebookManager
 		return uid().Equals(id);
 	}
 	public string uid(){
-		return MonoSingletonBase<OS_LoginManager>.instance.activeSession.uid;
+		return OS_LoginManager.instance.activeSession.uid;
 	}
 	/// <summary>
 	/// Lookup order is local user, then all_friends, then app_friends. The first match wins.
@@ -795,7 +794,7 @@ public class BRANELORFacebookManager : MonoSingletonBase<BRANELORFacebookManager
 
 		sendMsg(to, string.Empty, 
 			msg.Replace("##SENDER##",localuser["nickname"].ToString())
-			.Replace("##RECEIVER##",getKKNameById(to).ToString()),
+			.Replace("##RECEIVER##",getKKNameById(to)),
 			KKHomeManager.KK_MESSAGE_TYPE.invitation, GameProgressManager.GetInstance().KakaoMsgTemplates["invite"].ToString(), string.Empty, GameProgressManager.GetInstance().KakaoMsgTemplates["kInviteMsgImgUrl"].ToString(), 
 			localuser["nickname"].ToString(),string.Empty);
 		// Runs right after the send request, before the outcome is known.

@@ -18,12 +18,12 @@ public class BRANELORHomeController : UIMCSBaseWin {
 	
 	/// <summary>
 	/// Touches the progress manager first so its singleton exists before any handler here uses it.
-	/// The sleep timeout of -1 keeps the screen from dimming while the home screen is up.
+	/// The screen is kept from dimming while the home screen is up.
 	/// </summary>
 	void Awake() {
 		GameProgressManager.GetInstance();
 		instance = this;
-		Screen.sleepTimeout = -1; // SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
 	
 	/// <summary>
@@ -136,7 +136,7 @@ public class BRANELORHomeController : UIMCSBaseWin {
 	public void kakaoLogout() {		
 		KKHomeTools.setLoading(true);
     	EULAstatManager.setEulaAgreed(false);
-		DorroRix.MonoSingletonBase<BRANELORFacebookManager>.instance.logout();
+		BRANELORFacebookManager.instance.logout();
 		KakaoLBManager.instance.onLogout();
 	}
 	
@@ -145,7 +145,7 @@ public class BRANELORHomeController : UIMCSBaseWin {
 	/// </summary>
 	public void KakaoUnregister() {
 
-		DorroRix.MonoSingletonBase<BRANELORFacebookManager>.instance.unregister();
+		BRANELORFacebookManager.instance.unregister();
 
 		if( KakaoLBManager.instance ) {
 			KakaoLBManager.instance.onUnregister();
@@ -153,7 +153,7 @@ public class BRANELORHomeController : UIMCSBaseWin {
 	}
 	
 	private void KakaoClearRegistration() {
-		DorroRix.MonoSingletonBase<BRANELORFacebookManager>.instance.clearRegistration();
+		BRANELORFacebookManager.instance.clearRegistration();
 	}
 	
 	

@@ -43,6 +43,6 @@ public class BRANELOR_LoadingNotice : MonoBehaviour {
 		}
 		last_picked = idx;
 
-		return (string)loading_notices[idx];
+		return loading_notices[idx];
 	}
 }

@@ -39,11 +39,11 @@ public class MessagePanelController : UIMCSMessageBox {
 	/// </summary>
 	IEnumerator coLoadMailbox()
 	{
-		if( DorroRix.MonoSingletonBase<OS_InboxData>.instance.lists.Count > 0 )
+		if( OS_InboxData.instance.lists.Count > 0 )
 		{
 			// Passes a copy of the inbox list so the table view does not share the singleton's
 			// list.
-			this.GetComponentInChildren<InfiniteListPopulator>().InitTableView(new ArrayList(DorroRix.MonoSingletonBase<OS_InboxData>.instance.lists), null,0);
+			this.GetComponentInChildren<InfiniteListPopulator>().InitTableView(new ArrayList(OS_InboxData.instance.lists), null,0);
 			pnlScrollviewLoading.gameObject.SetActive(false);
 			pnlNoRecord.gameObject.SetActive(false);
 		} else {
