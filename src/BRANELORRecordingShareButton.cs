@@ -34,11 +34,11 @@ public class BRANELORRecordingShareButton : MonoBehaviour
 
     bool canReceiveReward()
     {
-        return DorroRix.MonoSingletonBase<BRANELORServerRewardRequestManager>.instance.canReceiveReward();
+        return BRANELORServerRewardRequestManager.instance.canReceiveReward();
     }
     bool canShareRecord()
     {
-        return DorroRix.MonoSingletonBase<BRANELOREveryPlayControl>.instance.hasRecord;
+        return BRANELOREveryPlayControl.instance.hasRecord;
     }
 
     void updateContents()
@@ -48,7 +48,7 @@ public class BRANELORRecordingShareButton : MonoBehaviour
         pnlReardInfoPanel.gameObject.SetActive(canReceiveReward());
         // The amount comes from the server game config, so that config must be synced before this
         // object starts.
-        lblRewardCnt.text = DorroRix.MonoSingletonBase<DorroRix.BRANELORServerGameSettingConfigManager>.instance.config.videoShareDailyRewardCoin.ToString(AppConfig.kScoreFormat);
+        lblRewardCnt.text = DorroRix.BRANELORServerGameSettingConfigManager.instance.config.videoShareDailyRewardCoin.ToString(AppConfig.kScoreFormat);
         shareButton.gameObject.SetActive(canShareRecord());
 
     }
@@ -69,7 +69,7 @@ public class BRANELORRecordingShareButton : MonoBehaviour
     /// </summary>
     void onClickRecordingShare()
     {
-        DorroRix.MonoSingletonBase<BRANELOREveryPlayControl>.instance.shareVideo();
+        BRANELOREveryPlayControl.instance.shareVideo();
     
         
     }

@@ -165,7 +165,7 @@ public class Ball : MonoSingletonBase<Ball> {
 					AudioController.Play("Subtle Jump with Voice");
 					// A left swipe scores straight away and sets a turn, which FixedUpdate applies
 					// only while grounded.
-					MonoSingletonBase<GameController>.instance.toy.addScore(1);
+					GameController.instance.toy.addScore(1);
 				
 				}
 				if (CnInputManager.GetAxis ("Horizontal") > 0) {
@@ -211,7 +211,7 @@ public class Ball : MonoSingletonBase<Ball> {
 					print("grounded ");
 					isJumped = false;
 					jumpWall = hit.collider.gameObject;
-					MonoSingletonBase<GameController>.instance.toy.addScore(1);
+					GameController.instance.toy.addScore(1);
 				}
 			}
 
@@ -258,13 +258,13 @@ public class Ball : MonoSingletonBase<Ball> {
 			if(dir==DIR.left)
 			{
 				// move forward not physic 
-				transform.position += new Vector3(0,0,(velocity + MonoSingletonBase<GameController>.instance.toy.difficulty.currentVal) * Time.deltaTime);
+				transform.position += new Vector3(0,0,(velocity + GameController.instance.toy.difficulty.currentVal) * Time.deltaTime);
 
 				bodyTransform.rotation = Quaternion.Lerp(bodyTransform.rotation, Quaternion.identity, Time.deltaTime *18 );
 			}
 			else if(dir==DIR.right)
 			{
-				transform.position +=  new Vector3((velocity+ MonoSingletonBase<GameController>.instance.toy.difficulty.currentVal) * Time.deltaTime,0,0);
+				transform.position +=  new Vector3((velocity+ GameController.instance.toy.difficulty.currentVal) * Time.deltaTime,0,0);
 
 				bodyTransform.rotation = Quaternion.Lerp(bodyTransform.rotation, Quaternion.Euler( new Vector3(0,90,0)), Time.deltaTime *18 );
 			}
@@ -332,9 +332,9 @@ public class Ball : MonoSingletonBase<Ball> {
 		// starting more than once.
 		if(Phase==3)
 		{
-			if(MonoSingletonBase<GameController>.instance.toy.isGameRunning)
+			if(GameController.instance.toy.isGameRunning)
 			{
-				MonoSingletonBase<GameController>.instance.toy.doGameClear();
+				GameController.instance.toy.doGameClear();
 			}
 		}
 		//emit trail 

@@ -12,7 +12,7 @@ public class BestScoreText : MonoBehaviour {
 	/// shows up once it has been saved.
 	/// </summary>
 	void Update () {
-		if(DorroRix.MonoSingletonBase<Ball>.instance.Phase==3)
+		if(Ball.instance.Phase==3)
 			GetComponent<TextMesh>().text=textt+PlayerPrefs.GetInt("best");
 	}
 }

@@ -15,8 +15,8 @@ public class Diamond : MonoBehaviour
 
       OS_EffectManager.instance.genFx(fx_Particule, transform.position, transform.rotation);
       Ball.Score += 2;
-      MonoSingletonBase<HUDTextPanel>.instance.addText("+2", transform);
-      MonoSingletonBase<GameController>.instance.toy.addScore(2);
+      HUDTextPanel.instance.addText("+2", transform);
+      GameController.instance.toy.addScore(2);
 
       // Deactivating stops the same gem scoring twice.
       this.gameObject.SetActive(false);

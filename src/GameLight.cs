@@ -16,7 +16,7 @@ public class GameLight : MonoBehaviour {
 	/// </summary>
 	void applyShadowSetting()
 	{
-		if (DorroRix.MonoSingletonBase<OS_PlayerSetup>.instance.Shadow)
+		if (OS_PlayerSetup.instance.Shadow)
 		{
 			GetComponent<Light>().shadows = LightShadows.Hard;
 		}

@@ -40,8 +40,8 @@ public class HUDTextPanel : DorroRix.MonoSingletonBase<HUDTextPanel>
 						// camera.
 						HUDText hudText = GameUtil.createPoolable<HUDText> (hudTextPrefab, transform);
 						hudText.followTarget.target = target;
-						hudText.followTarget.gameCamera = DorroRix.MonoSingletonBase<DorroRix.GameController>.instance.gameCamera;
-						hudText.followTarget.uiCamera = DorroRix.MonoSingletonBase<DorroRix.GameController>.instance.guiCamera;
+						hudText.followTarget.gameCamera = DorroRix.GameController.instance.gameCamera;
+						hudText.followTarget.uiCamera = DorroRix.GameController.instance.guiCamera;
 						hudText.Add (str, Color.white, 1);
 						hudTextList.Add (hudText);
 				}

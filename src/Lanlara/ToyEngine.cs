@@ -155,7 +155,7 @@ namespace Lanlara
         {
             if (OnGameWillStart != null) OnGameWillStart(this);
             isGameRunning = true;
-            DorroRix.MonoSingletonBase<Ball>.instance.setPhase(2);
+            Ball.instance.setPhase(2);
         }
 
         public bool isGameRunning;
@@ -230,7 +230,7 @@ namespace Lanlara
             if (ai.sound) AudioController.Play(ai.clear);
 
             yield return new WaitForSeconds(1);
-            DorroRix.MonoSingletonBase<HighScorePanel>.instance.show();
+            HighScorePanel.instance.show();
             yield return new WaitForSeconds(3);
 
             if (OnGameOver != null) OnGameOver(this);
