@@ -164,7 +164,7 @@ public class BRANELOR_ConfirmReviewManager : MonoBehaviour {
 		{
 			// The timer defaults to DateTime.MaxValue, so no reward is paid until setRewardTimer
 			// has been called.
-			if (DorroRix.MonoSingletonBase<OSTimeManager>.instance.UTCNow > getRewardTime(KDF_REVIEW_REWARD))
+			if (OSTimeManager.instance.UTCNow > getRewardTime(KDF_REVIEW_REWARD))
 			{
 				string url = null;
 				if (reward_coin>0) {
@@ -222,7 +222,7 @@ public class BRANELOR_ConfirmReviewManager : MonoBehaviour {
 	}
 
 	public void setRewardTimer(string key, int n) {
-		setRewardTime(key,DorroRix.MonoSingletonBase<OSTimeManager>.instance.UTCNow.AddSeconds(n));
+		setRewardTime(key,OSTimeManager.instance.UTCNow.AddSeconds(n));
 		// Stored as the ToBinary long in text form so restoreRewardTimer can rebuild the same
 		// DateTime.
 		PlayerPrefs.SetString(key,getRewardTime(key).ToBinary().ToString());
@@ -237,8 +237,7 @@ public class BRANELOR_ConfirmReviewManager : MonoBehaviour {
 		if (!PlayerPrefs.GetString(key,string.Empty).Equals(string.Empty))
 		{
 			// Convert.ToInt64 throws if the stored text is not an integer.
-			long serialized = System.Convert.ToInt64(PlayerPrefs.GetString(key,string.Empty));
-			rewardTimes[key] = System.DateTime.FromBinary(serialized);
+			rewardTimes[key] = System.DateTime.FromBinary(System.Convert.ToInt64(PlayerPrefs.GetString(key,string.Empty)));
 		} else {
 			rewardTimes[key] = System.DateTime.MaxValue;
 		}

@@ -69,11 +69,11 @@ public class GameResultInfoRun
 	/// </summary>
 	public int ClearBonusScore {
 		get{
-			int x100 = (int)(BaseScore.Hidden() *  Mathf.Min(500 ,KillCnt ) /1000f );
+			int killBonus = (int)(BaseScore.Hidden() *  Mathf.Min(500 ,KillCnt ) /1000f );
 			
-			int x1 =(int)(BaseScore.Hidden() *  Mathf.Min(5000 ,Distance ) /10000f );
+			int distanceBonus =(int)(BaseScore.Hidden() *  Mathf.Min(5000 ,Distance ) /10000f );
 			
-			return x100 + x1;
+			return killBonus + distanceBonus;
 		}
 	}
 

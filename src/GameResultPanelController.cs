@@ -246,8 +246,7 @@ public class GameResultPanelController : BRANELOR_Shakable {
 	bool stopRecordingIfNeeded() {
 		BRANELOREveryPlayControl ep = FindObjectOfType<BRANELOREveryPlayControl> ();
 		if (ep != null) {
-			bool isRecording = ep.isRecording;
-			if (isRecording) {
+			if (ep.isRecording) {
 				FindObjectOfType<BRANELOREveryPlayControl> ().StopRecording ();
 				return true;
 			}

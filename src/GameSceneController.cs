@@ -11,9 +11,9 @@ public class GameSceneController : UIMCSBaseWin
 
 	private IEnumerator Start ()
 	{
-		SA_Singleton<ImmersiveMode>.Instance.EnableImmersiveMode();
+		ImmersiveMode.Instance.EnableImmersiveMode();
 
-		MonoSingletonBase<BRANELORAudioManager>.instance.playGame(true);
+		BRANELORAudioManager.instance.playGame(true);
 		yield return null;
 
 	}
@@ -50,17 +50,17 @@ public class GameSceneController : UIMCSBaseWin
 	/// </summary>
 	IEnumerator coGamePauseMenu(){
 
-		UIMCSMessageBox gameResultBox = ((GameObject)GameObject.Instantiate(Resources.Load("UI/panel game pause"))).GetComponent<UIMCSMessageBox>();
-		gameResultBox.gameObject.SetActive(true);
+		UIMCSMessageBox gamePauseBox = ((GameObject)GameObject.Instantiate(Resources.Load("UI/panel game pause"))).GetComponent<UIMCSMessageBox>();
+		gamePauseBox.gameObject.SetActive(true);
 		
 		float originalTimeScale = Time.timeScale;
 		Time.timeScale = 0;
 		
-		yield return StartCoroutine(gameResultBox.show());
+		yield return StartCoroutine(gamePauseBox.show());
 		
 		Time.timeScale = originalTimeScale;
 		
-		gameResultBox.close();
+		gamePauseBox.close();
 	}
 
 	#endregion
@@ -99,9 +99,9 @@ public class GameSceneController : UIMCSBaseWin
 	/// if it drops or stays the same, nothing is shown.
 	/// </summary>
 	public void syncMail(Hashtable serverData){
-		int oldMailCount = MonoSingletonBase<OS_InboxData>.instance.lists.Count;
-		MonoSingletonBase<OS_InboxData>.instance.syncData(serverData);
-		if(oldMailCount < MonoSingletonBase<OS_InboxData>.instance.lists.Count){
+		int oldMailCount = OS_InboxData.instance.lists.Count;
+		OS_InboxData.instance.syncData(serverData);
+		if(oldMailCount < OS_InboxData.instance.lists.Count){
 			BRANELOREventNotifierBinding.branelorNofityEvent(TextManager.GetText("NEW_MAIL_ARRIVED_TITLE"), TextManager.GetText("NEW_MAIL_ARRIVED_BODY"), "en-notice.png", 1.4f);	
 		}
 		
@@ -143,10 +143,10 @@ public class GameSceneController : UIMCSBaseWin
 
 				//apply mail accept locally
 
-				for(int i = MonoSingletonBase<OS_InboxData>.instance.lists.Count -1; i >= 0; i--){
-					InboxInfo mail = MonoSingletonBase<OS_InboxData>.instance.lists[i];
+				for(int i = OS_InboxData.instance.lists.Count -1; i >= 0; i--){
+					InboxInfo mail = OS_InboxData.instance.lists[i];
 					if(!mail.show_always.Equals(1)){
-						MonoSingletonBase<OS_InboxData>.instance.lists.Remove(mail);
+						OS_InboxData.instance.lists.Remove(mail);
 					}
 					else {
 						mail.accepted = 1;
@@ -207,7 +207,7 @@ public class GameSceneController : UIMCSBaseWin
 
 
 	IEnumerator onClickShareSnapshot(){
-		FindObjectOfType<Lanlara.Util.BRANELORSnapshot>().doToggleSnapshot(TextManager.GetText("SHARE_TITLE"), string.Format(TextManager.GetText("SHARE_BODY"), MonoSingletonBase<GameController>.instance.gameResultInfo.TotalScore, GameUtil.getInstallPage()));
+		FindObjectOfType<Lanlara.Util.BRANELORSnapshot>().doToggleSnapshot(TextManager.GetText("SHARE_TITLE"), string.Format(TextManager.GetText("SHARE_BODY"), GameController.instance.gameResultInfo.TotalScore, GameUtil.getInstallPage()));
 		yield return null;
 	}
 }

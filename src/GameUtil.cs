@@ -15,7 +15,7 @@ public class GameUtil : MonoBehaviour
 	public static string appstoreURL ()
 	{
 		string strUrl = "market://details?id="
-			+ DorroRix.MonoSingletonBase<DorroRix.BRANELORServerGameSettingConfigManager>.instance.config.androidPackageName;
+			+ DorroRix.BRANELORServerGameSettingConfigManager.instance.config.androidPackageName;
 
 		print ("storeURL: " + strUrl);
 		return strUrl;
@@ -23,7 +23,7 @@ public class GameUtil : MonoBehaviour
 
 	public static string playStoreReviewURL() {
 		return "market://details?id="
-			+ DorroRix.MonoSingletonBase<DorroRix.BRANELORServerGameSettingConfigManager>.instance.config.androidPackageName
+			+ DorroRix.BRANELORServerGameSettingConfigManager.instance.config.androidPackageName
 				+ "&reviewId=0";
 	}
 
@@ -279,8 +279,7 @@ public class GameUtil : MonoBehaviour
 	
 	public static int getStatBase_speed (int fighterIndex)
 	{
-		int val = int.Parse ((statData [fighterIndex] as ArrayList) [0].ToString ());
-		return val;
+		return int.Parse ((statData [fighterIndex] as ArrayList) [0].ToString ());
 	}
 
 	public static string getStatValueTextColor (int fighterIndex, UIMCSStatUpgradeMessageBox.STAT_UPGRADE_KEY skill)
@@ -327,7 +326,7 @@ public class GameUtil : MonoBehaviour
 	{
 		// The short date string of the UTC day is the stamp, so the daily check rolls over at UTC
 		// midnight.
-		return DorroRix.MonoSingletonBase<OSTimeManager>.instance.UTCNow.ToShortDateString ();
+		return OSTimeManager.instance.UTCNow.ToShortDateString ();
 	}
 	
 	public static bool needOpenDailyStamp ()
@@ -378,7 +377,7 @@ public class GameUtil : MonoBehaviour
 
 	public static DateTime setTicketTimeCounter (string uid,  int n)
 	{
-		DateTime ret = DorroRix.MonoSingletonBase<OSTimeManager>.instance.UTCNow.AddSeconds (n);
+		DateTime ret = OSTimeManager.instance.UTCNow.AddSeconds (n);
 	
 		// The time is stored as ToBinary text per uid so that restoreTicketTimeCounter can rebuild
 		// the exact DateTime.
@@ -391,8 +390,7 @@ public class GameUtil : MonoBehaviour
 	{
 		DateTime ret;
 		if (!PlayerPrefs.GetString (kDF_TICKET_SENT + uid, string.Empty).Equals (string.Empty)) {
-			long temp = Convert.ToInt64 (PlayerPrefs.GetString (kDF_TICKET_SENT + uid, string.Empty));
-			ret = DateTime.FromBinary (temp);
+			ret = DateTime.FromBinary (Convert.ToInt64 (PlayerPrefs.GetString (kDF_TICKET_SENT + uid, string.Empty)));
 		} else {
 			// MinValue means no timer was ever set for this uid.
 			ret = DateTime.MinValue; 
@@ -448,7 +446,7 @@ public class GameUtil : MonoBehaviour
 	/// <returns>The install page.</returns>
 	public static string getInstallPage ()
 	{
-		return DorroRix.MonoSingletonBase<DorroRix.BRANELORServerGameSettingConfigManager>.instance.config.installPage;
+		return DorroRix.BRANELORServerGameSettingConfigManager.instance.config.installPage;
 	}
 
 	/// <summary>

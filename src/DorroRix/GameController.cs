@@ -140,7 +140,7 @@ namespace DorroRix{
 				}
 
 				BRANELORAdsPlacementManager.instance.hide(GameController.instance.bottom_ads_plancement_id);
-				SA_Singleton<ImmersiveMode>.Instance.EnableImmersiveMode();
+				ImmersiveMode.Instance.EnableImmersiveMode();
 
 
 				print ("onGameOver");
@@ -277,8 +277,7 @@ namespace DorroRix{
 		bool stopRecordingIfNeeded(){
 			if(BRANELOREveryPlayControl.instance != null){
 				BRANELOREveryPlayControl.instance.shutdownRecordingAccess();
-				bool recording = BRANELOREveryPlayControl.instance.isRecording;
-				if(recording){
+				if(BRANELOREveryPlayControl.instance.isRecording){
 					BRANELOREveryPlayControl.instance.StopRecording();
 					return true;
 				}
