@@ -76,7 +76,6 @@ public class PetChangePanelController : MonoBehaviour
 	
 	private void onGridPageChanged(int page) {
 		MonoBehaviour.print("onGridPageChanged:" + page);
-		int current = page;
 	}
 
 	private void updateState() {

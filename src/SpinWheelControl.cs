@@ -115,7 +115,7 @@ public class SpinWheelControl : MonoBehaviour {
 	}
 
 	void setSprite(UISprite sprite, int n){
-		sprite.spriteName = spinicon_nm[n].ToString();
+		sprite.spriteName = spinicon_nm[n];
 		sprite.transform.localScale = new Vector3(iconWidth, iconWidth, 1);
 
 	}

@@ -29,8 +29,7 @@ namespace DorroRix
 						if (reward_type != null) {
 								// Enum.Parse needs an exact member name and throws on any other
 								// text; a null string leaves the icon unchanged.
-								VedioRewardInfo.REWARD_TYPE newRewardType = (VedioRewardInfo.REWARD_TYPE)System.Enum.Parse (typeof(VedioRewardInfo.REWARD_TYPE), reward_type);
-								rewardType = newRewardType;
+								rewardType = (VedioRewardInfo.REWARD_TYPE)System.Enum.Parse (typeof(VedioRewardInfo.REWARD_TYPE), reward_type);
 						}
 
 				}
