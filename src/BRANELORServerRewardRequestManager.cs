@@ -69,7 +69,7 @@ public class BRANELORServerRewardRequestManager : MonoSingletonBase<BRANELORServ
             ,"reward_type"
             ,"coins"
             ,"reward_value"
-            ,MonoSingletonBase<BRANELORServerGameSettingConfigManager>.instance.config.videoShareDailyRewardCoin
+            ,BRANELORServerGameSettingConfigManager.instance.config.videoShareDailyRewardCoin
             );
         }
 

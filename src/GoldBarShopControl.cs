@@ -51,7 +51,7 @@ public class GoldBarShopControl : MonoBehaviour {
 	}
 	void Update () {
 		if (endTime > System.DateTime.MinValue && pnlEventBill.activeInHierarchy) {
-			System.TimeSpan dt = endTime - DorroRix.MonoSingletonBase<OSTimeManager>.instance.UTCNow;
+			System.TimeSpan dt = endTime - OSTimeManager.instance.UTCNow;
 
 			
 			if (dt.TotalSeconds >= 0)

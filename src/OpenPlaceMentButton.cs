@@ -16,6 +16,6 @@ public class OpenPlaceMentButton : MonoBehaviour
 
     void onRequestOpenPlacement()
     {
-        MonoSingletonBase<BRANELORAdsPlacementManager>.instance.show(placement_id, false);
+        BRANELORAdsPlacementManager.instance.show(placement_id, false);
     }
 }

@@ -13,10 +13,10 @@ public class UIAutoBattlePanel : MonoBehaviour {
 	
 	void HandleonInputModeChanged ()
 	{
-		print (MonoSingletonBase<OS_ControlInput>.instance.inputMode);
+		print (OS_ControlInput.instance.inputMode);
 		// Joystick mode hides the button and switches auto battle off too, so it cannot stay on
 		// while unreachable.
-		if(MonoSingletonBase<OS_ControlInput>.instance.inputMode == OS_ControlInput.INPUT_MODE.joystick)
+		if(OS_ControlInput.instance.inputMode == OS_ControlInput.INPUT_MODE.joystick)
 		{
 			autoBattleBtn.gameObject.SetActive(false);
 			autoBattleBtn.GetComponent<OS_AutoBattleBtn>().turnAutoBattleOff();

@@ -107,7 +107,7 @@ public class UISkillPanel : MonoBehaviour {
 	{
 		if(isSlotFull()) return;
 		UISkillBtn btn = BRANELORSysUtil.instantiateUIPrefab<UISkillBtn>(panelBtns.transform, skillBtnPrefab.gameObject, getGenPosition());
-		btn.setSkill (MonoSingletonBase<OSSkillManager>.instance.pickSkill());
+		btn.setSkill (OSSkillManager.instance.pickSkill());
 		
 		// Must run before fillSlot, while the target slot is still empty.
 		Vector3 destPos = getDestinationPosition();

@@ -28,7 +28,7 @@ public class UI_DS_stamp : MonoBehaviour {
 		panelFinish.gameObject.SetActive(isdone);
 		lblDay.text = day.ToString();
 
-		nextGiftTime = DorroRix.MonoSingletonBase<OSTimeManager>.instance.UTCNow.AddSeconds(time);
+		nextGiftTime = OSTimeManager.instance.UTCNow.AddSeconds(time);
 		// The next stamp is the day after the last one done, e.g. position 0 makes day 2 the next
 		// day; after the cycle's last day it is day 1.
 		isNextDay = (day == (login_continued+1) % stamp_period + 1);
@@ -43,7 +43,7 @@ public class UI_DS_stamp : MonoBehaviour {
 	void Update () {
 		if(isNextDay)
 		{
-			ts = nextGiftTime - DorroRix.MonoSingletonBase<OSTimeManager>.instance.UTCNow;
+			ts = nextGiftTime - OSTimeManager.instance.UTCNow;
 
 			if (ts.TotalSeconds > 0)
 			{

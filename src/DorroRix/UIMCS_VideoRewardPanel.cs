@@ -49,9 +49,9 @@ namespace DorroRix
 						// overwriting inspector values; entries of type none keep theirs.
 						foreach (VedioRewardInfo info in infos) {
 								if (info.reward_type == VedioRewardInfo.REWARD_TYPE.tickets) {
-										info.reward_value = MonoSingletonBase<BRANELORServerGameSettingConfigManager>.instance.config.videoAdsRewardTicketsCount;
+										info.reward_value = BRANELORServerGameSettingConfigManager.instance.config.videoAdsRewardTicketsCount;
 								} else if (info.reward_type == VedioRewardInfo.REWARD_TYPE.coins) {
-										info.reward_value = MonoSingletonBase<BRANELORServerGameSettingConfigManager>.instance.config.videoAdsRewardCoinsCount;
+										info.reward_value = BRANELORServerGameSettingConfigManager.instance.config.videoAdsRewardCoinsCount;
 								}
 						}
 
@@ -134,13 +134,13 @@ namespace DorroRix
 								StartCoroutine (
 										KKHomeManager.instance.alert ("INFO_TITLE", "REWARD_HOW_TO", () => {
 
-												MonoSingletonBase<BRANELORAdsPlacementManager>.instance.show (activeRewardInfo.placement_id, false);
+												BRANELORAdsPlacementManager.instance.show (activeRewardInfo.placement_id, false);
 
 										}, "OK")
 								);
 						} else {
 
-								MonoSingletonBase<BRANELORAdsPlacementManager>.instance.show (activeRewardInfo.placement_id, true);
+								BRANELORAdsPlacementManager.instance.show (activeRewardInfo.placement_id, true);
 						}
 				}
 

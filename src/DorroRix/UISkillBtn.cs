@@ -37,9 +37,9 @@ public class UISkillBtn : MonoBehaviour {
 		if(!consumed) {
 			consumed = true;
 			print("OnClickSkill");
-			UISkillChainGroup chainGroup = MonoSingletonBase<UISkillGroup>.instance.getChainGroup(this);
+			UISkillChainGroup chainGroup = UISkillGroup.instance.getChainGroup(this);
 			// The chain level sent is the group size, 1 to 3.
-			MonoSingletonBase<OSSkillManager>.instance.consumeSkill(this, chainGroup.chainLevel());
+			OSSkillManager.instance.consumeSkill(this, chainGroup.chainLevel());
 			chainGroup.onSkillConsumed();
 		}
 	}
@@ -87,7 +87,7 @@ public class UISkillBtn : MonoBehaviour {
 		// landed.
 		yield return new WaitForSeconds(0.2F);
 		spriteChain.gameObject.SetActive(true);
-		UISkillChainGroup chainGroup = MonoSingletonBase<UISkillGroup>.instance.getChainGroup(this);
+		UISkillChainGroup chainGroup = UISkillGroup.instance.getChainGroup(this);
 		if(chainGroup.chainLevel() > 1) {
 			foreach(UISkillBtn each in chainGroup.skillBtns) {
 				each.animChainActive.gameObject.SetActive(true);
@@ -100,7 +100,7 @@ public class UISkillBtn : MonoBehaviour {
 
 	public void setSkill(OSSkillDB.SKILL_TYPE S)
 	{
-		OSSkillDB db = MonoSingletonBase<OSSkillManager>.instance.getSkillDB(S);
+		OSSkillDB db = OSSkillManager.instance.getSkillDB(S);
 		skillType = db.skill_type;
 		GetComponentInChildren<UIButton>().normalSprite = db.skill_sprite_nm;
 	}

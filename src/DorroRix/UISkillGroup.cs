@@ -144,7 +144,7 @@ namespace DorroRix
 			{
 				skillBtns[i].effectConsumeSkill();
 			}
-			MonoSingletonBase<UISkillGroup>.instance.onSkillConsumed(this);
+			UISkillGroup.instance.onSkillConsumed(this);
 		}
 	}
 }

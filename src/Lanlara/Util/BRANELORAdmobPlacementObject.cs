@@ -147,7 +147,7 @@ namespace Lanlara.Util
             
             // Interstitials are shown only with this server-set probability; a value of 1 always
             // shows, 0 almost never.
-            var showChance = DorroRix.MonoSingletonBase<BRANELORServerGameSettingConfigManager>.instance.config.adsPlacementShowChance_game_result;
+            var showChance = BRANELORServerGameSettingConfigManager.instance.config.adsPlacementShowChance_game_result;
             if (adType == AD_TYPE.banner)
             {
                 showChance = 1;
