@@ -53,7 +53,7 @@ public class BRANELORTweenLabel : MonoBehaviour
         // Stopping earlier tweens keeps two ValueTo calls from writing the label at once.
         iTween.Stop(gameObject);
         iTween.ValueTo(gameObject, iTween.Hash(
-            "from", (double)fromVal, "to", (double)toVal, "time", duration,
+            "from", fromVal, "to", toVal, "time", duration,
             "onupdate", "OnTweenUpdate"));
     }
 

@@ -40,10 +40,10 @@ public class UIMCSpopup : MonoBehaviour {
         lblTitle.text = title;
         // MoveFrom starts the box 0.5 below its place and animates back; ignoretimescale keeps it
         // running when the game is paused.
-        iTween.MoveFrom(box, iTween.Hash("y", ((float)(-0.5)), "time", ((float)(0.4)), "easetype", "spring", "ignoretimescale", true));
+        iTween.MoveFrom(box, iTween.Hash("y", -0.5f, "time", 0.4f, "easetype", "spring", "ignoretimescale", true));
         if (chracter != null)
         {
-            iTween.MoveFrom(chracter, iTween.Hash("x", ((float)(-0.5)), "time", ((float)(0.4)), "easetype", "easeInQuad", "ignoretimescale", true));
+            iTween.MoveFrom(chracter, iTween.Hash("x", -0.5f, "time", 0.4f, "easetype", "easeInQuad", "ignoretimescale", true));
         }
         if (uiBtnNegative != null)
         {
@@ -78,10 +78,10 @@ public class UIMCSpopup : MonoBehaviour {
         ret = false;
         gameObject.SetActive(true);
         lblTitle.text = title;
-        iTween.MoveFrom(box, iTween.Hash("y", ((float)(-0.5)), "time", ((float)(0.4)), "easetype", "spring", "ignoretimescale", true));
+        iTween.MoveFrom(box, iTween.Hash("y", -0.5f, "time", 0.4f, "easetype", "spring", "ignoretimescale", true));
         if (chracter != null)
         {
-            iTween.MoveFrom(chracter, iTween.Hash("x", ((float)(-0.5)), "time", ((float)(0.4)), "easetype", "easeInQuad", "ignoretimescale", true));
+            iTween.MoveFrom(chracter, iTween.Hash("x", -0.5f, "time", 0.4f, "easetype", "easeInQuad", "ignoretimescale", true));
         }
         if (uiBtnNegative != null)
         {

@@ -17,10 +17,10 @@ public class UIMCSpopupNextPlane : UIMCSpopup {
 		
         ret = false;
         gameObject.SetActive(true);
-        iTween.MoveFrom(box, iTween.Hash("y", ((float)(-0.5)), "time", ((float)(0.4)), "easetype", "spring", "ignoretimescale", true));
+        iTween.MoveFrom(box, iTween.Hash("y", -0.5f, "time", 0.4f, "easetype", "spring", "ignoretimescale", true));
         if (chracter != null)
         {
-            iTween.MoveFrom(chracter, iTween.Hash("x", ((float)(-0.5)), "time", ((float)(0.4)), "easetype", "easeInQuad", "ignoretimescale", true));
+            iTween.MoveFrom(chracter, iTween.Hash("x", -0.5f, "time", 0.4f, "easetype", "easeInQuad", "ignoretimescale", true));
         }
 
         if (uiBtnNegative != null)
