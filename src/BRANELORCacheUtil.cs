@@ -43,7 +43,7 @@ public class BRANELORCacheUtil : MonoBehaviour {
 
 		if (PlayerPrefs.GetString(getCacheDFPrefix(key), string.Empty).Equals(string.Empty))
 		{
-            var now = DorroRix.MonoSingletonBase<OSTimeManager>.instance.UTCNow.AddMinutes(durationInMinutes);
+            var now = OSTimeManager.instance.UTCNow.AddMinutes(durationInMinutes);
             print("extime init"+now);
 			PlayerPrefs.SetString(getCacheDFPrefix(key), now.ToBinary().ToString ());
 			PlayerPrefs.Save();
@@ -58,12 +58,10 @@ public class BRANELORCacheUtil : MonoBehaviour {
 	/// </summary>
 	public static bool  needRefreshCache(string key)
 	{
-		long temp = Convert.ToInt64(PlayerPrefs.GetString(getCacheDFPrefix(key)));
-
-        var oldDate = System.DateTime.FromBinary(temp);
+        var oldDate = System.DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString(getCacheDFPrefix(key))));
         // Once expired, the next expiry is set to now plus the interval, so it returns true only
         // once for each interval.
-        if (oldDate < DorroRix.MonoSingletonBase<OSTimeManager>.instance.UTCNow)
+        if (oldDate < OSTimeManager.instance.UTCNow)
 		{
 			resetCache(key);
 
@@ -83,7 +81,7 @@ public class BRANELORCacheUtil : MonoBehaviour {
 		
 		// The interval defaults to 60 minutes if initCache never stored one for this key.
 		int min = PlayerPrefs.GetInt(getCacheIntervalPrefix(key), 60);
-        var now = DorroRix.MonoSingletonBase<OSTimeManager>.instance.UTCNow.AddMinutes(min);
+        var now = OSTimeManager.instance.UTCNow.AddMinutes(min);
         PlayerPrefs.SetString(getCacheDFPrefix(key), now.ToBinary().ToString ());
 		PlayerPrefs.Save();
 

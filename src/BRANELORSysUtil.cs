@@ -72,8 +72,7 @@ public class BRANELORSysUtil : MonoBehaviour {
 
 	public static Vector3 f_position(Vector3 pos, Camera fromCamera, Camera toCamera){
 		Vector3 originScreenPos = fromCamera.WorldToScreenPoint(pos);
-		Vector3 p = toCamera.ScreenToWorldPoint(originScreenPos);
-		return p;
+		return toCamera.ScreenToWorldPoint(originScreenPos);
 	}
 		
 	public static string DecodeHtmlChars(string source)
@@ -153,9 +152,8 @@ public class BRANELORSysUtil : MonoBehaviour {
         byte[] hashBytes = md5.ComputeHash(bytes);
  
         // Convert the encrypted bytes back to a string (base 16)
-        string hashString = "";
  
-        hashString = BitConverter.ToString(hashBytes).Replace("-", "");
+        string hashString = BitConverter.ToString(hashBytes).Replace("-", "");
         return hashString.ToLower();
 		}catch{
 			throw;
@@ -232,8 +230,7 @@ public class BRANELORSysUtil : MonoBehaviour {
 		return dtDateTime;
 	}
 	public static bool isEditor(){
-		bool b = false;
-		return b;
+		return false;
 	}
 
 	public static void p(object message){
@@ -406,12 +403,11 @@ public class BRANELORSysUtil : MonoBehaviour {
 	
 	//yyyy-MM-dd
 	public static string todayStr(){
-		return string.Format("{0:yyyy-MM-dd}", DorroRix.MonoSingletonBase<OSTimeManager>.instance.UTCNow);
+		return string.Format("{0:yyyy-MM-dd}", OSTimeManager.instance.UTCNow);
 	}
 
 	public static string GetStreamingAssetsPath() {
-		string path =  "jar:file://" + Application.dataPath + "!/assets";
-		return path;
+		return "jar:file://" + Application.dataPath + "!/assets";
 	}
 
 	public static List<T> Randomize<T>(List<T> list) {
@@ -561,8 +557,8 @@ public static class objectExtension{
 	public static string getString(this object t, string key){
 		Dictionary<string, object> dict = t as Dictionary<string, object>;
 		if(dict != null){
-			if(((Dictionary<string, object>) t).ContainsKey(key)){
-				return ((Dictionary<string, object>) t)[key].ToString();
+			if(dict.ContainsKey(key)){
+				return dict[key].ToString();
 			}else{
 				Debug.LogError("Hashtable has no key; : " + key);
 				return null;
@@ -576,8 +572,8 @@ public static class objectExtension{
 	public static float getFloat(this object t, string key){
 		Dictionary<string, object> dict = t as Dictionary<string, object>;
 		if(dict != null){
-			if(((Dictionary<string, object>) t).ContainsKey(key)){
-				return float.Parse(((Dictionary<string, object>) t)[key].ToString());
+			if(dict.ContainsKey(key)){
+				return float.Parse(dict[key].ToString());
 			}else{
 				Debug.LogError("Hashtable has no key; : " + key);
 				return 0f;
@@ -591,8 +587,8 @@ public static class objectExtension{
 	public static int getInt(this object t, string key){
 		Dictionary<string, object> dict = t as Dictionary<string, object>;
 		if(dict != null){
-			if(((Dictionary<string, object>) t).ContainsKey(key)){
-			return int.Parse(((Dictionary<string, object>) t)[key].ToString());
+			if(dict.ContainsKey(key)){
+			return int.Parse(dict[key].ToString());
 			}else{
 				Debug.LogError("Hashtable has no key; : " + key);
 			return 0;
@@ -607,8 +603,8 @@ public static class objectExtension{
 	public static object getObject(this object t, string key){
 		Dictionary<string, object> dict = t as Dictionary<string, object>;
 		if(dict != null){
-			if(((Dictionary<string, object>) t).ContainsKey(key)){
-				return ((Dictionary<string, object>) t)[key];
+			if(dict.ContainsKey(key)){
+				return dict[key];
 			}else{
 				Debug.LogError("Hashtable has no key; : " + key);
 				return null;

@@ -9,13 +9,13 @@ public class UIMCS_ControlToggle : MonoBehaviour {
 	void Start () {
 		// The second argument to Set is false, so the start state is shown without running
 		// OnToggle.
-		GetComponent<UIToggle>().Set(input_mode == MonoSingletonBase<OS_ControlInput>.instance.inputMode, false);
+		GetComponent<UIToggle>().Set(input_mode == OS_ControlInput.instance.inputMode, false);
 	}
 	
 	public void OnToggle()
 	{
 		// Only the toggle being switched on sets the mode; the one switching off is ignored.
 		if(UIToggle.current.value == true)
-			MonoSingletonBase<OS_ControlInput>.instance.setInputMode(UIToggle.current.GetComponent<UIMCS_ControlToggle>().input_mode);
+			OS_ControlInput.instance.setInputMode(UIToggle.current.GetComponent<UIMCS_ControlToggle>().input_mode);
 	}
 }
