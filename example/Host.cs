@@ -97,7 +97,7 @@ public static class Host
 
 	static bool steer(ref int turns)
 	{
-		Ball ball = DorroRix.MonoSingletonBase<Ball>.instance;
+		Ball ball = Ball.instance;
 		if (ball == null || ball.Phase != 2 || Time.time < steeredAt + 0.2f) return false;
 		Vector3 p = ball.transform.position;
 		Vector3 ahead = ball.dir == Ball.DIR.left ? Vector3.forward : Vector3.right;

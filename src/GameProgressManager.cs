@@ -67,7 +67,7 @@ public class GameProgressManager : MonoBehaviour
 		if (OSPlayerFreeGift.instance != null) OSPlayerFreeGift.instance.syncData(r);
 		if (Lanlara.Util.BRANELORAuthManager.instance != null) Lanlara.Util.BRANELORAuthManager.instance.syncData(r);
 		if (BRANELORServerRewardRequestManager.instance != null) BRANELORServerRewardRequestManager.instance.syncData(r);
-		if (DorroRix.MonoSingletonBase<OS_InboxData>.instance != null) DorroRix.MonoSingletonBase<OS_InboxData>.instance.syncData(r);
+		if (OS_InboxData.instance != null) OS_InboxData.instance.syncData(r);
 	}
 
 	/// <summary>

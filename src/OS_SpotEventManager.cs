@@ -36,7 +36,7 @@ public class OS_SpotEventManager
 	{
 		object e = find(key);
 		if (e == null) return false;
-		DateTime now = DorroRix.MonoSingletonBase<OSTimeManager>.instance.UTCNow;
+		DateTime now = OSTimeManager.instance.UTCNow;
 		return time(e, "start") <= now && now < time(e, "end");
 	}
 

@@ -14,6 +14,6 @@ public class OS_UnitLevelCounter
 
 	public bool isUpgradeInProgress()
 	{
-		return end > DorroRix.MonoSingletonBase<OSTimeManager>.instance.UTCNow;
+		return end > OSTimeManager.instance.UTCNow;
 	}
 }

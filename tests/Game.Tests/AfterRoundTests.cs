@@ -120,7 +120,7 @@ public class AfterRoundTests
 			GameRun.Until(() => Object.FindObjectOfType<MessagePanelController>() != null && GameObject.Find("item 0") != null);
 			Assert.Equal("Welcome gift (100 coins)", GameObject.Find("item 0").GetComponentInChildren<UILabel>().text);
 			Host.Parse("--press", "btn accept all");
-			GameRun.Until(() => MonoSingletonBase<OS_InboxData>.instance.lists.Count == 0);
+			GameRun.Until(() => OS_InboxData.instance.lists.Count == 0);
 			Assert.Empty(RemoteLevelLoadManager.instance.Mailbox);
 			// 100 of the start, the welcome gift's 100 and the first day's present of 100.
 			Assert.Equal(300, server.players["guest-0042"].coins);

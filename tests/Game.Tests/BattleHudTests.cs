@@ -31,7 +31,7 @@ public class BattleHudTests
 			Round.Enter();
 			GameRun.Until(() => Slots().Length == 3);
 			UISkillBtn first = Slots()[0];
-			int chain = MonoSingletonBase<UISkillGroup>.instance.getChainGroup(first).chainLevel();
+			int chain = UISkillGroup.instance.getChainGroup(first).chainLevel();
 			Assert.Equal(new[] { first.skillType + " " + chain }, Used(() => first.SendMessage("OnClickSkill")));
 			EngineHost.Run(1f);
 			Assert.True(first == null);
@@ -45,10 +45,10 @@ public class BattleHudTests
 		using (GameRun.Server())
 		{
 			Round.Enter();
-			OSSkillManager skills = MonoSingletonBase<OSSkillManager>.instance;
+			OSSkillManager skills = OSSkillManager.instance;
 			skills.skills.RemoveAll(s => s.skill_type != OSSkillDB.SKILL_TYPE.attack);
 			GameRun.Until(() => Slots().Length == 4);
-			UISkillGroup groups = MonoSingletonBase<UISkillGroup>.instance;
+			UISkillGroup groups = UISkillGroup.instance;
 			Assert.Equal(new[] { 3, 1 }, groups.groups.Select(g => g.chainLevel()));
 			UISkillBtn last = Slots()[3];
 			Assert.Equal(new[] { "attack 3" }, Used(() => Slots()[1].SendMessage("OnClickSkill")));
@@ -67,7 +67,7 @@ public class BattleHudTests
 			var auto = Object.FindObjectOfType<UIAutoBattlePanel>();
 			auto.autoBattleBtn.value = true;
 			GameObject.Find("control joystick").SendMessage("OnClick");
-			Assert.Equal(OS_ControlInput.INPUT_MODE.joystick, MonoSingletonBase<OS_ControlInput>.instance.inputMode);
+			Assert.Equal(OS_ControlInput.INPUT_MODE.joystick, OS_ControlInput.instance.inputMode);
 			Assert.False(auto.autoBattleBtn.gameObject.activeSelf);
 			Assert.False(auto.autoBattleBtn.value);
 			Assert.False(GameObject.Find("control touch").GetComponent<UIToggle>().value);

@@ -91,7 +91,7 @@ public static class Round
 		EngineHost.Step();
 	}
 
-	public static Ball Ball { get { return DorroRix.MonoSingletonBase<Ball>.instance; } }
+	public static Ball Ball { get { return Ball.instance; } }
 	public static Lanlara.ToyEngine Toy { get { return DorroRix.GameController.instance.toy; } }
 
 	public static void UntilPlaying() { GameRun.Until(() => Ball != null && Ball.Phase == 2); }

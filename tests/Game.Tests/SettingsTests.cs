@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
-using DorroRix;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -65,13 +64,13 @@ public class SettingsTests
 		using (GameServer.Server server = GameRun.Server())
 		{
 			Round.Home();
-			Assert.InRange((MonoSingletonBase<OSTimeManager>.instance.UTCNow - DateTime.Now).TotalSeconds, -5, 5);
-			MonoSingletonBase<BRANELORServerRewardRequestManager>.instance.todayShareCnt.val = 1;
+			Assert.InRange((OSTimeManager.instance.UTCNow - DateTime.Now).TotalSeconds, -5, 5);
+			BRANELORServerRewardRequestManager.instance.todayShareCnt.val = 1;
 			server.clockOffset = TimeSpan.FromDays(1);
 			GameRun.Restart(GameRun.Title);
 			GameRun.Until(() => Application.loadedLevelName == "home");
-			Assert.InRange((MonoSingletonBase<OSTimeManager>.instance.UTCNow - DateTime.Now).TotalHours, 23.9, 24.1);
-			Assert.Equal(0, MonoSingletonBase<BRANELORServerRewardRequestManager>.instance.todayShareCnt.val);
+			Assert.InRange((OSTimeManager.instance.UTCNow - DateTime.Now).TotalHours, 23.9, 24.1);
+			Assert.Equal(0, BRANELORServerRewardRequestManager.instance.todayShareCnt.val);
 		}
 	}
 
@@ -85,7 +84,7 @@ public class SettingsTests
 			File.WriteAllText(picture, "png");
 			Assert.False(BRANELORCacheUtil.needRefreshCache("cache_profile"));
 			long tomorrow = DateTimeOffset.UtcNow.AddHours(25).ToUnixTimeSeconds();
-			MonoSingletonBase<OSTimeManager>.instance.syncTime(new Hashtable { { "base_time", tomorrow.ToString() } });
+			OSTimeManager.instance.syncTime(new Hashtable { { "base_time", tomorrow.ToString() } });
 			Assert.True(BRANELORCacheUtil.needRefreshCache("cache_profile"));
 			Assert.False(File.Exists(picture));
 			Assert.False(BRANELORCacheUtil.needRefreshCache("cache_profile"));

@@ -34,7 +34,7 @@ public class SignInTests
 		{
 			GameRun.Restart(GameRun.Title);
 			GameRun.Until(levelSetup);
-			Assert.Equal(new[] { "Welcome gift", "Daily present: 100 coins" }, DorroRix.MonoSingletonBase<OS_InboxData>.instance.lists.ConvertAll(m => m.title));
+			Assert.Equal(new[] { "Welcome gift", "Daily present: 100 coins" }, OS_InboxData.instance.lists.ConvertAll(m => m.title));
 		}
 	}
 
